@@ -1,0 +1,6 @@
+//子弹壳类型
+public enum BulletShellType
+{
+    BulletPistol,
+    BullestShotgun
+}

@@ -1,0 +1,8 @@
+//子弹类型
+public enum BulletType
+{
+    Pistol,
+    Shotgun,
+    Rilfe,
+    Null
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum ClothesType
+{
+	Head,
+	Body,
+	Pants
+}

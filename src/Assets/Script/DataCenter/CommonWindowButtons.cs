@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum CommonWindowButtons 
+{
+    Back,
+    Retry,
+    GiveUp
+}

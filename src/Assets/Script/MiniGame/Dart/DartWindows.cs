@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum DartWindows 
+{
+    Ready2Enter,
+    Shooting,
+    GameOver
+}

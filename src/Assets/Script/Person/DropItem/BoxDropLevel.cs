@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum BoxDropLevel  {
+    VeryRare, 
+    Rare,
+    Uncommon,
+    Common
+}

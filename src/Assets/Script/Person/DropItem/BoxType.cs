@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum BoxType  {
+    Wooden,
+    Bronze,
+    Silver,
+    Gold
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ColliderBody : MonoBehaviour
+{
+	public Player player;
+	public ColliderBodyParts part = ColliderBodyParts.Body;
+}

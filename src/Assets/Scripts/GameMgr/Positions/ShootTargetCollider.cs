@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ShootTargetCollider : MonoBehaviour
+{
+    public ShootTarget shootTarget;
+    public ColliderBodyParts part;
+}
