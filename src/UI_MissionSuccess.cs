@@ -256,7 +256,7 @@ public class UI_MissionSuccess : MonoInstance<UI_MissionSuccess>,UIBase{
 				}
 				
 				//如果有特殊任务
-				if (missionOriData.specialMission01!=SpecialMission.None) 
+				if (missionOriData.specialMission01!=MissionSpecialType.None) 
 				{
 					if (!missionRealData.hasFinishedSpecial1) 
 					{
@@ -284,7 +284,7 @@ public class UI_MissionSuccess : MonoInstance<UI_MissionSuccess>,UIBase{
 					spriteExtra1.spriteName=MyString.SpecMisFinishedUIname;
 				}
 				//如果有特殊任务
-				if (missionOriData.specialMission02!=SpecialMission.None) 
+				if (missionOriData.specialMission02!=MissionSpecialType.None) 
 				{
 					if (!missionRealData.hasFinishedSpecial2) 
 					{
@@ -354,7 +354,7 @@ public class UI_MissionSuccess : MonoInstance<UI_MissionSuccess>,UIBase{
 				}
 				
 				//如果有特殊任务
-				if (missionOriBranchData.specialMission01!=SpecialMission.None) 
+				if (missionOriBranchData.specialMission01!=MissionSpecialType.None) 
 				{
 					if (!missionRealBranchData.hasFinishedSpecial1) 
 					{
@@ -381,7 +381,7 @@ public class UI_MissionSuccess : MonoInstance<UI_MissionSuccess>,UIBase{
 					spriteExtra1.spriteName=MyString.SpecMisFinishedUIname;
 				}
 				//如果有特殊任务
-				if (missionOriBranchData.specialMission02!=SpecialMission.None) 
+				if (missionOriBranchData.specialMission02!=MissionSpecialType.None) 
 				{
 					if (!missionRealBranchData.hasFinishedSpecial2) 
 					{

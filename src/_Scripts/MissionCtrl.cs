@@ -4,6 +4,7 @@ using UnityEngine;
 
 public partial class MissionCtrl : MonoInstance<MissionCtrl>
 {
+#if MISSIONCTRL_VARIANT
     IEnumerator GenerateNonPermanentNpc(List<ModelBonesType> modelTypes, List<int> modelIDs)
     {
         List<GameObject> objs = new List<GameObject>();
@@ -31,7 +32,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                 var horseModel = hasEquipment ? "Models/UnitPrefabs/Animals/horse_dressing_windBringBackMission" : "Models/UnitPrefabs/Animals/horse";
                 objs.Add((GameObject)Object.Instantiate(Resources.Load(horseModel)));
             }
-            StartCoroutine(AddNonPermanentNpcComponent(objs[i], modelType, ModelTypeConvert.ConvertModel2Animal(modelTypes[i]), model.ID, ScenePosType.None));
+            StartCoroutine(AddNonPermanentNpcComponent(objs[i], modelType, ModelTypeConvert.ConvertModel2Animal(modelTypes[i]), model.ID, ScenePosType.Null));
         }
         yield return null;
     }
@@ -46,7 +47,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
             var modelPath = model.New_Path + "Model _" + model.modelName + ".stream";
             var obj = (GameObject)Object.Instantiate(Resources.Load(modelPath));
             objs.Add(obj);
-            StartCoroutine(AddPoliceComponent(objs[i], modelType, ModelTypeConvert.ConvertModel2Animal(model.modelType), model.ID, ScenePosType.None));
+            StartCoroutine(AddPoliceComponent(objs[i], modelType, ModelTypeConvert.ConvertModel2Animal(model.modelType), model.ID, ScenePosType.Null));
         }
         yield return null;
     }
@@ -121,7 +122,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
             case ModelBonesType.Cowboy:
                 {
                     Transform t = null;
-                    if (posType != ScenePosType.None)
+                    if (posType != ScenePosType.Null)
                     {
                         t = ScenePosCtrl.GetInstance().GetScenePos(posType);
                     }
@@ -193,7 +194,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
             case ModelBonesType.Cowboy:
                 {
                     Transform t = null;
-                    if (posType != ScenePosType.None)
+                    if (posType != ScenePosType.Null)
                     {
                         t = ScenePosCtrl.GetInstance().GetScenePos(posType);
                     }
@@ -260,7 +261,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
             case ModelBonesType.Cowboy:
                 {
                     Transform t = null;
-                    if (posType != ScenePosType.None)
+                    if (posType != ScenePosType.Null)
                     {
                         t = ScenePosCtrl.GetInstance().GetScenePos(posType);
                     }
@@ -294,6 +295,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
         player.Shadow.transform.localPosition = ShadowOffset;
         yield return null;
     }
+#endif
 
 	public Player AddAnimalComponent(GameObject Parent, GameObject animalObject, AnimalOriData animalOriData, ScenePosType posType)
 	{	
@@ -365,7 +367,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
             player.m_dPlayerData.m_dMoveParam.m_dMaxSpeed.MaxRunSpeed = animalOriData.run_speed;
 
 			Transform t = null;
-			if(posType != ScenePosType.None)
+			if(posType != ScenePosType.Null)
 			{
 				t = ScenePosCtrl.GetInstance().GetScenePos(posType);
 			}
@@ -411,7 +413,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
             player.m_dPlayerData.m_dMoveParam.m_dMaxSpeed.MaxRunSpeed = animalOriData.run_speed;
 
 			Transform t1 = null;
-			if(posType != ScenePosType.None)
+			if(posType != ScenePosType.Null)
 			{
 				t1 = ScenePosCtrl.GetInstance().GetScenePos(posType);
 			}
@@ -443,6 +445,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 		return player;
 		
 	}
+#if MISSIONCTRL_VARIANT
 	IEnumerator GenerateGun(int gun_ID, Player player)
 	{
         var paths = Loader.GetPakAndSharePaths();
@@ -544,6 +547,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 		}
 		yield return null;
 	}
+#endif
 	public Player GetMissionPlayer(MissionUnlockType missionType, int missionID)
 	{
 		switch (missionType)

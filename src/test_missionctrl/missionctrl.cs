@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public partial class MissionCtrl : MonoInstance<MissionCtrl>
 {
-    private IEnumerator GenerateShootOnJumpEnemies(float waitTime)
+    private IEnumerator FinishMission(float waitTime)
     {
         UI_Manage.GetInstance().uiPlayingUICreator.DisableMissitonTimeRegulator();
 
@@ -140,7 +140,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 
         GameRegion.SetColliderRegion(npcType, TutorialEnemyPlayer);
 
-        if (scenePosType != ScenePosType.NullPos)
+        if (scenePosType != ScenePosType.Null)
         {
             Vector3 npcPos = ScenePosCtrl.GetInstance().GetScenePos(scenePosType).position;
             TutorialEnemyPlayer.SetNavMesEnable(false);

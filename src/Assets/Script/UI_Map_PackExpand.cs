@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Common;
 
 /// <summary>
 /// UI_Common下的UI_Map_Pack扩展容量界面,扩容界面也是这里

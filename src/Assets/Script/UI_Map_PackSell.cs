@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common;
 
 /// <summary>
 /// UI_Common下的UI_Map_Pack出售物品界面

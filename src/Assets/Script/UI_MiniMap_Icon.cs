@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common;
 
 public class UI_MiniMap_Icon : MonoBehaviour
 {
@@ -105,7 +104,7 @@ public class MiniMapHintsParam
         target = _target;
     }
     //显示的图标类型，以及该图标所对应的实际游戏中对象的位置,效果等于对象类型跟随这个实际物体的运动
-    public MiniMapHintsParam(MiniMapHintsType _hintsType, Vector3 _position, int _id)
+    public MiniMapHintsParam(MiniMapHintsType _hintsType, Vector3 _position, int _id = 0)
     {
         hintsType = _hintsType;
         target = null;

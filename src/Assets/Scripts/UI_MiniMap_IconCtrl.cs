@@ -120,7 +120,7 @@ public class UI_MiniMap_IconCtrl : MonoBehaviour
 		return null;
 	}
 	
-	public void DestroyHint(MiniMapHintsType type, Transform target, bool isClearAll = false)
+	public void DestroyHint(MiniMapHintsType type, Transform target = null, bool isClearAll = false)
 	{
 		for(int i = 0; i < usedHints.Count; i++)
 		{
@@ -214,7 +214,7 @@ public class UI_MiniMap_IconCtrl : MonoBehaviour
 		usedHints.Clear();
 	}
 	
-	public void SetHintsActive(MiniMapHintsType type, Transform target, bool enable)
+	public void SetHintsActive(MiniMapHintsType type, Transform target, bool enable = true)
 	{
 		for(int i = 0; i < usedHints.Count; i++)
 		{

@@ -169,7 +169,7 @@ public class UI_MissionAccept : MonoBehaviour
 				}
 			}
 			
-			if(oriData.specialMission01 != MissionConditionKind.None && !realData.hasFinishedSpecial1)
+			if(oriData.specialMission01 != MissionSpecialType.None && !realData.hasFinishedSpecial1)
 			{
 				specialID.Add(oriData.special_ID1);
 				specialNum.Add(oriData.special_num1);
@@ -181,7 +181,7 @@ public class UI_MissionAccept : MonoBehaviour
 				ExtraDescibe1.SetActiveRecursively(false);
 			}
 			
-			if(oriData.specialMission02 != MissionConditionKind.None && !realData.hasFinishedSpecial2)
+			if(oriData.specialMission02 != MissionSpecialType.None && !realData.hasFinishedSpecial2)
 			{
 				specialID.Add(oriData.special_ID2);
 				specialNum.Add(oriData.special_num2);
@@ -232,7 +232,7 @@ public class UI_MissionAccept : MonoBehaviour
 				}
 			}
 			
-			if(branchOriData.specialMission01 != MissionConditionKind.None && !branchRealData.hasFinishedSpecial1)
+			if(branchOriData.specialMission01 != MissionSpecialType.None && !branchRealData.hasFinishedSpecial1)
 			{
 				specialID.Add(branchOriData.special_ID1);
 				specialNum.Add(branchOriData.special_num1);
@@ -244,7 +244,7 @@ public class UI_MissionAccept : MonoBehaviour
 				ExtraDescibe1.SetActiveRecursively(false);
 			}
 			
-			if(branchOriData.specialMission02 != MissionConditionKind.None && !branchRealData.hasFinishedSpecial2)
+			if(branchOriData.specialMission02 != MissionSpecialType.None && !branchRealData.hasFinishedSpecial2)
 			{
 				specialID.Add(branchOriData.special_ID2);
 				specialNum.Add(branchOriData.special_num2);

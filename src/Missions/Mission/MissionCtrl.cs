@@ -207,14 +207,14 @@ public partial class MissionCtrl:MonoInstance<MissionCtrl>
                     {
                         //从缓存里面拿怪物的模型
                         modelPersonalGo = gameCtrl.m_pEnermyGC.GameObjectGet(npcConfig);
-                        yield return StartCoroutine(AddEnemyComponent(modelPersonalGo, ModelBonesType.NPC, npcAnimalOriData.animalType, modelIDs[num],posType,isMission));
+                        yield return StartCoroutine(GeneEnemyObject(ModelBonesType.NPC, modelIDs[num], npcAnimalOriData.animalType, posType, modelPersonalGo, isMission));
                     }
                     else
                     {                    
                         yield return StartCoroutine(GenerateGameObject(ModelBonesType.NPC, npcAnimalOriData.animalType, npcConfig));  
 
                         modelPersonalGo = gameCtrl.m_pCharacterGenerate.GetCommonCharacter(npcConfig, npcAnimalOriData.animalType);
-                        yield return StartCoroutine(AddEnemyComponent(modelPersonalGo, ModelBonesType.NPC, npcAnimalOriData.animalType, modelIDs[num],posType,isMission));
+                        yield return StartCoroutine(GeneEnemyObject(ModelBonesType.NPC, modelIDs[num], npcAnimalOriData.animalType, posType, modelPersonalGo, isMission));
                     }
 
                     if(npcAnimalOriData.horse_ID >= 0)
@@ -308,14 +308,14 @@ public partial class MissionCtrl:MonoInstance<MissionCtrl>
                     if(gameCtrl.m_pEnermyGC.GameObjectHas(npcConfig))
                     {
                         modelPersonalGo = gameCtrl.m_pEnermyGC.GameObjectGet(npcConfig);
-                        yield return StartCoroutine(AddEnemyComponent(modelPersonalGo, ModelBonesType.Zombies, zombiesAnimalOriData.animalType, modelIDs[num],posType,isMission));
+                        yield return StartCoroutine(GeneEnemyObject(ModelBonesType.Zombies, modelIDs[num], zombiesAnimalOriData.animalType, posType, modelPersonalGo, isMission));
                     }
                     else
                     {
                         yield return StartCoroutine(GenerateGameObject(ModelBonesType.Zombies, zombiesAnimalOriData.animalType, npcConfig));  
 
                         modelPersonalGo = gameCtrl.m_pCharacterGenerate.GetCommonCharacter(npcConfig, zombiesAnimalOriData.animalType);
-                        yield return StartCoroutine(AddEnemyComponent(modelPersonalGo, ModelBonesType.Zombies, zombiesAnimalOriData.animalType, modelIDs[num],posType,isMission));
+                        yield return StartCoroutine(GeneEnemyObject(ModelBonesType.Zombies, modelIDs[num], zombiesAnimalOriData.animalType, posType, modelPersonalGo, isMission));
                     }
 
                     modelPersonalPlayer = modelPersonalGo.GetComponent<Player>();
@@ -352,14 +352,14 @@ public partial class MissionCtrl:MonoInstance<MissionCtrl>
                     if(gameCtrl.m_pEnermyGC.GameObjectHas(npcConfig))
                     {
                         modelPersonalGo = gameCtrl.m_pEnermyGC.GameObjectGet(npcConfig);
-                        yield return StartCoroutine(AddEnemyComponent(modelPersonalGo, modelTypes[num], m_animalOriData.animalType, modelIDs[num],posType,isMission));
+                        yield return StartCoroutine(GeneEnemyObject(modelTypes[num], modelIDs[num], m_animalOriData.animalType, posType, modelPersonalGo, isMission));
                     }
                     else
                     {
                         yield return StartCoroutine(GenerateGameObject(modelTypes[num], m_animalOriData.animalType, npcConfig));  
                       
                         modelPersonalGo = gameCtrl.m_pCharacterGenerate.GetCommonCharacter(npcConfig, m_animalOriData.animalType);
-                        yield return StartCoroutine(AddEnemyComponent(modelPersonalGo, modelTypes[num], m_animalOriData.animalType, modelIDs[num],posType,isMission));
+                        yield return StartCoroutine(GeneEnemyObject(modelTypes[num], modelIDs[num], m_animalOriData.animalType, posType, modelPersonalGo, isMission));
                     }
                     
                     modelPersonalPlayer = modelPersonalGo.GetComponent<Player>();
@@ -393,14 +393,14 @@ public partial class MissionCtrl:MonoInstance<MissionCtrl>
                     if(gameCtrl.m_pEnermyGC.GameObjectHas(npcConfig))
                     {
                         modelPersonalGo = gameCtrl.m_pEnermyGC.GameObjectGet(npcConfig);
-                        yield return StartCoroutine(AddEnemyComponent(modelPersonalGo, ModelBonesType.Ogre, ogreAnimalOriData.animalType, modelIDs[num],posType,isMission));
+                        yield return StartCoroutine(GeneEnemyObject(ModelBonesType.Ogre, modelIDs[num], ogreAnimalOriData.animalType, posType, modelPersonalGo, isMission));
                     }
                     else
                     {
                         yield return StartCoroutine(GenerateGameObject(ModelBonesType.Ogre, ogreAnimalOriData.animalType, npcConfig));          
                         
                         modelPersonalGo = gameCtrl.m_pCharacterGenerate.GetCommonCharacter(npcConfig, ogreAnimalOriData.animalType);
-                        yield return StartCoroutine(AddEnemyComponent(modelPersonalGo, ModelBonesType.Ogre, ogreAnimalOriData.animalType, modelIDs[num],posType,isMission));
+                        yield return StartCoroutine(GeneEnemyObject(ModelBonesType.Ogre, modelIDs[num], ogreAnimalOriData.animalType, posType, modelPersonalGo, isMission));
                     }
                     
                     modelPersonalPlayer = modelPersonalGo.GetComponent<Player>();
@@ -429,14 +429,14 @@ public partial class MissionCtrl:MonoInstance<MissionCtrl>
                     if(gameCtrl.m_pEnermyGC.GameObjectHas(npcConfig))
                     {
                         modelPersonalGo = gameCtrl.m_pEnermyGC.GameObjectGet(npcConfig);
-                        yield return StartCoroutine(AddEnemyComponent(modelPersonalGo, ModelBonesType.OgreBoss, ogreBossAnimalOriData.animalType, modelIDs[num],posType,isMission));
+                        yield return StartCoroutine(GeneEnemyObject(ModelBonesType.OgreBoss, modelIDs[num], ogreBossAnimalOriData.animalType, posType, modelPersonalGo, isMission));
                     }
                     else
                     {
                         yield return StartCoroutine(GenerateGameObject(ModelBonesType.OgreBoss, ogreBossAnimalOriData.animalType, npcConfig));         
                         
                         modelPersonalGo = gameCtrl.m_pCharacterGenerate.GetCommonCharacter(npcConfig, ogreBossAnimalOriData.animalType);
-                        yield return StartCoroutine(AddEnemyComponent(modelPersonalGo, ModelBonesType.OgreBoss, ogreBossAnimalOriData.animalType, modelIDs[num],posType,isMission));
+                        yield return StartCoroutine(GeneEnemyObject(ModelBonesType.OgreBoss, modelIDs[num], ogreBossAnimalOriData.animalType, posType, modelPersonalGo, isMission));
                     }
                     
                     modelPersonalPlayer = modelPersonalGo.GetComponent<Player>();
@@ -487,14 +487,14 @@ public partial class MissionCtrl:MonoInstance<MissionCtrl>
                     {
                         //从缓存里面拿怪物的模型
                         modelPersonalGo = gameCtrl.m_pEnermyGC.GameObjectGet(npcConfig);
-                        yield return StartCoroutine(AddNonPermanentNpcComponent(modelPersonalGo, modelTypes[num], npcAnimalOriData.animalType, modelIDs[num],ScenePosType.Null));
+                        yield return StartCoroutine(GenerateNonTaskNonPermanentEnemy(modelPersonalGo, modelTypes[num], modelIDs[num], npcAnimalOriData.animalType,ScenePosType.Null));
                     }
                     else
                     {                    
                         yield return StartCoroutine(GenerateGameObject(modelTypes[num], npcAnimalOriData.animalType, npcConfig));  
                                             
                         modelPersonalGo = gameCtrl.m_pCharacterGenerate.GetCommonCharacter(npcConfig, npcAnimalOriData.animalType);
-                        yield return StartCoroutine(AddNonPermanentNpcComponent(modelPersonalGo, modelTypes[num], npcAnimalOriData.animalType, modelIDs[num],ScenePosType.Null));
+                        yield return StartCoroutine(GenerateNonTaskNonPermanentEnemy(modelPersonalGo, modelTypes[num], modelIDs[num], npcAnimalOriData.animalType,ScenePosType.Null));
                     }
                     
                     if(npcAnimalOriData.horse_ID >= 0)

@@ -12,7 +12,7 @@ public class UI_ForCameraRotate : MonoBehaviour
 		gameObject.SetActiveRecursively(false);
 		gameObject.active = true;
 		switch(area){
-		case CameraDragArea.FullScreen:
+		case CameraDragArea.Fullscreen:
 			fullscreen.gameObject.SetActiveRecursively(true);
 			fullscreen.DragDelegate = null;
 			break;
@@ -27,7 +27,7 @@ public class UI_ForCameraRotate : MonoBehaviour
 	public void SetDragDelegegate(CameraDragArea area, DragWidget.OnDragDelegate para)
 	{
 		switch(area){
-		case CameraDragArea.FullScreen:
+		case CameraDragArea.Fullscreen:
 			fullscreen.DragDelegate = para;
 			break;
 		}
@@ -41,7 +41,7 @@ public class UI_ForCameraRotate : MonoBehaviour
 	public void SetPressDelegegate(CameraDragArea area,DragWidget.OnPressDelegate para)
 	{
 		switch(area){
-		case CameraDragArea.FullScreen:
+		case CameraDragArea.Fullscreen:
 			fullscreen.PressDelegate = para;
 			break;
 		}

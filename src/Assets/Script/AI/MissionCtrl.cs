@@ -116,7 +116,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
         #endregion
         GameRegion.SetColliderRegion(modelBonesType, player);
         nonTaskNonPerNpcPlayers.Add(player);
-        if (posType != ScenePosType.ScenePosTypeNone)
+        if (posType != ScenePosType.Null)
         {
             Vector3 pos = EnemyPosCtrl.GetInstance().GetEnemyBurnPos(modelBonesType, posType);
             player.SetNavMesEnable(false);
@@ -257,7 +257,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
         #endregion
         GameRegion.SetColliderRegion(modelBonesType, player);
         policePlayers.Add(player);
-        if (posType != ScenePosType.ScenePosTypeNone)
+        if (posType != ScenePosType.Null)
         {
             Vector3 pos = EnemyPosCtrl.GetInstance().GetEnemyBurnPos(modelBonesType, posType);
             player.SetNavMesEnable(false);

@@ -3,5 +3,6 @@ using UnityEngine;
 public enum ColliderBodyParts
 {
 	Head,
-	Body
+	Body,
+	Neck
 }

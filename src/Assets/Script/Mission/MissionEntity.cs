@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NaturalMotion;
-using Utils;
 
 /// <summary>
 /// 任务关卡的几个状态

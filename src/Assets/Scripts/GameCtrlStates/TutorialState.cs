@@ -249,7 +249,7 @@ namespace GameCtrlStates
 				break;
 			case TutorialStates.TutorialFinished:
 				MyPlayerRealtimeData tempRealTime = MyPlayerLoader.GetMyPlayerRealtimeData();
-				GameCtrl.GetInstance().ChangedWeapon(tempRealTime.pistol_ID);
+				GameCtrl.GetInstance().ChangedWeapon(tempRealTime.pistol_ID, true);
 				MessageDispatcher.Instance.DispatchMsg(entity.ID(), GameCtrl.GetInstance().m_pCtrlPlayer.ID(), FSMMessageType.MyCtrl_TutorialFinished);
 				GameCtrl.GetInstance().SetCanHitPlayer(true);
 				GameCtrl.FinishedTutorial();

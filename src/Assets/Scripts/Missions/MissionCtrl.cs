@@ -175,8 +175,8 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                         new ColliderMissionParam(MissionUnlockType.Main, GameDataSave.MissionMainID));
                     missionMainEffect.Add(GameDataSave.MissionMainID, data.missionRecPosType);
 
-                    StartCoroutine(GenerateMissionPerson(data.mission_animal_ID, data.missionRecPosType, false,
-                        GameDataSave.MissionMainID, MissionNpcType.MainMissionNPC, NonTaskNpcLoader.GetNPCenemyOriData(data.mission_animal_ID).animalType));
+                    StartCoroutine(GenerateModel(NonTaskNpcLoader.GetNPCenemyOriData(data.mission_animal_ID).animalType, data.mission_animal_ID, data.missionRecPosType, false,
+                        GameDataSave.MissionMainID, MissionNpcType.MainMissionNPC));
                     UI_Manage.GetInstance().uiCommon.uiMiniMapCtrl.uiIconCtrl.GenerateMiniMapHints(new MiniMapHintsParam(MiniMapHintsType.MissionMainPos, scenePos.position, GameDataSave.MissionMainID));
 
                     if (!GameDataSave.HasPlayedTutorial)
@@ -284,8 +284,8 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                 }
 
                 AllMissionPoss.Add(data[i].missionRecPosType);
-                StartCoroutine(GenerateMissionPerson(data[i].mission_animal_ID, data[i].missionRecPosType, false,
-                    data[i].ID, MissionNpcType.BranchMissionNPC, NonTaskNpcLoader.GetNPCenemyOriData(data[i].mission_animal_ID).animalType));
+                StartCoroutine(GenerateModel(NonTaskNpcLoader.GetNPCenemyOriData(data[i].mission_animal_ID).animalType, data[i].mission_animal_ID, data[i].missionRecPosType, false,
+                    data[i].ID, MissionNpcType.BranchMissionNPC));
 
                 listEffects.Add(Effects.MissionBranchEffect);
                 GunParticalEffectsCtrl.GetInstance().PlayEffect(Effects.MissionBranchEffect,
@@ -449,7 +449,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                     {
                         EnemyPosCtrl.GetInstance().ClearHasEnemy();
                     }
-                    StartCoroutine(GenerateEnemyModel(killEnemyData.enemyTypes, killEnemyData.enemy_IDs,
+                    StartCoroutine(GenerateAnimal(killEnemyData.enemyTypes, killEnemyData.enemy_IDs,
                         killEnemyData.scenePosType, true));
                     MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_MissionEntity.ID(),
                         FSMMessageType.Mission_KillEnemy);
@@ -536,7 +536,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                             FSMMessageType.MyCtrl_RunWithoutHorse);
                     }
                     GameCtrl.GetInstance().myHorse.SetActive(false);
-                    StartCoroutine(GenerateMissionFindAnimals(findHorseData, findHorseData.scenePosType));
+                    StartCoroutine(GenerateSaveNpcMainMissionNPC(findHorseData, findHorseData.scenePosType));
                 }
                 else
                 {
@@ -566,7 +566,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                 AnimalOriData horseData =
                     AnimalLoader.GetAnimalOriData(MissionFindGoodsLoader
                         .GetMissionFindGoodsOriData(missionData.mission_IDs[findHorseIndex]).goods_ID);
-                StartCoroutine(ChangeHorseClothes(horseData.animalType));
+                StartCoroutine(BringHorseBack(horseData.animalType));
 
                 GameCtrl.GetInstance().SetHorseParam(3);
                 GameCtrl.GetInstance().m_MissionEntity.SetTargetPlayer(GameCtrl.GetInstance().myHorse);
@@ -574,9 +574,9 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                 if (missionData.missionReceiveScene == GameSceneCtrl.GetCurrentScene())
                 {
                     AllMissionPoss.Add(missionData.missionRecPosType);
-                    StartCoroutine(GenerateMissionPerson(missionData.mission_animal_ID,
+                    StartCoroutine(GenerateModel(NonTaskNpcLoader.GetNPCenemyOriData(missionData.mission_animal_ID).animalType, missionData.mission_animal_ID,
                         missionData.missionRecPosType, true,
-                        missionData.ID, missionData.isMissionMain ? MissionNpcType.MainMissionNPC : MissionNpcType.BranchMissionNPC, NonTaskNpcLoader.GetNPCenemyOriData(missionData.mission_animal_ID).animalType));
+                        missionData.ID, missionData.isMissionMain ? MissionNpcType.MainMissionNPC : MissionNpcType.BranchMissionNPC));
 
                     Transform scenePos = ScenePosCtrl.GetInstance().GetScenePos(missionData.missionRecPosType);
 
@@ -596,7 +596,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                         missionData.mission_IDs[GameDataSave.MissionTypeCurrentIndex]);
                 if (findNpcData.gameScene == GameSceneCtrl.GetCurrentScene())
                 {
-                    StartCoroutine(GenerateMissionFindAnimals(findNpcData, findNpcData.scenePosType));
+                    StartCoroutine(GenerateSaveNpcMainMissionNPC(findNpcData, findNpcData.scenePosType));
 
                     if (findNpcData.hasEnemy)
                     {
@@ -608,7 +608,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 
                         MissionKillEnemyOriData killEnemyData =
                             MissionKillEnemyLoader.GetMissionKillEnemyOriData(findNpcData.kill_enemy_id);
-                        StartCoroutine(GenerateEnemyModel(killEnemyData.enemyTypes, killEnemyData.enemy_IDs,
+                        StartCoroutine(GenerateAnimal(killEnemyData.enemyTypes, killEnemyData.enemy_IDs,
                             killEnemyData.scenePosType, true));
                     }
 
@@ -647,7 +647,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 
                         MissionKillEnemyOriData killEnemyData =
                             MissionKillEnemyLoader.GetMissionKillEnemyOriData(findGoodsData.kill_enemy_id);
-                        StartCoroutine(GenerateEnemyModel(killEnemyData.enemyTypes, killEnemyData.enemy_IDs,
+                        StartCoroutine(GenerateAnimal(killEnemyData.enemyTypes, killEnemyData.enemy_IDs,
                             killEnemyData.scenePosType, true));
                     }
 
@@ -677,9 +677,9 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                     }
 
                     AllMissionPoss.Add(missionData.missionRecPosType);
-                    StartCoroutine(GenerateMissionPerson(missionData.mission_animal_ID, missionData.missionRecPosType,
+                    StartCoroutine(GenerateModel(NonTaskNpcLoader.GetNPCenemyOriData(missionData.mission_animal_ID).animalType, missionData.mission_animal_ID, missionData.missionRecPosType,
                         true,
-                        missionData.ID, missionData.isMissionMain ? MissionNpcType.MainMissionNPC : MissionNpcType.BranchMissionNPC, NonTaskNpcLoader.GetNPCenemyOriData(missionData.mission_animal_ID).animalType));
+                        missionData.ID, missionData.isMissionMain ? MissionNpcType.MainMissionNPC : MissionNpcType.BranchMissionNPC));
 
                     if (missionData.isMissionMain)
                     {
@@ -736,7 +736,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                 if (targetBringBackPlayer == null || targetBringBackPlayer.m_player.m_dPlayerBaseData.m_dAIdata.animalType != npcData.animalType)
                 {
                     targetBringBackPlayer = null;
-                    StartCoroutine(GenerateMissionBringBackAnimals(findNpcData, ScenePosType.Null));
+                    StartCoroutine(GenerateFindGoodsSubMissionNPC(findNpcData, ScenePosType.Null));
                 }
                 else
                 {
@@ -756,7 +756,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                             EnemyPosCtrl.GetInstance().ClearHasEnemy();
                         }
 
-                        StartCoroutine(GenerateEnemyModel(killEnemyData.enemyTypes, killEnemyData.enemy_IDs,
+                        StartCoroutine(GenerateAnimal(killEnemyData.enemyTypes, killEnemyData.enemy_IDs,
                             killEnemyData.scenePosType, true));
                     }
                 }
@@ -770,9 +770,9 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                         return;
                     }
 
-                    StartCoroutine(GenerateMissionPerson(missionData.mission_animal_ID, bringBackData.scenePosType,
+                    StartCoroutine(GenerateModel(NonTaskNpcLoader.GetNPCenemyOriData(missionData.mission_animal_ID).animalType, missionData.mission_animal_ID, bringBackData.scenePosType,
                         true,
-                        missionData.ID, missionData.isMissionMain ? MissionNpcType.MainMissionNPC : MissionNpcType.BranchMissionNPC, NonTaskNpcLoader.GetNPCenemyOriData(missionData.mission_animal_ID).animalType));
+                        missionData.ID, missionData.isMissionMain ? MissionNpcType.MainMissionNPC : MissionNpcType.BranchMissionNPC));
 
                     if (missionData.isMissionMain)
                     {

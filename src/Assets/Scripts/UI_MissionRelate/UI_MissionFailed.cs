@@ -433,7 +433,7 @@ public class UI_MissionFailed : MonoInstance<UI_MissionFailed>, UIBase
 			case MissionUnlockType.Main:
 				MissionMainOriData o = MissionMainLoader.GetMissionOriData(missionID);
 				MissionMainRealData d = MissionMainLoader.GetMissionMainRealData(missionID);
-				if (o.specialMission01 != SpecialMissionFlag.SMF_None)
+				if (o.specialMission01 != MissionSpecialType.None)
 				{
 					if (d.hasFinishedSpecial1 || MissionCtrl.GetInstance().CheckSpecialFinished(o.specialMission01, o.special_01_para, true))
 					{
@@ -448,7 +448,7 @@ public class UI_MissionFailed : MonoInstance<UI_MissionFailed>, UIBase
 				{
 					spriteExtra1.spriteName = MyString.SpecMisNoHaveUIname;
 				}
-				if (o.specialMission02 != SpecialMissionFlag.SMF_None)
+				if (o.specialMission02 != MissionSpecialType.None)
 				{
 					if (d.hasFinishedSpecial2 || MissionCtrl.GetInstance().CheckSpecialFinished(o.specialMission02, o.special_02_para, true))
 					{
@@ -470,7 +470,7 @@ public class UI_MissionFailed : MonoInstance<UI_MissionFailed>, UIBase
 			case MissionUnlockType.Branch:
 				MissionBranchOriData ob = MissionBranchLoader.GetMissionBranchOriData(missionID);
 				MissionBranchRealData db = MissionBranchLoader.GetMissionBranchRealData(missionID);
-				if (ob.specialMission01 != SpecialMissionFlag.SMF_None)
+				if (ob.specialMission01 != MissionSpecialType.None)
 				{
 					if (db.hasFinishedSpecial1 || MissionCtrl.GetInstance().CheckSpecialFinished(ob.specialMission01, ob.special_01_para, true))
 					{
@@ -485,7 +485,7 @@ public class UI_MissionFailed : MonoInstance<UI_MissionFailed>, UIBase
 				{
 					spriteExtra1.spriteName = MyString.SpecMisNoHaveUIname;
 				}
-				if (ob.specialMission02 != SpecialMissionFlag.SMF_None)
+				if (ob.specialMission02 != MissionSpecialType.None)
 				{
 					if (db.hasFinishedSpecial2 || MissionCtrl.GetInstance().CheckSpecialFinished(ob.specialMission02, ob.special_02_para, true))
 					{

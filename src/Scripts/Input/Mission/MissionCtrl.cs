@@ -21,7 +21,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                     {
                         model = gameCtrl.m_pEnermyGC.GameObjectGet(config);
 
-                        yield return StartCoroutine(AddPoliceComponent(model, modelType, pOData.animalType, modelIDs[i], ScenePosType.Null));
+                        yield return StartCoroutine(GeneratePolice(model, modelType, modelIDs[i], pOData.animalType, ScenePosType.Null));
                     }
                     else
                     {
@@ -29,7 +29,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 
                         model = gameCtrl.m_pCharacterGenerate.GetCommonCharacter(config, pOData.animalType);
 
-                        yield return StartCoroutine(AddPoliceComponent(model, modelType, pOData.animalType, modelIDs[i], ScenePosType.Null));
+                        yield return StartCoroutine(GeneratePolice(model, modelType, modelIDs[i], pOData.animalType, ScenePosType.Null));
                     }
 
                     if(pOData.horse_ID < 0)

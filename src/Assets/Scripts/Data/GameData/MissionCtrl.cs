@@ -148,7 +148,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 			GunParticalEffectsCtrl.GetInstance().PlayEffect(Effects.MissionMainEffect,new EffectParam(main.position, Vector3.zero,-1.0f, null,missionData.missionRecPosType,true),new ColliderMissionParam(MissionUnlockType.Main, missionData.ID));
 			missionMainEffect.Add(missionID, missionData.missionRecPosType);
 			UI_Manage.GetInstance().uiCommon.uiMiniMapCtrl.uiIconCtrl.GenerateMiniMapHints(new MiniMapHintsParam(MiniMapHintsType.MissionMainPos, main.position, missionID));
-			StartCoroutine(GenerateMissionPerson(missionData.mission_animal_ID, missionData.missionRecPosType, false, missionID, MissionNpcType.MainMissionNPC, NonTaskNpcLoader.GetNPCenemyOriData(missionData.mission_animal_ID).animalType));
+			StartCoroutine(GenerateModel(NonTaskNpcLoader.GetNPCenemyOriData(missionData.mission_animal_ID).animalType, missionData.mission_animal_ID, missionData.missionRecPosType, false, missionID, MissionNpcType.MainMissionNPC));
 			break;
 		case MissionUnlockType.Branch:
 			missionData = MissionBranchLoader.GetMissionBranchOriData(missionID);
@@ -167,7 +167,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 			missionBranchEffect.Add(missionID, missionData.missionRecPosType);
 			
 			UI_Manage.GetInstance().uiCommon.uiMiniMapCtrl.uiIconCtrl.GenerateMiniMapHints(new MiniMapHintsParam(MiniMapHintsType.MissionBranchPos, branch.position, missionID));
-			StartCoroutine(GenerateMissionPerson(missionData.mission_animal_ID, missionData.missionRecPosType, false, missionID, MissionNpcType.BranchMissionNPC, NonTaskNpcLoader.GetNPCenemyOriData(missionData.mission_animal_ID).animalType));
+			StartCoroutine(GenerateModel(NonTaskNpcLoader.GetNPCenemyOriData(missionData.mission_animal_ID).animalType, missionData.mission_animal_ID, missionData.missionRecPosType, false, missionID, MissionNpcType.BranchMissionNPC));
 			break;
 		}
 	}
@@ -707,7 +707,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 					replayGoodnums.Add(missionMainOriData.reward_num3);
 				}
 			}
-			if(missionMainOriData.specialMission01 != SpecialMissionType.None)
+			if(missionMainOriData.specialMission01 != MissionSpecialType.None)
 			{
 				if(missionMainRealData.hasFinishedSpecial1 == false 
 					&& CheckSpecialFinished(missionMainOriData.specialMission01, missionMainOriData.special_01_para, false))
@@ -722,7 +722,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 				missionMainRealData.hasFinishedSpecial1 = true;
 			}
 			
-			if(missionMainOriData.specialMission02 != SpecialMissionType.None)
+			if(missionMainOriData.specialMission02 != MissionSpecialType.None)
 			{
 				if(missionMainRealData.hasFinishedSpecial2 == false 
 					&& CheckSpecialFinished(missionMainOriData.specialMission02, missionMainOriData.special_02_para, false))
@@ -774,7 +774,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 					replayGoodnums.Add(missionBranchOriData.reward_num3);
 				}
 			}
-			if(missionBranchOriData.specialMission01 != SpecialMissionType.None)
+			if(missionBranchOriData.specialMission01 != MissionSpecialType.None)
 			{
 				if(missionBranchRealData.hasFinishedSpecial1 == false
 					&& GetInstance().CheckSpecialFinished(missionBranchOriData.specialMission01, missionBranchOriData.special_01_para, false))
@@ -789,7 +789,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 				missionBranchRealData.hasFinishedSpecial1 = true;
 			}
 			
-			if(missionBranchOriData.specialMission02 != SpecialMissionType.None)
+			if(missionBranchOriData.specialMission02 != MissionSpecialType.None)
 			{
 				if(missionBranchRealData.hasFinishedSpecial2 == false 
 					&& GetInstance().CheckSpecialFinished(missionBranchOriData.specialMission02, missionBranchOriData.special_02_para, false))

@@ -387,7 +387,7 @@ public class AndroidUnityInteract : MonoBehaviour
     }
 
     //flurry button return
-    public static void FlurryTouched(FlurryType flurryType, int para)
+    public static void FlurryTouched(FlurryType flurryType, int para = 1)
     {
         if (isDebugMode)
         {

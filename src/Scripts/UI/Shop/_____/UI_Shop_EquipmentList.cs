@@ -738,7 +738,7 @@ public class UI_Shop_EquipmentList : MonoBehaviour
 
 				for (int i = 0; i < equipmentList.Count; i++)
 				{
-					ClothesType clothesType = ClothesType.Null;
+					ClothesType clothesType = ClothesType.Head;
 					
 					if(i%3==0){		clothesType = ClothesType.Head;		}
 					else if(i%3==1){clothesType = ClothesType.Body;		}

@@ -75,7 +75,7 @@ public class UI_AnimationCtrl : MonoBehaviour
     /// 隐藏组动画
     /// </summary>
     /// <param name="SetActive">动画完成是否关闭此物体显示</param>
-	public void Hide(bool SetActive)
+	public void Hide(bool SetActive = false)
 	{
 		HideSetFalse = SetActive;
 		PlayOutAnimation();

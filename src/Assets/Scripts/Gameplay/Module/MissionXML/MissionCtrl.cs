@@ -490,7 +490,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 				animalIDTemps.Add(animalOriData.animal_IDs[j]);
 			}
 			
-			StartCoroutine(GenerateEnemyModel(animalModelINTypeTemps, animalIDTemps, animalOriData.appearPosType, false));
+			StartCoroutine(GenerateAnimal(animalModelINTypeTemps, animalIDTemps, animalOriData.appearPosType, false));
 		}
 	}
 	
@@ -530,8 +530,8 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 			}
 
 			AllMissionPoss.Add(permanentNpcOriData.appearPosType);
-			StartCoroutine(GenerateMissionPerson(permanentNpcOriData.animal_ID, permanentNpcOriData.appearPosType, false,
-				permanentNpcOriData.animal_ID, MissionNpcType.PermanentNPC, permanentNpcOriData.animalType));
+			StartCoroutine(GenerateModel(permanentNpcOriData.animalType, permanentNpcOriData.animal_ID, permanentNpcOriData.appearPosType, false,
+				permanentNpcOriData.animal_ID, MissionNpcType.PermanentNPC));
 		}
 	}
 	
@@ -601,7 +601,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 					NonTaskNpcLoader.GetNPCenemyOriData(NoPermanentNpcIDTemps[j]).animalType));
 			}
 
-			StartCoroutine(GenerateNonPermanentNpc(NoPermanentNpcModelBoneTypeTemps, NoPermanentNpcIDTemps));
+			StartCoroutine(GenerateNonPermanentNPC(NoPermanentNpcModelBoneTypeTemps, NoPermanentNpcIDTemps));
 		}
 	}
 	
@@ -703,7 +703,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 		}
 		CurPoliceLevel++;
 		
-		StartCoroutine(GeneratePoliceModel(policeIDTemps));
+		StartCoroutine(CommonComponentAdd(policeIDTemps, null));
 	}
 
 	// 收集品生成
@@ -784,9 +784,10 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 
 	public void GenerateTutorialEnemy()
 	{
-		StartCoroutine(GenerateTutorialEnemyModel());
+		StartCoroutine(FindAnimal());
 	}
 
+#if MISSIONCTRL_VARIANT
 	IEnumerator GenerateTutorialEnemyModel()
 	{
 		List<ModelBonesType> animalModelINTypes = new List<ModelBonesType>();
@@ -961,6 +962,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 			}
 		}
 	}
+#endif
 	
 	
 	void GenerateCollectableBottle(CollectableOriData boxOriData)
@@ -986,6 +988,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 			new MiniMapHintsParam(MiniMapHintsType.ArrivePos, boxInstance.transform));
 	}
 
+#if MISSIONCTRL_VARIANT
 	IEnumerator GenerateEnemyModel(List<ModelBonesType> modelTypes, List<int> modelIDs, ScenePosType posType, bool isMission)
 	{
 		yield return StartCoroutine(
@@ -1027,4 +1030,5 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 			}
 		}
 	}
+#endif
 }

@@ -367,7 +367,7 @@ public class UI_Shop_Model : MonoBehaviour {
 	}
 	
 	//player data operation
-	public void HorseChangeClicked(int ID, bool enforce)
+	public void HorseChangeClicked(int ID, bool enforce = false)
 	{
 		if(!GameSystemSetting.ShouldShowShopHorseModel())
 			return;

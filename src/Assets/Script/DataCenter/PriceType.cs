@@ -1,0 +1,7 @@
+//价格类型
+public enum PriceType
+{
+    Gold,
+    Gem,
+    Null
+}

@@ -1,0 +1,6 @@
+//补给类型
+public enum SupplyType
+{
+    Bullet,
+    Blood
+}

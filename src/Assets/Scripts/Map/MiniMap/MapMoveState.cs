@@ -1,0 +1,7 @@
+//大地图的操作状态
+public enum MapMoveState
+{
+    Null,
+    Scaling,
+    Moving,
+}

@@ -1,0 +1,115 @@
+using UnityEngine;
+
+//持枪(或持刀)的敌对NPC：强盗、警察、新手教程里的敌人，可能骑着马
+public class EnemyNPC : PlayerBase
+{
+    //FSM
+    private StateMachine<EnemyNPC> m_pStateMachine = null;
+    //State
+    public EnemyNPCStates.AttackStates m_sCurAttackStates = EnemyNPCStates.AttackStates.GoToTarget;
+    public EnemyNPCStates.DieStates m_sCurrentDieStates = EnemyNPCStates.DieStates.Dead;
+
+    //游荡的中心
+    public Vector3 destination;
+
+    //射程和近身攻击距离
+    public const float ShootRange = 12f;
+    public const float KnifeRange = 1.5f;
+
+    //构造函数
+    public EnemyNPC(PlayerBaseType type, Player player, State<EnemyNPC> initState) :
+    base(type, player)
+    {
+        //FSM
+        m_pStateMachine = new StateMachine<EnemyNPC>(this);
+        m_pStateMachine.SetCurrentState(initState);
+        m_pStateMachine.SetPreviousState(initState);
+        m_pStateMachine.SetGlobalState(EnemyNPCStates.GlobalPlayerState.Instance);
+        m_pStateMachine.GetCurrentState().Enter(this);
+    }
+
+    //更新
+    public override void MyUpdate()
+    {
+        if (m_pStateMachine != null)
+        {
+            m_pStateMachine.Update();
+        }
+    }
+
+    //处理消息
+    public override bool HandleMessage(Telegram msg)
+    {
+        return m_pStateMachine.HandleMessage(msg);
+    }
+
+    //获取FSM状态机
+    public StateMachine<EnemyNPC> GetFSM()
+    {
+        return m_pStateMachine;
+    }
+
+    public override void RecoverPreviousState()
+    {
+        m_pStateMachine.RevertToPreviousState();
+    }
+
+    //手上有枪就开枪，没有就用刀
+    public bool IsUsingGun()
+    {
+        return m_dPlayer.gunR != null;
+    }
+
+    //骑在马上
+    public bool IsRiding()
+    {
+        return m_dMyHorseOrPlayer != null;
+    }
+
+    //能攻击到主角的距离
+    public float GetAttackRange()
+    {
+        return IsUsingGun() ? ShootRange : KnifeRange;
+    }
+
+    //马死了，落到地上步行
+    public void GetOffDeadHorse()
+    {
+        Player me = m_dPlayer;
+        Vector3 pos = me.GetPosition();
+        MathfVec.SampleNavMesh(ref pos, GameCtrl.NavMeshAllMask);
+        me.transform.parent = EnemyFactory.Instance.transform;
+        me.SetNavMesEnable(false);
+        me.SetPosition(pos);
+        me.SetNavMesEnable(true);
+        SetMyHorseOrRider(null);
+        me.animationCtrl.StopAnimationLayer1();
+        me.PlayIdle();
+    }
+
+    //被击中的声音
+    public void AudioBeHit()
+    {
+        if (m_dPlayerBaseData.m_dProperty.modelType == ModelBonesType.Lady)
+        {
+            AudioController.GetInstance().PlaySound(AudioName.npc_woman_hit, 1.0f);
+        }
+        else
+        {
+            AudioController.GetInstance().PlaySound(AudioName.npc_man_hit, 1.0f);
+        }
+    }
+
+    //死亡的声音
+    public void AudioDie()
+    {
+        if (m_dPlayerBaseData.m_dProperty.modelType == ModelBonesType.Lady)
+        {
+            AudioController.GetInstance().PlaySound(AudioName.npc_woman_die, 1.0f);
+        }
+        else
+        {
+            AudioController.GetInstance().PlaySound(AudioName.npc_man_die, 1.0f);
+        }
+    }
+}

@@ -1,0 +1,6 @@
+//飞镖比赛的两方
+public enum TeamColor
+{
+	Red,
+	Blue,
+}

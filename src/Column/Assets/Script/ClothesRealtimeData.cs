@@ -1,0 +1,5 @@
+public class ClothesRealtimeData
+{
+    public int ID;
+    public bool own;
+}

@@ -1,0 +1,5 @@
+public class CollectableRealtimeData
+{
+    public int ID;
+    public bool destroy;                // picked up already
+}

@@ -1,0 +1,5 @@
+public class HorseRealtimeData
+{
+    public int ID;
+    public bool own;
+}

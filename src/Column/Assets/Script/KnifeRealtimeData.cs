@@ -1,0 +1,5 @@
+public class KnifeRealtimeData
+{
+    public int ID;
+    public bool own;
+}

@@ -1,0 +1,7 @@
+// 任务种类：主线、支线、每日任务
+public enum MissionUnlockType
+{
+	Main,
+	Branch,
+	Daily,
+}

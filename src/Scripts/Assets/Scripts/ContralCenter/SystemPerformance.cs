@@ -1,0 +1,8 @@
+//手机性能等级
+public enum SystemPerformance
+{
+    low,
+    low_middle,
+    middle,
+    High,
+}

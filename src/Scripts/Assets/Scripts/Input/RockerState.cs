@@ -1,0 +1,5 @@
+//摇杆的状态
+public enum RockerState
+{
+	NoTouching,
+}

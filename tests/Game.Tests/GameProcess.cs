@@ -1,0 +1,40 @@
+// Runs the game as a player does: the host program in its own process, commands on standard input,
+// with its own save folder (and download folder), and returns what it printed.
+using System;
+using System.Diagnostics;
+using System.IO;
+
+public sealed class GameProcess : IDisposable
+{
+    public readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+    public string DownloadFolder;
+
+    public string Run(params string[] commands)
+    {
+        string host = Path.Combine(AppContext.BaseDirectory, "host.dll");
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", "exec \"" + host + "\"")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            UseShellExecute = false,
+        };
+        start.Environment["GAME_SAVE_DIR"] = SaveFolder;
+        start.Environment["GAME_DOWNLOAD_DIR"] = DownloadFolder ?? Path.Combine(SaveFolder, "downloads");
+        using (Process process = Process.Start(start))
+        {
+            process.ErrorDataReceived += (s, e) => { };
+            process.BeginErrorReadLine();
+            process.StandardInput.Write(string.Join("\n", commands) + "\n");
+            process.StandardInput.Close();
+            string output = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            return output;
+        }
+    }
+
+    public void Dispose()
+    {
+        if (Directory.Exists(SaveFolder)) Directory.Delete(SaveFolder, true);
+    }
+}
