@@ -10,6 +10,7 @@ public static class Program
 {
     public static void Main()
     {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         string save = Environment.GetEnvironmentVariable("GAME_SAVE_DIR");
         if (!string.IsNullOrEmpty(save)) Runtime.SaveFolder = save;
         string download = Environment.GetEnvironmentVariable("GAME_DOWNLOAD_DIR");
