@@ -54,9 +54,9 @@ public class AMenu
     }
 
     // The purchase request is logged and answered unpaid: nothing is added and no success callback is made.
-    public void showDialogBuyGem(string sku, int price, string description)
+    public void showDialogBuyGem(string sku, float price, string description)
     {
-        Runtime.Log.WriteLine("[AMenu] showDialogBuyGem(" + sku + ", " + price + ", " + description + "): unpaid");
+        Runtime.Log.WriteLine("[AMenu] showDialogBuyGem(" + sku + ", " + price.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " + description + "): unpaid");
     }
 
     public static void showToast(string text)

@@ -46,6 +46,11 @@ public class AssetbundlesManage
 		}
 		GameObject go = Object.Instantiate(template) as GameObject;
 		go.name = name;
+		//武器是网格模型(同CharacterElement：没有渲染器的模型补上一个)
+		if (go.GetComponentInChildren<Renderer>() == null)
+		{
+			go.AddComponent<MeshRenderer>();
+		}
 		return go;
 	}
 

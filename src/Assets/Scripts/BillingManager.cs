@@ -71,6 +71,11 @@ public class BillingManager : MonoBehaviour
 		{
 			AMenu.mInstance.showVideo(EnumAd.AfterDice, 0);
 		}
+		else if (id >= GOODS_ID.Length)//limited-time offer: ids 12..14 are LTO_ID[0..2]
+		{
+			LimitedOfferOriData offer = LimitedOfferLoader.GetLimitedOfferOriDataID(id - GOODS_ID.Length);
+			AMenu.mInstance.showDialogBuyGem(LTO_ID[id - GOODS_ID.Length], offer.price, offer.name);
+		}
 		else
 		{
 			string str = COINS_ADD[id] + (COINS_Type[id] == PriceType.Gold ? "金币" : "钻石");

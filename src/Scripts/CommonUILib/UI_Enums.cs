@@ -38,6 +38,7 @@ public enum UI_Manage_Message
 	UMM_SevenDaily_Show,
 	UMM_Setting_Show,
 	UMM_Warnning_Show,
+	UMM_Credits_Show,
 }
 
 //界面(呼叫来源)

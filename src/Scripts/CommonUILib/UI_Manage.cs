@@ -39,6 +39,10 @@ public class UI_Manage : MonoBehaviour
 	public UI_ShootPractice_Creator uiShootPracticeCreator;
 	public UI_Map_Creator uiMapCreator;
 	public UI_VipWindow_Creator uiVipWindowCreator;
+	public UI_Setting_Creator uiSettingCreator;
+	public UI_Credits_Creator uiCreditsCreator;
+	public UI_SevenDaily_Creator uiSevenDailyCreator;
+	public UI_Warnning_Creator uiWarnningCreator;
 	
 	//掉落物品提示
 	public UI_PlayingUI_DropList ui_PlayingUIDropList;
@@ -189,13 +193,16 @@ public class UI_Manage : MonoBehaviour
 			uiVipWindowCreator.Show(param);
 			break;
 		case UI_Manage_Message.UMM_SevenDaily_Show:
-			//七日奖励界面以后再加
+			uiSevenDailyCreator.Show(param);
 			break;
 		case UI_Manage_Message.UMM_Setting_Show:
-			//设置界面以后再加
+			uiSettingCreator.Show(param);
+			break;
+		case UI_Manage_Message.UMM_Credits_Show:
+			uiCreditsCreator.Show(param);
 			break;
 		case UI_Manage_Message.UMM_Warnning_Show:
-			//低配手机警告界面以后再加
+			uiWarnningCreator.Show(param);
 			break;
 		}
 	}

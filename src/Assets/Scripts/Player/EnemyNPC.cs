@@ -1,6 +1,6 @@
 using UnityEngine;
 
-//持枪(或持刀)的敌对NPC：强盗、警察、新手教程里的敌人，可能骑着马
+//持枪(或持刀)的NPC：强盗、警察、新手教程里的敌人，可能骑着马；也是决斗的对手，和任务中跟着主角走的牛仔
 public class EnemyNPC : PlayerBase
 {
     //FSM
@@ -8,9 +8,15 @@ public class EnemyNPC : PlayerBase
     //State
     public EnemyNPCStates.AttackStates m_sCurAttackStates = EnemyNPCStates.AttackStates.GoToTarget;
     public EnemyNPCStates.DieStates m_sCurrentDieStates = EnemyNPCStates.DieStates.Dead;
+    public EnemyNPCStates.QuickDrawStates m_sCurQuickDrawState = EnemyNPCStates.QuickDrawStates.Idle;
 
-    //游荡的中心
+    //游荡的中心；跟随主角时是任务的目的地
     public Vector3 destination;
+    //要走到的任务人物
+    public Player missionTarget;
+    //决斗时还要左右移动几次，这次还要移动几步
+    public int qdMoveNum;
+    public int qdStepNum;
 
     //射程和近身攻击距离
     public const float ShootRange = 12f;

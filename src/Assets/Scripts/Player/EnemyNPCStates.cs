@@ -1,6 +1,7 @@
 using UnityEngine;
 
-//敌对NPC的状态：走到射程内拔枪瞄准、开枪、打完子弹换弹；拿刀的走到身边砍；骑马的在马上开枪，马死了下来步行
+//持枪NPC的状态：走到射程内拔枪瞄准、开枪、打完子弹换弹；拿刀的走到身边砍；骑马的在马上开枪，马死了下来步行；
+//决斗的对手左右移动、听到开枪信号拔枪；任务中的牛仔跟着主角走，最后走到任务人物身边
 namespace EnemyNPCStates
 {
     //死亡的子状态，Dead表示没有在死亡过程中
@@ -21,6 +22,21 @@ namespace EnemyNPCStates
         Reloading,
         KnifeAttacking,
         WaitingNextAttack,
+    }
+
+    //决斗
+    public enum QuickDrawStates
+    {
+        Idle,
+        PlayEnterAni,
+        MoveStart,
+        Moving,
+        CanFire,
+        Shoot_BeforePullOutGun,
+        Shoot_BeforeReachShoot,
+        Shoot_BeforePullInGun,
+        AfterShoot,
+        Finished,
     }
 
     public class GlobalPlayerState : State<EnemyNPC>
@@ -61,6 +77,29 @@ namespace EnemyNPCStates
                 case FSMMessageType.WalkRondom:
                     player.GetFSM().ChangeState(WalkRandom.Instance);
                     return true;
+                case FSMMessageType.Idle:
+                    player.GetFSM().ChangeState(Stand.Instance);
+                    return true;
+                case FSMMessageType.InitState:
+                    player.GetFSM().ChangeState(QuickDraw.Instance);
+                    return true;
+                case FSMMessageType.FollowPlayerToDest:
+                case FSMMessageType.Mission_FollowPlayer:
+                    if (current != FollowPlayer.Instance)
+                    {
+                        player.GetFSM().ChangeState(FollowPlayer.Instance);
+                    }
+                    return true;
+                case FSMMessageType.Mission_RunToDes:
+                    if (telegram.extraInfo is Vector3)
+                    {
+                        player.destination = (Vector3)telegram.extraInfo;
+                    }
+                    return true;
+                case FSMMessageType.Mission_RunToMissionNPC:
+                    player.missionTarget = telegram.extraInfo as Player;
+                    player.GetFSM().ChangeState(RunToMissionNPC.Instance);
+                    return true;
                 case FSMMessageType.BeHit:
                     if (EnemyAI.IsDead(player))
                     {
@@ -70,7 +109,7 @@ namespace EnemyNPCStates
                     //上半身受击，不打断当前的动作
                     player.m_dPlayer.animationCtrl.PlayAnimation(1f, 0.1f, AnimationType.beHit, true);
                     player.AudioBeHit();
-                    if (current == WalkRandom.Instance || current == Init.Instance)
+                    if (player.m_dPlayerBaseData.m_dAIdata.canAttack && (current == WalkRandom.Instance || current == Init.Instance))
                     {
                         player.GetFSM().ChangeState(Attack.Instance);
                     }
@@ -338,6 +377,346 @@ namespace EnemyNPCStates
             {
                 player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(player.m_dPlayerBaseData.m_dAIdata.attackWaitTime);
             }
+        }
+    }
+
+    //站着不动(等主角来救的人)
+    public class Stand : State<EnemyNPC>
+    {
+        static Stand instance;
+
+        private Stand() { }
+
+        public static Stand Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new Stand();
+                }
+                return instance;
+            }
+        }
+
+        public override void Enter(EnemyNPC player)
+        {
+            EnemyAI.StopMoving(player);
+            player.m_dPlayer.PlayIdle();
+        }
+    }
+
+    //跟着主角走：离主角远了就跑过去，近了就站着
+    public class FollowPlayer : State<EnemyNPC>
+    {
+        static FollowPlayer instance;
+
+        private FollowPlayer() { }
+
+        public static FollowPlayer Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new FollowPlayer();
+                }
+                return instance;
+            }
+        }
+
+        public const float FollowDistance = 2f;
+        public const float StartFollowDistance = 3.5f;
+
+        public override void Enter(EnemyNPC player)
+        {
+            EnemyAI.StopMoving(player);
+            player.m_dPlayer.PlayIdle();
+            player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(0f);
+        }
+
+        public override void Execute(EnemyNPC player)
+        {
+            if (!player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
+            {
+                return;
+            }
+            player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(0.5f);
+            float distanceSq = EnemyAI.DistanceSqToMyPlayer(player);
+            if (distanceSq > StartFollowDistance * StartFollowDistance)
+            {
+                EnemyAI.RunToMyPlayer(player, FollowDistance);
+            }
+            else if (player.m_dPlayer.IsMoving() && distanceSq <= FollowDistance * FollowDistance)
+            {
+                EnemyAI.StopMoving(player);
+                player.m_dPlayer.PlayIdle();
+                EnemyAI.FaceMyPlayer(player);
+            }
+        }
+    }
+
+    //走到任务人物身边，到了告诉任务
+    public class RunToMissionNPC : State<EnemyNPC>
+    {
+        static RunToMissionNPC instance;
+
+        private RunToMissionNPC() { }
+
+        public static RunToMissionNPC Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new RunToMissionNPC();
+                }
+                return instance;
+            }
+        }
+
+        public const float StopDistance = 1.5f;
+
+        public override void Enter(EnemyNPC player)
+        {
+            if (player.missionTarget == null)
+            {
+                return;
+            }
+            Vector3 target = player.missionTarget.GetPosition();
+            Vector3 dir = player.m_dPlayer.GetPosition() - target;
+            dir.y = 0f;
+            if (dir.sqrMagnitude > 0.0001f)
+            {
+                target += dir.normalized * StopDistance;
+            }
+            MathfVec.SampleNavMesh(ref target, GameCtrl.NavMeshAllMask);
+            player.m_dPlayer.SetCurrentMoveStates(CommonMoveStates.MoveType.NavAgentMove,
+                player.m_dPlayer.m_dPlayerData.m_dMoveParam.m_dMaxSpeed.MaxWalkSpeed);
+            player.m_dPlayer.SetNavMesDestination(target);
+        }
+
+        public override void Execute(EnemyNPC player)
+        {
+            if (player.missionTarget == null || player.m_dPlayer.IsArriveXZ())
+            {
+                EnemyAI.StopMoving(player);
+                if (player.missionTarget != null)
+                {
+                    Vector3 dir = player.missionTarget.GetPosition() - player.m_dPlayer.GetPosition();
+                    dir.y = 0f;
+                    if (dir.sqrMagnitude > 0.0001f)
+                    {
+                        player.m_dPlayer.RotateToDir(dir);
+                    }
+                }
+                player.m_dPlayer.PlayTalkAni();
+                MessageDispatcher.Instance.DispatchMsg(player.ID(), GameCtrl.GetInstance().m_MissionEntity.ID(),
+                    FSMMessageType.Mission_ReachMissionNPC);
+                player.GetFSM().ChangeState(Init.Instance);
+            }
+        }
+    }
+
+    //决斗的对手：走到决斗位置，开始后左右移动几次，开枪信号后由游戏决定谁先开枪
+    public class QuickDraw : State<EnemyNPC>
+    {
+        static QuickDraw instance;
+
+        private QuickDraw() { }
+
+        public static QuickDraw Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new QuickDraw();
+                }
+                return instance;
+            }
+        }
+
+        public override void Enter(EnemyNPC player)
+        {
+            player.m_sCurQuickDrawState = QuickDrawStates.Idle;
+            player.m_dPlayerBaseData.isMoving = false;
+            EnemyAI.StopMoving(player);
+            player.m_dPlayer.PlayQdIdle();
+            player.m_dPlayer.QdPutGunOnFoot();
+        }
+
+        public override void Execute(EnemyNPC player)
+        {
+            QuickDrawPosCtrl posCtrl = QuickDrawPosCtrl.GetInstance();
+            switch (player.m_sCurQuickDrawState)
+            {
+                case QuickDrawStates.Idle:
+                    break;
+                case QuickDrawStates.PlayEnterAni:
+                    if (player.m_dPlayer.IsArriveXZ())
+                    {
+                        EnemyAI.StopMoving(player);
+                        player.m_dPlayer.PlayQdIdle();
+                        player.m_sCurQuickDrawState = QuickDrawStates.Idle;
+                    }
+                    break;
+                case QuickDrawStates.MoveStart:
+                    if (player.qdMoveNum > 0 && player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
+                    {
+                        DrawGameOriData data = QuickDrawCtrl.GetDrawGameOriData();
+                        player.m_dPlayerBaseData.isMoveLeft = Random.Range(0, 2) == 0;
+                        player.qdStepNum = Random.Range(data.move_min_step, data.move_max_step + 1);
+                        player.qdMoveNum--;
+                        if (!MoveOneStep(player, posCtrl))
+                        {
+                            player.m_dPlayerBaseData.isMoveLeft = !player.m_dPlayerBaseData.isMoveLeft;
+                            if (!MoveOneStep(player, posCtrl))
+                            {
+                                player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(Random.Range(0.3f, 1f));
+                            }
+                        }
+                    }
+                    break;
+                case QuickDrawStates.Moving:
+                    player.m_dPlayer.SetRotation(posCtrl.DrawCenterPos.position - player.m_dPlayer.GetPosition());
+                    bool finished = player.m_dPlayerBaseData.isMoveLeft ?
+                        player.m_dPlayer.IsQdMoveLeftFinished() : player.m_dPlayer.IsQdMoveRightFinished();
+                    if (finished || player.m_dPlayer.IsArriveXZ())
+                    {
+                        player.qdStepNum--;
+                        if (player.qdStepNum > 0 && MoveOneStep(player, posCtrl))
+                        {
+                            break;
+                        }
+                        StopQdMove(player);
+                        player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(Random.Range(0.3f, 1f));
+                        player.m_sCurQuickDrawState = QuickDrawStates.MoveStart;
+                    }
+                    break;
+                case QuickDrawStates.CanFire:
+                    break;
+                case QuickDrawStates.Shoot_BeforePullOutGun:
+                    if (player.m_dPlayer.IsQdPullOutGunReach())
+                    {
+                        player.m_dPlayer.QdPutGunOnHand();
+                        player.m_sCurQuickDrawState = QuickDrawStates.Shoot_BeforeReachShoot;
+                    }
+                    break;
+                case QuickDrawStates.Shoot_BeforeReachShoot:
+                    if (player.m_dPlayer.IsQdShootReach())
+                    {
+                        AudioController.GetInstance().PlaySound(AudioName.npc_shoot_pistol, 1.0f);
+                        player.m_sCurQuickDrawState = QuickDrawStates.Shoot_BeforePullInGun;
+                    }
+                    break;
+                case QuickDrawStates.Shoot_BeforePullInGun:
+                    if (player.m_dPlayer.IsQdPullInReach())
+                    {
+                        player.m_dPlayer.QdPutGunOnFoot();
+                        player.m_sCurQuickDrawState = QuickDrawStates.AfterShoot;
+                    }
+                    break;
+                case QuickDrawStates.AfterShoot:
+                    if (player.m_dPlayer.IsQdShootFinish())
+                    {
+                        player.m_dPlayer.PlayQdWin();
+                        player.m_sCurQuickDrawState = QuickDrawStates.Finished;
+                    }
+                    break;
+                case QuickDrawStates.Finished:
+                    break;
+            }
+        }
+
+        public override void Exit(EnemyNPC player)
+        {
+            player.m_dPlayerBaseData.isMoving = false;
+        }
+
+        public override bool OnMessage(EnemyNPC player, Telegram telegram)
+        {
+            QuickDrawPosCtrl posCtrl = QuickDrawPosCtrl.GetInstance();
+            switch (telegram.msg)
+            {
+                case FSMMessageType.GameQuickDrawBegin:
+                    return true;
+                case FSMMessageType.GameQuickDrawPlayEnterAni:
+                    player.m_dPlayer.animationCtrl.StopAnimationLayer1();
+                    player.m_dPlayer.SetCurrentMoveStates(CommonMoveStates.MoveType.NavAgentMove,
+                        player.m_dPlayer.m_dPlayerData.m_dMoveParam.m_dMaxSpeed.MaxWalkSpeed);
+                    player.m_dPlayer.SetNavMesDestination(posCtrl.EnemyDrawPos.position);
+                    player.m_sCurQuickDrawState = QuickDrawStates.PlayEnterAni;
+                    return true;
+                case FSMMessageType.GameQuickDrawFinishEnterAni:
+                    EnemyAI.StopMoving(player);
+                    player.m_dPlayer.SetNavMesEnable(false);
+                    player.m_dPlayer.SetPosition(posCtrl.EnemyDrawPos.position);
+                    player.m_dPlayer.SetRotation(posCtrl.EnemyDrawPos.rotation.eulerAngles.y);
+                    player.m_dPlayer.SetNavMesEnable(true);
+                    player.m_dPlayer.PlayQdIdle();
+                    player.m_dPlayer.QdPutGunOnFoot();
+                    player.m_sCurQuickDrawState = QuickDrawStates.Idle;
+                    return true;
+                case FSMMessageType.GameQuickDrawMove:
+                    {
+                        DrawGameOriData data = QuickDrawCtrl.GetDrawGameOriData();
+                        player.qdMoveNum = Random.Range(data.move_min_num, data.move_max_num + 1);
+                        player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(Random.Range(0.2f, 0.8f));
+                        player.m_sCurQuickDrawState = QuickDrawStates.MoveStart;
+                    }
+                    return true;
+                case FSMMessageType.GameQuickDrawCanFire:
+                    StopQdMove(player);
+                    player.m_sCurQuickDrawState = QuickDrawStates.CanFire;
+                    return true;
+                case FSMMessageType.GameQuickDrawAIFire:
+                    StopQdMove(player);
+                    player.m_dPlayer.PlayQdShootAni();
+                    player.m_sCurQuickDrawState = QuickDrawStates.Shoot_BeforePullOutGun;
+                    return true;
+                case FSMMessageType.GameQuickDrawMyFire:
+                    StopQdMove(player);
+                    player.m_dPlayer.PlayQdFailed();
+                    player.AudioDie();
+                    player.m_sCurQuickDrawState = QuickDrawStates.Finished;
+                    return true;
+            }
+            return false;
+        }
+
+        //沿决斗的圆周左右走一步，走不了返回false
+        private bool MoveOneStep(EnemyNPC player, QuickDrawPosCtrl posCtrl)
+        {
+            bool left = player.m_dPlayerBaseData.isMoveLeft;
+            float angle = left ? ParamData.QuickDrawMoveAngleL : -ParamData.QuickDrawMoveAngleR;
+            Vector3 target = posCtrl.GetCircleMovePos(player.m_dPlayer.GetPosition(), angle);
+            if (!posCtrl.CanMove(target, left ? QuickDrawPosCtrl.MoveType.AIMoveLeft : QuickDrawPosCtrl.MoveType.AIMoveRight))
+            {
+                return false;
+            }
+            player.m_dPlayer.SetCurrentMoveStates(CommonMoveStates.MoveType.ArriveNoAnimation,
+                new ArriveParam(target, Deceleration.normal, SpeedType.UserDefined,
+                left ? ParamData.QuickDrawMoveSpeedL : ParamData.QuickDrawMoveSpeedR));
+            if (left)
+            {
+                player.m_dPlayer.PlayQdMoveLeftAni(1.5f);
+            }
+            else
+            {
+                player.m_dPlayer.PlayQdMoveRightAni(1.5f);
+            }
+            player.m_dPlayerBaseData.isMoving = true;
+            player.m_sCurQuickDrawState = QuickDrawStates.Moving;
+            return true;
+        }
+
+        //停下，回到决斗的站姿
+        private void StopQdMove(EnemyNPC player)
+        {
+            player.m_dPlayerBaseData.isMoving = false;
+            player.m_dPlayer.SetCurrentMoveStates(CommonMoveStates.MoveType.Idle, null);
+            player.m_dPlayer.animationCtrl.PlayAnimation(1f, 0.1f, AnimationType.duelIdle01, true);
         }
     }
 

@@ -77,6 +77,7 @@ public static class GameDataSave
 
     // days (day numbers from MathfVec) and daily counters
     public static int DailuBonusRewardDay = -1;
+    public static int DailyBonusDays;
     public static int VipRewardDay = -1;
     public static int LastShowVipDayTime = -1;
     public static int LastFreeRewardDay = -1;
@@ -169,6 +170,7 @@ public static class GameDataSave
         ClickedMoregames = GetBool("ClickedMoregames", ClickedMoregames);
 
         DailuBonusRewardDay = PlayerPrefs.GetInt("DailuBonusRewardDay", DailuBonusRewardDay);
+        DailyBonusDays = PlayerPrefs.GetInt("DailyBonusDays", DailyBonusDays);
         VipRewardDay = PlayerPrefs.GetInt("VipRewardDay", VipRewardDay);
         LastShowVipDayTime = PlayerPrefs.GetInt("LastShowVipDayTime", LastShowVipDayTime);
         LastFreeRewardDay = PlayerPrefs.GetInt("LastFreeRewardDay", LastFreeRewardDay);
@@ -247,6 +249,7 @@ public static class GameDataSave
         SetBool("ClickedMoregames", ClickedMoregames);
 
         PlayerPrefs.SetInt("DailuBonusRewardDay", DailuBonusRewardDay);
+        PlayerPrefs.SetInt("DailyBonusDays", DailyBonusDays);
         PlayerPrefs.SetInt("VipRewardDay", VipRewardDay);
         PlayerPrefs.SetInt("LastShowVipDayTime", LastShowVipDayTime);
         PlayerPrefs.SetInt("LastFreeRewardDay", LastFreeRewardDay);
