@@ -20,6 +20,8 @@ public static class Program
         Runtime.LoadScene("Start");
         string line;
         while ((line = Console.ReadLine()) != null && Execute(line)) { }
+        // As on the phone: the game goes to the background (paused) before it is closed.
+        Runtime.Pause(true);
         Runtime.Quit();
     }
 

@@ -147,6 +147,7 @@ public class UI_Downloading : MonoInstance<UI_Downloading>, UIBase
 		else if(button == buttonCancel.gameObject)
 		{
 			AudioController.GetInstance().PlaySound(AudioName.ui_button_normal);
+			GameSceneDownload.GetInstance().CancelDownloading();
 			SetCurState(UI_Downloading.DownloadingState.ReadyToDown);
 		}
 		else if(button == buttonEnter.gameObject)
