@@ -9,6 +9,15 @@ public sealed class GameProcess : IDisposable
     public readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
     public string DownloadFolder;
 
+    // A save from an earlier play: whole-number values of the game's PlayerPrefs (key, value, key, value...).
+    public void Save(params object[] keysAndValues)
+    {
+        Directory.CreateDirectory(SaveFolder);
+        string text = "";
+        for (int i = 0; i < keysAndValues.Length; i += 2) text += "i\t" + keysAndValues[i] + "\t" + keysAndValues[i + 1] + "\n";
+        File.WriteAllText(Path.Combine(SaveFolder, "playerprefs.txt"), text);
+    }
+
     public string Run(params string[] commands)
     {
         string host = Path.Combine(AppContext.BaseDirectory, "host.dll");
