@@ -1,13 +1,11 @@
 using UnityEngine;
 
 //野外的动物：猎豹、熊、狼会扑咬主角，鹿、狐狸等被打到就跑开
-public class Animal : PlayerBase
+public class Animal : FSMPlayerBase<Animal>
 {
-    //FSM
-    private StateMachine<Animal> m_pStateMachine = null;
     //State
-    public AnimalStates.AttackStates m_sCurAttackStates = AnimalStates.AttackStates.GoToTarget;
-    public AnimalStates.DieStates m_sCurrentDieStates = AnimalStates.DieStates.Dead;
+    public EnemyAttackSteps m_sCurAttackStates = EnemyAttackSteps.GoToTarget;
+    public EnemyDieSteps m_sCurrentDieStates = EnemyDieSteps.Dead;
 
     //游荡的中心
     public Vector3 destination;
@@ -18,38 +16,7 @@ public class Animal : PlayerBase
     public Animal(PlayerBaseType type, Player player, State<Animal> initState) :
     base(type, player)
     {
-        //FSM
-        m_pStateMachine = new StateMachine<Animal>(this);
-        m_pStateMachine.SetCurrentState(initState);
-        m_pStateMachine.SetPreviousState(initState);
-        m_pStateMachine.SetGlobalState(AnimalStates.GlobalPlayerState.Instance);
-        m_pStateMachine.GetCurrentState().Enter(this);
-    }
-
-    //更新
-    public override void MyUpdate()
-    {
-        if (m_pStateMachine != null)
-        {
-            m_pStateMachine.Update();
-        }
-    }
-
-    //处理消息
-    public override bool HandleMessage(Telegram msg)
-    {
-        return m_pStateMachine.HandleMessage(msg);
-    }
-
-    //获取FSM状态机
-    public StateMachine<Animal> GetFSM()
-    {
-        return m_pStateMachine;
-    }
-
-    public override void RecoverPreviousState()
-    {
-        m_pStateMachine.RevertToPreviousState();
+        InitFSM(initState, AnimalStates.GlobalPlayerState.Instance);
     }
 
     //扑咬的距离

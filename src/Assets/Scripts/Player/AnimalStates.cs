@@ -3,24 +3,6 @@ using UnityEngine;
 //动物的状态：闲逛；会攻击的动物发现主角就扑上去咬，不会攻击的被打到就跑开
 namespace AnimalStates
 {
-    //死亡的子状态，Dead表示没有在死亡过程中
-    public enum DieStates
-    {
-        Dead,
-        Init,
-        PlayingDieAnimation,
-        WaitingToDestroy,
-        HasDisappeared,
-    }
-
-    //攻击
-    public enum AttackStates
-    {
-        GoToTarget,
-        Attacking,
-        WaitingNextAttack,
-    }
-
     public class GlobalPlayerState : State<Animal>
     {
         static GlobalPlayerState instance;
@@ -104,7 +86,7 @@ namespace AnimalStates
     }
 
     //在出生点附近闲逛，会攻击的动物发现主角就扑上去
-    public class WalkRandom : State<Animal>
+    public class WalkRandom : EnemyWalkRandomState<Animal>
     {
         static WalkRandom instance;
 
@@ -122,26 +104,14 @@ namespace AnimalStates
             }
         }
 
-        public override void Enter(Animal player)
-        {
-            player.destination = player.m_dPlayer.GetPosition();
-            EnemyAI.BeginWander(player, Random.Range(1f, 4f));
-        }
-
-        public override void Execute(Animal player)
-        {
-            if (player.m_dPlayerBaseData.m_dAIdata.canAttack && EnemyAI.IsMyPlayerAlive()
-                && EnemyAI.DistanceSqToMyPlayer(player) < EnemyAI.AlertDistance * EnemyAI.AlertDistance)
-            {
-                player.GetFSM().ChangeState(Attack.Instance);
-                return;
-            }
-            EnemyAI.UpdateWander(player, player.destination, 3f, 6f);
-        }
+        protected override StateMachine<Animal> GetFSM(Animal player) { return player.GetFSM(); }
+        protected override Vector3 GetCenter(Animal player) { return player.destination; }
+        protected override void SetCenter(Animal player, Vector3 center) { player.destination = center; }
+        protected override State<Animal> GetAttackState() { return Attack.Instance; }
     }
 
     //扑咬主角
-    public class Attack : State<Animal>
+    public class Attack : EnemyMeleeAttackState<Animal>
     {
         static Attack instance;
 
@@ -159,79 +129,22 @@ namespace AnimalStates
             }
         }
 
-        public override void Enter(Animal player)
-        {
-            player.m_sCurAttackStates = AttackStates.GoToTarget;
-            player.m_dPlayerBaseData.m_tTimeRegulator2.ResetPeriodTime(0f);
-        }
-
-        public override void Execute(Animal player)
-        {
-            if (!EnemyAI.IsMyPlayerAlive())
-            {
-                if (player.m_dPlayer.IsMoving())
-                {
-                    EnemyAI.StopMoving(player);
-                    player.m_dPlayer.PlayIdle();
-                }
-                player.m_sCurAttackStates = AttackStates.GoToTarget;
-                return;
-            }
-
-            float attackTime = player.m_dPlayer.animationCtrl.GetAnimationTime(AnimationType.attack);
-            float hitPoint = player.GetAttackHitPoint();
-            switch (player.m_sCurAttackStates)
-            {
-                case AttackStates.GoToTarget:
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator2.IsTimeEnd())
-                    {
-                        player.m_dPlayerBaseData.m_tTimeRegulator2.ResetPeriodTime(0.5f);
-                        if (player.IsInAttackRange(0f))
-                        {
-                            EnemyAI.StopMoving(player);
-                            EnemyAI.FaceMyPlayer(player);
-                            player.m_dPlayer.animationCtrl.PlayAnimation(1f, 0.1f, AnimationType.attack, true);
-                            player.AudioAttack();
-                            player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(attackTime * hitPoint);
-                            player.m_sCurAttackStates = AttackStates.Attacking;
-                        }
-                        else
-                        {
-                            EnemyAI.RunToMyPlayer(player, player.GetAttackRange() * 0.5f);
-                        }
-                    }
-                    break;
-                case AttackStates.Attacking:
-                    EnemyAI.FaceMyPlayer(player);
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-                    {
-                        if (player.IsInAttackRange(0.5f))
-                        {
-                            EnemyAI.HitMyPlayer(player, player.m_dPlayerBaseData.m_dAIdata.attack);
-                        }
-                        player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(attackTime * (1f - hitPoint)
-                            + player.m_dPlayerBaseData.m_dAIdata.attackWaitTime);
-                        player.m_sCurAttackStates = AttackStates.WaitingNextAttack;
-                    }
-                    break;
-                case AttackStates.WaitingNextAttack:
-                    EnemyAI.FaceMyPlayer(player);
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-                    {
-                        player.m_dPlayerBaseData.m_tTimeRegulator2.ResetPeriodTime(0f);
-                        player.m_sCurAttackStates = AttackStates.GoToTarget;
-                    }
-                    break;
-            }
-        }
+        protected override EnemyAttackSteps GetStep(Animal player) { return player.m_sCurAttackStates; }
+        protected override void SetStep(Animal player, EnemyAttackSteps step) { player.m_sCurAttackStates = step; }
+        protected override AnimationType GetAttackAnimation(Animal player) { return AnimationType.attack; }
+        protected override float GetAttackHitPoint(Animal player) { return player.GetAttackHitPoint(); }
+        protected override float UpdateBestRange(Animal player) { return 0.5f; }
+        protected override float GetStopDistance(Animal player) { return player.GetAttackRange() * 0.5f; }
+        protected override bool IsInAttackRange(Animal player, float offset) { return player.IsInAttackRange(offset); }
+        protected override void PlayAttackSound(Animal player) { player.AudioAttack(); }
     }
 
     //受惊跑开，跑到了再闲逛
-    public class Flee : State<Animal>
+    public class Flee : EnemyFleeState<Animal>
     {
         static Flee instance;
 
-        private Flee() { }
+        private Flee() : base(FleeDistance) { }
 
         public static Flee Instance
         {
@@ -247,23 +160,13 @@ namespace AnimalStates
 
         public const float FleeDistance = 15f;
 
-        public override void Enter(Animal player)
-        {
-            EnemyAI.RunAway(player, player.dangerPos, FleeDistance);
-            player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(8f);
-        }
-
-        public override void Execute(Animal player)
-        {
-            if (player.m_dPlayer.IsArriveXZ() || player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-            {
-                player.GetFSM().ChangeState(WalkRandom.Instance);
-            }
-        }
+        protected override StateMachine<Animal> GetFSM(Animal player) { return player.GetFSM(); }
+        protected override State<Animal> GetWalkRandomState() { return WalkRandom.Instance; }
+        protected override Vector3 GetDangerPos(Animal player) { return player.dangerPos; }
     }
 
     //死亡：播死亡动作，掉落物品(皮毛)，回收
-    public class Die : State<Animal>
+    public class Die : EnemyDieState<Animal>
     {
         static Die instance;
 
@@ -281,38 +184,14 @@ namespace AnimalStates
             }
         }
 
-        public override void Enter(Animal player)
-        {
-            player.m_sCurrentDieStates = DieStates.Init;
-        }
+        protected override EnemyDieSteps GetStep(Animal player) { return player.m_sCurrentDieStates; }
+        protected override void SetStep(Animal player, EnemyDieSteps step) { player.m_sCurrentDieStates = step; }
 
-        public override void Execute(Animal player)
+        protected override float StartDying(Animal player)
         {
-            switch (player.m_sCurrentDieStates)
-            {
-                case DieStates.Init:
-                    float dieTime = EnemyAI.BeginDie(player);
-                    player.AudioDie();
-                    player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(0.95f * dieTime);
-                    player.m_sCurrentDieStates = DieStates.PlayingDieAnimation;
-                    break;
-                case DieStates.PlayingDieAnimation:
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-                    {
-                        player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(0.3f);
-                        player.m_sCurrentDieStates = DieStates.WaitingToDestroy;
-                    }
-                    break;
-                case DieStates.WaitingToDestroy:
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-                    {
-                        player.m_sCurrentDieStates = DieStates.HasDisappeared;
-                        EnemyAI.FinishDie(player);
-                    }
-                    break;
-                case DieStates.HasDisappeared:
-                    break;
-            }
+            float dieTime = EnemyAI.BeginDie(player);
+            player.AudioDie();
+            return dieTime;
         }
     }
 }

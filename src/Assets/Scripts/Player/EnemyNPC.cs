@@ -1,13 +1,11 @@
 using UnityEngine;
 
 //持枪(或持刀)的NPC：强盗、警察、新手教程里的敌人，可能骑着马；也是决斗的对手，和任务中跟着主角走的牛仔
-public class EnemyNPC : PlayerBase
+public class EnemyNPC : NpcPlayerBase<EnemyNPC>
 {
-    //FSM
-    private StateMachine<EnemyNPC> m_pStateMachine = null;
     //State
     public EnemyNPCStates.AttackStates m_sCurAttackStates = EnemyNPCStates.AttackStates.GoToTarget;
-    public EnemyNPCStates.DieStates m_sCurrentDieStates = EnemyNPCStates.DieStates.Dead;
+    public EnemyDieSteps m_sCurrentDieStates = EnemyDieSteps.Dead;
     public EnemyNPCStates.QuickDrawStates m_sCurQuickDrawState = EnemyNPCStates.QuickDrawStates.Idle;
 
     //游荡的中心；跟随主角时是任务的目的地
@@ -26,38 +24,7 @@ public class EnemyNPC : PlayerBase
     public EnemyNPC(PlayerBaseType type, Player player, State<EnemyNPC> initState) :
     base(type, player)
     {
-        //FSM
-        m_pStateMachine = new StateMachine<EnemyNPC>(this);
-        m_pStateMachine.SetCurrentState(initState);
-        m_pStateMachine.SetPreviousState(initState);
-        m_pStateMachine.SetGlobalState(EnemyNPCStates.GlobalPlayerState.Instance);
-        m_pStateMachine.GetCurrentState().Enter(this);
-    }
-
-    //更新
-    public override void MyUpdate()
-    {
-        if (m_pStateMachine != null)
-        {
-            m_pStateMachine.Update();
-        }
-    }
-
-    //处理消息
-    public override bool HandleMessage(Telegram msg)
-    {
-        return m_pStateMachine.HandleMessage(msg);
-    }
-
-    //获取FSM状态机
-    public StateMachine<EnemyNPC> GetFSM()
-    {
-        return m_pStateMachine;
-    }
-
-    public override void RecoverPreviousState()
-    {
-        m_pStateMachine.RevertToPreviousState();
+        InitFSM(initState, EnemyNPCStates.GlobalPlayerState.Instance);
     }
 
     //手上有枪就开枪，没有就用刀
@@ -91,31 +58,5 @@ public class EnemyNPC : PlayerBase
         SetMyHorseOrRider(null);
         me.animationCtrl.StopAnimationLayer1();
         me.PlayIdle();
-    }
-
-    //被击中的声音
-    public void AudioBeHit()
-    {
-        if (m_dPlayerBaseData.m_dProperty.modelType == ModelBonesType.Lady)
-        {
-            AudioController.GetInstance().PlaySound(AudioName.npc_woman_hit, 1.0f);
-        }
-        else
-        {
-            AudioController.GetInstance().PlaySound(AudioName.npc_man_hit, 1.0f);
-        }
-    }
-
-    //死亡的声音
-    public void AudioDie()
-    {
-        if (m_dPlayerBaseData.m_dProperty.modelType == ModelBonesType.Lady)
-        {
-            AudioController.GetInstance().PlaySound(AudioName.npc_woman_die, 1.0f);
-        }
-        else
-        {
-            AudioController.GetInstance().PlaySound(AudioName.npc_man_die, 1.0f);
-        }
     }
 }

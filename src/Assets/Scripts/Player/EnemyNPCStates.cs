@@ -4,16 +4,6 @@ using UnityEngine;
 //决斗的对手左右移动、听到开枪信号拔枪；任务中的牛仔跟着主角走，最后走到任务人物身边
 namespace EnemyNPCStates
 {
-    //死亡的子状态，Dead表示没有在死亡过程中
-    public enum DieStates
-    {
-        Dead,
-        Init,
-        PlayingDieAnimation,
-        WaitingToDestroy,
-        HasDisappeared,
-    }
-
     //攻击
     public enum AttackStates
     {
@@ -183,7 +173,7 @@ namespace EnemyNPCStates
     }
 
     //在出生点附近游荡，主角走近就进攻
-    public class WalkRandom : State<EnemyNPC>
+    public class WalkRandom : EnemyWalkRandomState<EnemyNPC>
     {
         static WalkRandom instance;
 
@@ -201,29 +191,11 @@ namespace EnemyNPCStates
             }
         }
 
-        public override void Enter(EnemyNPC player)
-        {
-            player.destination = player.m_dPlayer.GetPosition();
-            if (!player.IsRiding())
-            {
-                EnemyAI.BeginWander(player, Random.Range(1f, 4f));
-            }
-        }
-
-        public override void Execute(EnemyNPC player)
-        {
-            if (player.m_dPlayerBaseData.m_dAIdata.canAttack && EnemyAI.IsMyPlayerAlive()
-                && EnemyAI.DistanceSqToMyPlayer(player) < EnemyAI.AlertDistance * EnemyAI.AlertDistance)
-            {
-                player.GetFSM().ChangeState(Attack.Instance);
-                return;
-            }
-            if (player.IsRiding())
-            {
-                return;
-            }
-            EnemyAI.UpdateWander(player, player.destination, 3f, 6f);
-        }
+        protected override StateMachine<EnemyNPC> GetFSM(EnemyNPC player) { return player.GetFSM(); }
+        protected override Vector3 GetCenter(EnemyNPC player) { return player.destination; }
+        protected override void SetCenter(EnemyNPC player, Vector3 center) { player.destination = center; }
+        protected override State<EnemyNPC> GetAttackState() { return Attack.Instance; }
+        protected override bool CanWander(EnemyNPC player) { return !player.IsRiding(); }
     }
 
     //进攻
@@ -721,7 +693,7 @@ namespace EnemyNPCStates
     }
 
     //死亡：播死亡动作，掉落物品，回收
-    public class Die : State<EnemyNPC>
+    public class Die : EnemyDieState<EnemyNPC>
     {
         static Die instance;
 
@@ -739,39 +711,15 @@ namespace EnemyNPCStates
             }
         }
 
-        public override void Enter(EnemyNPC player)
-        {
-            player.m_sCurrentDieStates = DieStates.Init;
-        }
+        protected override EnemyDieSteps GetStep(EnemyNPC player) { return player.m_sCurrentDieStates; }
+        protected override void SetStep(EnemyNPC player, EnemyDieSteps step) { player.m_sCurrentDieStates = step; }
 
-        public override void Execute(EnemyNPC player)
+        protected override float StartDying(EnemyNPC player)
         {
-            switch (player.m_sCurrentDieStates)
-            {
-                case DieStates.Init:
-                    player.m_dPlayer.animationCtrl.StopAnimationLayer1();
-                    float dieTime = EnemyAI.BeginDie(player);
-                    player.AudioDie();
-                    player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(0.95f * dieTime);
-                    player.m_sCurrentDieStates = DieStates.PlayingDieAnimation;
-                    break;
-                case DieStates.PlayingDieAnimation:
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-                    {
-                        player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(0.3f);
-                        player.m_sCurrentDieStates = DieStates.WaitingToDestroy;
-                    }
-                    break;
-                case DieStates.WaitingToDestroy:
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-                    {
-                        player.m_sCurrentDieStates = DieStates.HasDisappeared;
-                        EnemyAI.FinishDie(player);
-                    }
-                    break;
-                case DieStates.HasDisappeared:
-                    break;
-            }
+            player.m_dPlayer.animationCtrl.StopAnimationLayer1();
+            float dieTime = EnemyAI.BeginDie(player);
+            player.AudioDie();
+            return dieTime;
         }
     }
 }

@@ -3,16 +3,6 @@ using UnityEngine;
 //普通居民的状态：闲逛、受惊跑开、死亡
 namespace NonPermanentNpcStates
 {
-    //死亡的子状态，Dead表示没有在死亡过程中
-    public enum DieStates
-    {
-        Dead,
-        Init,
-        PlayingDieAnimation,
-        WaitingToDestroy,
-        HasDisappeared,
-    }
-
     public class GlobalPlayerState : State<NonPermanentNpc>
     {
         static GlobalPlayerState instance;
@@ -88,11 +78,11 @@ namespace NonPermanentNpcStates
     }
 
     //在出生点附近闲逛
-    public class WalkRandom : State<NonPermanentNpc>
+    public class WalkRandom : EnemyWalkRandomState<NonPermanentNpc>
     {
         static WalkRandom instance;
 
-        private WalkRandom() { }
+        private WalkRandom() : base(2f, 6f, 4f, 10f) { }
 
         public static WalkRandom Instance
         {
@@ -106,24 +96,17 @@ namespace NonPermanentNpcStates
             }
         }
 
-        public override void Enter(NonPermanentNpc player)
-        {
-            player.destination = player.m_dPlayer.GetPosition();
-            EnemyAI.BeginWander(player, Random.Range(2f, 6f));
-        }
-
-        public override void Execute(NonPermanentNpc player)
-        {
-            EnemyAI.UpdateWander(player, player.destination, 4f, 10f);
-        }
+        protected override StateMachine<NonPermanentNpc> GetFSM(NonPermanentNpc player) { return player.GetFSM(); }
+        protected override Vector3 GetCenter(NonPermanentNpc player) { return player.destination; }
+        protected override void SetCenter(NonPermanentNpc player, Vector3 center) { player.destination = center; }
     }
 
     //受惊：喊一声，从危险的地方跑开，跑到了再闲逛
-    public class Flee : State<NonPermanentNpc>
+    public class Flee : EnemyFleeState<NonPermanentNpc>
     {
         static Flee instance;
 
-        private Flee() { }
+        private Flee() : base(FleeDistance) { }
 
         public static Flee Instance
         {
@@ -139,25 +122,19 @@ namespace NonPermanentNpcStates
 
         public const float FleeDistance = 10f;
 
-        public override void Enter(NonPermanentNpc player)
+        protected override StateMachine<NonPermanentNpc> GetFSM(NonPermanentNpc player) { return player.GetFSM(); }
+        protected override State<NonPermanentNpc> GetWalkRandomState() { return WalkRandom.Instance; }
+        protected override Vector3 GetDangerPos(NonPermanentNpc player) { return player.dangerPos; }
+
+        protected override void PlayFleeSound(NonPermanentNpc player)
         {
             AudioController.GetInstance().PlaySound(player.m_dPlayerBaseData.m_dProperty.modelType == ModelBonesType.Lady ?
                 AudioName.npc_woman_talk : AudioName.npc_man_talk, 1.0f);
-            EnemyAI.RunAway(player, player.dangerPos, FleeDistance);
-            player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(8f);
-        }
-
-        public override void Execute(NonPermanentNpc player)
-        {
-            if (player.m_dPlayer.IsArriveXZ() || player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-            {
-                player.GetFSM().ChangeState(WalkRandom.Instance);
-            }
         }
     }
 
     //死亡：播死亡动作，掉落物品，回收
-    public class Die : State<NonPermanentNpc>
+    public class Die : EnemyDieState<NonPermanentNpc>
     {
         static Die instance;
 
@@ -175,39 +152,15 @@ namespace NonPermanentNpcStates
             }
         }
 
-        public override void Enter(NonPermanentNpc player)
-        {
-            player.m_sCurrentDieStates = DieStates.Init;
-        }
+        protected override EnemyDieSteps GetStep(NonPermanentNpc player) { return player.m_sCurrentDieStates; }
+        protected override void SetStep(NonPermanentNpc player, EnemyDieSteps step) { player.m_sCurrentDieStates = step; }
 
-        public override void Execute(NonPermanentNpc player)
+        protected override float StartDying(NonPermanentNpc player)
         {
-            switch (player.m_sCurrentDieStates)
-            {
-                case DieStates.Init:
-                    player.m_dPlayer.animationCtrl.StopAnimationLayer1();
-                    float dieTime = EnemyAI.BeginDie(player);
-                    player.AudioDie();
-                    player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(0.95f * dieTime);
-                    player.m_sCurrentDieStates = DieStates.PlayingDieAnimation;
-                    break;
-                case DieStates.PlayingDieAnimation:
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-                    {
-                        player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(0.3f);
-                        player.m_sCurrentDieStates = DieStates.WaitingToDestroy;
-                    }
-                    break;
-                case DieStates.WaitingToDestroy:
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-                    {
-                        player.m_sCurrentDieStates = DieStates.HasDisappeared;
-                        EnemyAI.FinishDie(player);
-                    }
-                    break;
-                case DieStates.HasDisappeared:
-                    break;
-            }
+            player.m_dPlayer.animationCtrl.StopAnimationLayer1();
+            float dieTime = EnemyAI.BeginDie(player);
+            player.AudioDie();
+            return dieTime;
         }
     }
 }

@@ -35,7 +35,7 @@ namespace OgreStates
         WaitingNextAttack,
     }
 
-    public class GlobalPlayerState : State<Ogre>
+    public class GlobalPlayerState : MonsterGlobalState<Ogre>
     {
         static GlobalPlayerState instance;
 
@@ -53,44 +53,12 @@ namespace OgreStates
             }
         }
 
-        public override bool OnMessage(Ogre player, Telegram telegram)
-        {
-            bool isDying = player.GetFSM().GetCurrentState() == Die.Instance;
-            switch (telegram.msg)
-            {
-                case FSMMessageType.ModelGenerate:
-                    if (!isDying)
-                    {
-                        player.GetFSM().ChangeState(EnemyGenerate.Instance);
-                    }
-                    return true;
-                case FSMMessageType.WalkRondom:
-                    if (!isDying)
-                    {
-                        player.GetFSM().ChangeState(WalkRandom.Instance);
-                    }
-                    return true;
-                case FSMMessageType.EnemyAttack:
-                    if (!isDying)
-                    {
-                        player.GetFSM().ChangeState(Attack.Instance);
-                    }
-                    return true;
-                case FSMMessageType.BeHit:
-                    if (!isDying)
-                    {
-                        player.GetFSM().ChangeState(EnemyAI.IsDead(player) ? (State<Ogre>)Die.Instance : BeHit.Instance);
-                    }
-                    return true;
-                case FSMMessageType.Die:
-                    if (!isDying)
-                    {
-                        player.GetFSM().ChangeState(Die.Instance);
-                    }
-                    return true;
-            }
-            return false;
-        }
+        protected override StateMachine<Ogre> GetFSM(Ogre player) { return player.GetFSM(); }
+        protected override State<Ogre> GetGenerateState() { return EnemyGenerate.Instance; }
+        protected override State<Ogre> GetWalkRandomState() { return WalkRandom.Instance; }
+        protected override State<Ogre> GetAttackState() { return Attack.Instance; }
+        protected override State<Ogre> GetBeHitState() { return BeHit.Instance; }
+        protected override State<Ogre> GetDieState() { return Die.Instance; }
     }
 
     //刚生成，等待消息
@@ -114,7 +82,7 @@ namespace OgreStates
     }
 
     //出生：原地停一会儿再进攻，各只错开
-    public class EnemyGenerate : State<Ogre>
+    public class EnemyGenerate : MonsterGenerateState<Ogre>
     {
         static EnemyGenerate instance;
 
@@ -132,33 +100,14 @@ namespace OgreStates
             }
         }
 
-        public override void Enter(Ogre player)
-        {
-            player.m_sCurEnemyGenerateStates = EnemyGenerateStates.Wait;
-            EnemyAI.StopMoving(player);
-            player.m_dPlayer.PlayIdle();
-            player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(Random.Range(0.5f, 1.5f));
-        }
-
-        public override void Execute(Ogre player)
-        {
-            switch (player.m_sCurEnemyGenerateStates)
-            {
-                case EnemyGenerateStates.Wait:
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-                    {
-                        player.m_sCurEnemyGenerateStates = EnemyGenerateStates.Finished;
-                        player.GetFSM().ChangeState(Attack.Instance);
-                    }
-                    break;
-                case EnemyGenerateStates.Finished:
-                    break;
-            }
-        }
+        protected override StateMachine<Ogre> GetFSM(Ogre player) { return player.GetFSM(); }
+        protected override State<Ogre> GetAttackState() { return Attack.Instance; }
+        protected override EnemyGenerateSteps GetStep(Ogre player) { return (EnemyGenerateSteps)player.m_sCurEnemyGenerateStates; }
+        protected override void SetStep(Ogre player, EnemyGenerateSteps step) { player.m_sCurEnemyGenerateStates = (EnemyGenerateStates)step; }
     }
 
     //在出生点附近游荡，主角走近就进攻
-    public class WalkRandom : State<Ogre>
+    public class WalkRandom : EnemyWalkRandomState<Ogre>
     {
         static WalkRandom instance;
 
@@ -176,26 +125,14 @@ namespace OgreStates
             }
         }
 
-        public override void Enter(Ogre player)
-        {
-            player.destination = player.m_dPlayer.GetPosition();
-            EnemyAI.BeginWander(player, Random.Range(1f, 4f));
-        }
-
-        public override void Execute(Ogre player)
-        {
-            if (player.m_dPlayerBaseData.m_dAIdata.canAttack && EnemyAI.IsMyPlayerAlive()
-                && EnemyAI.DistanceSqToMyPlayer(player) < EnemyAI.AlertDistance * EnemyAI.AlertDistance)
-            {
-                player.GetFSM().ChangeState(Attack.Instance);
-                return;
-            }
-            EnemyAI.UpdateWander(player, player.destination, 3f, 6f);
-        }
+        protected override StateMachine<Ogre> GetFSM(Ogre player) { return player.GetFSM(); }
+        protected override Vector3 GetCenter(Ogre player) { return player.destination; }
+        protected override void SetCenter(Ogre player, Vector3 center) { player.destination = center; }
+        protected override State<Ogre> GetAttackState() { return Attack.Instance; }
     }
 
     //进攻：跑到主角身边，在攻击范围内出手，打完停一会儿再来
-    public class Attack : State<Ogre>
+    public class Attack : EnemyMeleeAttackState<Ogre>
     {
         static Attack instance;
 
@@ -213,79 +150,38 @@ namespace OgreStates
             }
         }
 
-        public override void Enter(Ogre player)
+        protected override EnemyAttackSteps GetStep(Ogre player) { return (EnemyAttackSteps)player.m_sCurAttackStates; }
+        protected override void SetStep(Ogre player, EnemyAttackSteps step) { player.m_sCurAttackStates = (AttackStates)step; }
+
+        protected override AnimationType GetAttackAnimation(Ogre player) { return AnimationType.attack; }
+
+        protected override float GetAttackHitPoint(Ogre player)
         {
-            player.m_sCurAttackStates = AttackStates.GoToTarget;
-            player.m_dPlayerBaseData.m_tTimeRegulator2.ResetPeriodTime(0f);
+            return player.m_dPlayerBaseData.m_dProperty.modelType == ModelBonesType.OgreBoss ?
+                AnimationCtrl.OgreBossAttackHit : AnimationCtrl.OgreAttackHit;
         }
 
-        public override void Execute(Ogre player)
+        protected override float UpdateBestRange(Ogre player)
         {
-            if (!EnemyAI.IsMyPlayerAlive())
-            {
-                if (player.m_dPlayer.IsMoving())
-                {
-                    EnemyAI.StopMoving(player);
-                    player.m_dPlayer.PlayIdle();
-                }
-                player.m_sCurAttackStates = AttackStates.GoToTarget;
-                return;
-            }
+            player.GetBestOgreRange();
+            return player.bestUpdateTime;
+        }
 
-            AnimationType attackAni = AnimationType.attack;
-            float attackTime = player.m_dPlayer.animationCtrl.GetAnimationTime(attackAni);
-            float hitPoint = player.m_dPlayerBaseData.m_dProperty.modelType == ModelBonesType.OgreBoss ?
-                AnimationCtrl.OgreBossAttackHit : AnimationCtrl.OgreAttackHit;
+        protected override void PlayAttackSound(Ogre player)
+        {
+            AudioController.GetInstance().PlaySound(AudioName.monster_atk, 1.0f);
+        }
 
-            switch (player.m_sCurAttackStates)
-            {
-                case AttackStates.GoToTarget:
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator2.IsTimeEnd())
-                    {
-                        player.GetBestOgreRange();
-                        player.m_dPlayerBaseData.m_tTimeRegulator2.ResetPeriodTime(player.bestUpdateTime);
-                        if (player.IsInAttackRange(EnemyAI.GetMyPlayerPosition(), 0f))
-                        {
-                            EnemyAI.StopMoving(player);
-                            EnemyAI.FaceMyPlayer(player);
-                            player.m_dPlayer.animationCtrl.PlayAnimation(1f, 0.1f, attackAni, true);
-                            AudioController.GetInstance().PlaySound(AudioName.monster_atk, 1.0f);
-                            player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(attackTime * hitPoint);
-                            player.m_sCurAttackStates = AttackStates.Attacking;
-                        }
-                        else
-                        {
-                            EnemyAI.RunToMyPlayer(player, player.bestRange * 0.5f);
-                        }
-                    }
-                    break;
-                case AttackStates.Attacking:
-                    EnemyAI.FaceMyPlayer(player);
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-                    {
-                        if (player.IsInAttackRange(EnemyAI.GetMyPlayerPosition(), 0.5f))
-                        {
-                            EnemyAI.HitMyPlayer(player, player.m_dPlayerBaseData.m_dAIdata.attack);
-                        }
-                        player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(attackTime * (1f - hitPoint)
-                            + player.m_dPlayerBaseData.m_dAIdata.attackWaitTime);
-                        player.m_sCurAttackStates = AttackStates.WaitingNextAttack;
-                    }
-                    break;
-                case AttackStates.WaitingNextAttack:
-                    EnemyAI.FaceMyPlayer(player);
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-                    {
-                        player.m_dPlayerBaseData.m_tTimeRegulator2.ResetPeriodTime(0f);
-                        player.m_sCurAttackStates = AttackStates.GoToTarget;
-                    }
-                    break;
-            }
+        protected override float GetStopDistance(Ogre player) { return player.bestRange * 0.5f; }
+
+        protected override bool IsInAttackRange(Ogre player, float offset)
+        {
+            return player.IsInAttackRange(EnemyAI.GetMyPlayerPosition(), offset);
         }
     }
 
     //被击中：停下播受击动作，然后进攻
-    public class BeHit : State<Ogre>
+    public class BeHit : MonsterBeHitState<Ogre>
     {
         static BeHit instance;
 
@@ -303,32 +199,25 @@ namespace OgreStates
             }
         }
 
-        public override void Enter(Ogre player)
+        protected override StateMachine<Ogre> GetFSM(Ogre player) { return player.GetFSM(); }
+        protected override State<Ogre> GetAttackState() { return Attack.Instance; }
+        protected override EnemyBeHitSteps GetStep(Ogre player) { return (EnemyBeHitSteps)player.m_sCurBeHitStates; }
+        protected override void SetStep(Ogre player, EnemyBeHitSteps step) { player.m_sCurBeHitStates = (BeHitStates)step; }
+
+        protected override AnimationType ChooseBeHitAnimation(Ogre player)
         {
             player.beHitAnimation = AnimationType.beHit;
-            EnemyAI.StopMoving(player);
-            player.m_dPlayer.animationCtrl.PlayAnimation(1f, 0.1f, player.beHitAnimation, true);
+            return player.beHitAnimation;
+        }
+
+        protected override void PlayBeHitSound(Ogre player)
+        {
             AudioController.GetInstance().PlaySound(AudioName.monster_hit, 1.0f);
-            player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(0.8f * player.m_dPlayer.animationCtrl.GetAnimationTime(player.beHitAnimation));
-            player.m_sCurBeHitStates = BeHitStates.PlayingBeHit;
-        }
-
-        public override void Execute(Ogre player)
-        {
-            if (player.m_sCurBeHitStates == BeHitStates.PlayingBeHit && player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-            {
-                player.GetFSM().ChangeState(Attack.Instance);
-            }
-        }
-
-        public override void Exit(Ogre player)
-        {
-            player.m_sCurBeHitStates = BeHitStates.Dead;
         }
     }
 
     //死亡：播死亡动作，掉落物品，回收
-    public class Die : State<Ogre>
+    public class Die : EnemyDieState<Ogre>
     {
         static Die instance;
 
@@ -346,40 +235,16 @@ namespace OgreStates
             }
         }
 
-        public override void Enter(Ogre player)
-        {
-            player.m_sCurrentDieStates = DieStates.Init;
-        }
+        protected override EnemyDieSteps GetStep(Ogre player) { return (EnemyDieSteps)player.m_sCurrentDieStates; }
+        protected override void SetStep(Ogre player, EnemyDieSteps step) { player.m_sCurrentDieStates = (DieStates)step; }
 
-        public override void Execute(Ogre player)
+        protected override float StartDying(Ogre player)
         {
-            switch (player.m_sCurrentDieStates)
-            {
-                case DieStates.Init:
-                    player.dieAnimation = AnimationType.die01;
-                    float dieTime = EnemyAI.BeginDie(player);
-                    AudioController.GetInstance().PlaySound(player.m_dPlayerBaseData.m_dProperty.modelType == ModelBonesType.OgreBoss ?
-                        AudioName.monster_boss_die : AudioName.monster_die, 1.0f);
-                    player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(0.95f * dieTime);
-                    player.m_sCurrentDieStates = DieStates.PlayingDieAnimation;
-                    break;
-                case DieStates.PlayingDieAnimation:
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-                    {
-                        player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(0.3f);
-                        player.m_sCurrentDieStates = DieStates.WaitingToDestroy;
-                    }
-                    break;
-                case DieStates.WaitingToDestroy:
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-                    {
-                        player.m_sCurrentDieStates = DieStates.HasDisappeared;
-                        EnemyAI.FinishDie(player);
-                    }
-                    break;
-                case DieStates.HasDisappeared:
-                    break;
-            }
+            player.dieAnimation = AnimationType.die01;
+            float dieTime = EnemyAI.BeginDie(player);
+            AudioController.GetInstance().PlaySound(player.m_dPlayerBaseData.m_dProperty.modelType == ModelBonesType.OgreBoss ?
+                AudioName.monster_boss_die : AudioName.monster_die, 1.0f);
+            return dieTime;
         }
     }
 }

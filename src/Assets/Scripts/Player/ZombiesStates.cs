@@ -35,7 +35,7 @@ namespace ZombiesStates
         WaitingNextAttack,
     }
 
-    public class GlobalPlayerState : State<Zombies>
+    public class GlobalPlayerState : MonsterGlobalState<Zombies>
     {
         static GlobalPlayerState instance;
 
@@ -53,44 +53,12 @@ namespace ZombiesStates
             }
         }
 
-        public override bool OnMessage(Zombies player, Telegram telegram)
-        {
-            bool isDying = player.GetFSM().GetCurrentState() == Die.Instance;
-            switch (telegram.msg)
-            {
-                case FSMMessageType.ModelGenerate:
-                    if (!isDying)
-                    {
-                        player.GetFSM().ChangeState(EnemyGenerate.Instance);
-                    }
-                    return true;
-                case FSMMessageType.WalkRondom:
-                    if (!isDying)
-                    {
-                        player.GetFSM().ChangeState(WalkRandom.Instance);
-                    }
-                    return true;
-                case FSMMessageType.EnemyAttack:
-                    if (!isDying)
-                    {
-                        player.GetFSM().ChangeState(Attack.Instance);
-                    }
-                    return true;
-                case FSMMessageType.BeHit:
-                    if (!isDying)
-                    {
-                        player.GetFSM().ChangeState(EnemyAI.IsDead(player) ? (State<Zombies>)Die.Instance : BeHit.Instance);
-                    }
-                    return true;
-                case FSMMessageType.Die:
-                    if (!isDying)
-                    {
-                        player.GetFSM().ChangeState(Die.Instance);
-                    }
-                    return true;
-            }
-            return false;
-        }
+        protected override StateMachine<Zombies> GetFSM(Zombies player) { return player.GetFSM(); }
+        protected override State<Zombies> GetGenerateState() { return EnemyGenerate.Instance; }
+        protected override State<Zombies> GetWalkRandomState() { return WalkRandom.Instance; }
+        protected override State<Zombies> GetAttackState() { return Attack.Instance; }
+        protected override State<Zombies> GetBeHitState() { return BeHit.Instance; }
+        protected override State<Zombies> GetDieState() { return Die.Instance; }
     }
 
     //刚生成，等待消息
@@ -114,7 +82,7 @@ namespace ZombiesStates
     }
 
     //出生：原地停一会儿再进攻，各只错开
-    public class EnemyGenerate : State<Zombies>
+    public class EnemyGenerate : MonsterGenerateState<Zombies>
     {
         static EnemyGenerate instance;
 
@@ -132,33 +100,14 @@ namespace ZombiesStates
             }
         }
 
-        public override void Enter(Zombies player)
-        {
-            player.m_sCurEnemyGenerateStates = EnemyGenerateStates.Wait;
-            EnemyAI.StopMoving(player);
-            player.m_dPlayer.PlayIdle();
-            player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(Random.Range(0.5f, 1.5f));
-        }
-
-        public override void Execute(Zombies player)
-        {
-            switch (player.m_sCurEnemyGenerateStates)
-            {
-                case EnemyGenerateStates.Wait:
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-                    {
-                        player.m_sCurEnemyGenerateStates = EnemyGenerateStates.Finished;
-                        player.GetFSM().ChangeState(Attack.Instance);
-                    }
-                    break;
-                case EnemyGenerateStates.Finished:
-                    break;
-            }
-        }
+        protected override StateMachine<Zombies> GetFSM(Zombies player) { return player.GetFSM(); }
+        protected override State<Zombies> GetAttackState() { return Attack.Instance; }
+        protected override EnemyGenerateSteps GetStep(Zombies player) { return (EnemyGenerateSteps)player.m_sCurEnemyGenerateStates; }
+        protected override void SetStep(Zombies player, EnemyGenerateSteps step) { player.m_sCurEnemyGenerateStates = (EnemyGenerateStates)step; }
     }
 
     //在出生点附近游荡，主角走近就进攻
-    public class WalkRandom : State<Zombies>
+    public class WalkRandom : EnemyWalkRandomState<Zombies>
     {
         static WalkRandom instance;
 
@@ -176,26 +125,14 @@ namespace ZombiesStates
             }
         }
 
-        public override void Enter(Zombies player)
-        {
-            player.destination = player.m_dPlayer.GetPosition();
-            EnemyAI.BeginWander(player, Random.Range(1f, 4f));
-        }
-
-        public override void Execute(Zombies player)
-        {
-            if (player.m_dPlayerBaseData.m_dAIdata.canAttack && EnemyAI.IsMyPlayerAlive()
-                && EnemyAI.DistanceSqToMyPlayer(player) < EnemyAI.AlertDistance * EnemyAI.AlertDistance)
-            {
-                player.GetFSM().ChangeState(Attack.Instance);
-                return;
-            }
-            EnemyAI.UpdateWander(player, player.destination, 3f, 6f);
-        }
+        protected override StateMachine<Zombies> GetFSM(Zombies player) { return player.GetFSM(); }
+        protected override Vector3 GetCenter(Zombies player) { return player.destination; }
+        protected override void SetCenter(Zombies player, Vector3 center) { player.destination = center; }
+        protected override State<Zombies> GetAttackState() { return Attack.Instance; }
     }
 
     //进攻：跑到主角身边，在攻击范围内出手，打完停一会儿再来
-    public class Attack : State<Zombies>
+    public class Attack : EnemyMeleeAttackState<Zombies>
     {
         static Attack instance;
 
@@ -213,78 +150,35 @@ namespace ZombiesStates
             }
         }
 
-        public override void Enter(Zombies player)
+        protected override EnemyAttackSteps GetStep(Zombies player) { return (EnemyAttackSteps)player.m_sCurAttackStates; }
+        protected override void SetStep(Zombies player, EnemyAttackSteps step) { player.m_sCurAttackStates = (AttackStates)step; }
+
+        protected override AnimationType GetAttackAnimation(Zombies player)
         {
-            player.m_sCurAttackStates = AttackStates.GoToTarget;
-            player.m_dPlayerBaseData.m_tTimeRegulator2.ResetPeriodTime(0f);
+            return player.m_dPlayerBaseData.m_dAIdata.zombiesIsCrawl ? AnimationType.attackCrawl : AnimationType.attack;
         }
 
-        public override void Execute(Zombies player)
+        protected override float GetAttackHitPoint(Zombies player)
         {
-            if (!EnemyAI.IsMyPlayerAlive())
-            {
-                if (player.m_dPlayer.IsMoving())
-                {
-                    EnemyAI.StopMoving(player);
-                    player.m_dPlayer.PlayIdle();
-                }
-                player.m_sCurAttackStates = AttackStates.GoToTarget;
-                return;
-            }
+            return player.m_dPlayerBaseData.m_dAIdata.zombiesIsCrawl ? AnimationCtrl.zombiesCrawlAttackHit : AnimationCtrl.zombiesAttackHit1;
+        }
 
-            bool crawl = player.m_dPlayerBaseData.m_dAIdata.zombiesIsCrawl;
-            AnimationType attackAni = crawl ? AnimationType.attackCrawl : AnimationType.attack;
-            float attackTime = player.m_dPlayer.animationCtrl.GetAnimationTime(attackAni);
-            float hitPoint = crawl ? AnimationCtrl.zombiesCrawlAttackHit : AnimationCtrl.zombiesAttackHit1;
+        protected override float UpdateBestRange(Zombies player)
+        {
+            player.GetBestZombiesRange();
+            return player.bestUpdateTime;
+        }
 
-            switch (player.m_sCurAttackStates)
-            {
-                case AttackStates.GoToTarget:
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator2.IsTimeEnd())
-                    {
-                        player.GetBestZombiesRange();
-                        player.m_dPlayerBaseData.m_tTimeRegulator2.ResetPeriodTime(player.bestUpdateTime);
-                        if (player.IsInAttackRange(EnemyAI.GetMyPlayerPosition(), 0f))
-                        {
-                            EnemyAI.StopMoving(player);
-                            EnemyAI.FaceMyPlayer(player);
-                            player.m_dPlayer.animationCtrl.PlayAnimation(1f, 0.1f, attackAni, true);
-                            player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(attackTime * hitPoint);
-                            player.m_sCurAttackStates = AttackStates.Attacking;
-                        }
-                        else
-                        {
-                            EnemyAI.RunToMyPlayer(player, player.bestRange * 0.5f);
-                        }
-                    }
-                    break;
-                case AttackStates.Attacking:
-                    EnemyAI.FaceMyPlayer(player);
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-                    {
-                        if (player.IsInAttackRange(EnemyAI.GetMyPlayerPosition(), 0.5f))
-                        {
-                            EnemyAI.HitMyPlayer(player, player.m_dPlayerBaseData.m_dAIdata.attack);
-                        }
-                        player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(attackTime * (1f - hitPoint)
-                            + player.m_dPlayerBaseData.m_dAIdata.attackWaitTime);
-                        player.m_sCurAttackStates = AttackStates.WaitingNextAttack;
-                    }
-                    break;
-                case AttackStates.WaitingNextAttack:
-                    EnemyAI.FaceMyPlayer(player);
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-                    {
-                        player.m_dPlayerBaseData.m_tTimeRegulator2.ResetPeriodTime(0f);
-                        player.m_sCurAttackStates = AttackStates.GoToTarget;
-                    }
-                    break;
-            }
+        protected override float GetStopDistance(Zombies player) { return player.bestRange * 0.5f; }
+
+        protected override bool IsInAttackRange(Zombies player, float offset)
+        {
+            return player.IsInAttackRange(EnemyAI.GetMyPlayerPosition(), offset);
         }
     }
 
     //被击中：停下播受击动作，然后进攻
-    public class BeHit : State<Zombies>
+    public class BeHit : MonsterBeHitState<Zombies>
     {
         static BeHit instance;
 
@@ -302,32 +196,25 @@ namespace ZombiesStates
             }
         }
 
-        public override void Enter(Zombies player)
+        protected override StateMachine<Zombies> GetFSM(Zombies player) { return player.GetFSM(); }
+        protected override State<Zombies> GetAttackState() { return Attack.Instance; }
+        protected override EnemyBeHitSteps GetStep(Zombies player) { return (EnemyBeHitSteps)player.m_sCurBeHitStates; }
+        protected override void SetStep(Zombies player, EnemyBeHitSteps step) { player.m_sCurBeHitStates = (BeHitStates)step; }
+
+        protected override AnimationType ChooseBeHitAnimation(Zombies player)
         {
             player.beHitAnimation = player.m_dPlayerBaseData.m_dAIdata.zombiesIsCrawl ? AnimationType.beHitCrawl : AnimationType.beHit;
-            EnemyAI.StopMoving(player);
-            player.m_dPlayer.animationCtrl.PlayAnimation(1f, 0.1f, player.beHitAnimation, true);
+            return player.beHitAnimation;
+        }
+
+        protected override void PlayBeHitSound(Zombies player)
+        {
             AudioController.GetInstance().PlaySound(AudioName.zombie_hit, 1.0f);
-            player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(0.8f * player.m_dPlayer.animationCtrl.GetAnimationTime(player.beHitAnimation));
-            player.m_sCurBeHitStates = BeHitStates.PlayingBeHit;
-        }
-
-        public override void Execute(Zombies player)
-        {
-            if (player.m_sCurBeHitStates == BeHitStates.PlayingBeHit && player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-            {
-                player.GetFSM().ChangeState(Attack.Instance);
-            }
-        }
-
-        public override void Exit(Zombies player)
-        {
-            player.m_sCurBeHitStates = BeHitStates.Dead;
         }
     }
 
     //死亡：播死亡动作，掉落物品，回收
-    public class Die : State<Zombies>
+    public class Die : EnemyDieState<Zombies>
     {
         static Die instance;
 
@@ -345,39 +232,15 @@ namespace ZombiesStates
             }
         }
 
-        public override void Enter(Zombies player)
-        {
-            player.m_sCurrentDieStates = DieStates.Init;
-        }
+        protected override EnemyDieSteps GetStep(Zombies player) { return (EnemyDieSteps)player.m_sCurrentDieStates; }
+        protected override void SetStep(Zombies player, EnemyDieSteps step) { player.m_sCurrentDieStates = (DieStates)step; }
 
-        public override void Execute(Zombies player)
+        protected override float StartDying(Zombies player)
         {
-            switch (player.m_sCurrentDieStates)
-            {
-                case DieStates.Init:
-                    player.dieAnimation = player.m_dPlayerBaseData.m_dAIdata.zombiesIsCrawl ? AnimationType.dieCrawl : AnimationType.die01;
-                    float dieTime = EnemyAI.BeginDie(player);
-                    AudioController.GetInstance().PlaySound(AudioName.zombie_die, 1.0f);
-                    player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(0.95f * dieTime);
-                    player.m_sCurrentDieStates = DieStates.PlayingDieAnimation;
-                    break;
-                case DieStates.PlayingDieAnimation:
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-                    {
-                        player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(0.3f);
-                        player.m_sCurrentDieStates = DieStates.WaitingToDestroy;
-                    }
-                    break;
-                case DieStates.WaitingToDestroy:
-                    if (player.m_dPlayerBaseData.m_tTimeRegulator.IsTimeEnd())
-                    {
-                        player.m_sCurrentDieStates = DieStates.HasDisappeared;
-                        EnemyAI.FinishDie(player);
-                    }
-                    break;
-                case DieStates.HasDisappeared:
-                    break;
-            }
+            player.dieAnimation = player.m_dPlayerBaseData.m_dAIdata.zombiesIsCrawl ? AnimationType.dieCrawl : AnimationType.die01;
+            float dieTime = EnemyAI.BeginDie(player);
+            AudioController.GetInstance().PlaySound(AudioName.zombie_die, 1.0f);
+            return dieTime;
         }
     }
 }
