@@ -1,28 +1,12 @@
 using UnityEngine;
 
 //骑马比赛: 比赛结束, 按用时给出奖牌和奖励
-public class UI_HorseRideGameOver : MonoBehaviour
+public class UI_HorseRideGameOver : UI_MiniGameOver
 {
-	public UI_AnimationCtrl uiAnimationCtrl;
 	private UI_HorseRide uiHorseRide;
 
-	public UIButton buttonLeave;
 	public UIButton buttonRetry;
 	public UILabel lTime;				//用时
-	public UILabel lBetNum;
-	public UISprite sBetType;
-	public UILabel lWinNum;
-	public UISprite sWinType;
-	public UILabel lTitle;				//奖牌
-	public UILabel lDescribe;
-
-	private bool buttonEnable = true;
-
-	void Start()
-	{
-		UIEventListener.Get(buttonLeave.gameObject).onClick = ButtonOnClicked;
-		UIEventListener.Get(buttonRetry.gameObject).onClick = ButtonOnClicked;
-	}
 
 	public void Show(UI_HorseRide _uiHr)
 	{
@@ -34,58 +18,22 @@ public class UI_HorseRideGameOver : MonoBehaviour
 		EnableButtons();
 		CheckMission(rank);
 
-		uiAnimationCtrl.Show(UIAnimationType.Alpha_Scale, null, AnimationOutFinished);
+		PlayShowAnimation();
 	}
 
-	public void Hide(bool enforce)
+	protected override UIButton[] GetButtons()
 	{
-		if (enforce)
-			AnimationOutFinished();
-		else
-			uiAnimationCtrl.Hide(false);
+		return new UIButton[] { buttonLeave, buttonRetry };
 	}
 
-	public void AnimationOutFinished()
+	protected override void LeaveGame()
 	{
-		gameObject.SetActiveRecursively(false);
+		GameCtrl.GetInstance().HrGameOverLeave();
 	}
 
-	public void EnableButtons()
+	protected override void OtherButtonClicked(GameObject button)
 	{
-		buttonEnable = true;
-		buttonLeave.isEnabled = true;
-		buttonRetry.isEnabled = true;
-	}
-
-	public void DisableButtons()
-	{
-		buttonEnable = false;
-		buttonLeave.isEnabled = false;
-		buttonRetry.isEnabled = false;
-	}
-
-	public void KeyEscapeClicked()
-	{
-		if (buttonLeave.gameObject.active)
-		{
-			ButtonOnClicked(buttonLeave.gameObject);
-		}
-	}
-
-	void ButtonOnClicked(GameObject button)
-	{
-		if (!buttonEnable)
-		{
-			return;
-		}
-		GameCtrl.SetTimeScale(1.0f);
-		if (button == buttonLeave.gameObject)
-		{
-			AudioController.GetInstance().PlaySound(AudioName.ui_button_normal, 1.0f);
-			DisableButtons();
-			GameCtrl.GetInstance().HrGameOverLeave();
-		}
-		else if (button == buttonRetry.gameObject)
+		if (button == buttonRetry.gameObject)
 		{
 			AudioController.GetInstance().PlaySound(AudioName.ui_button_normal, 1.0f);
 			Hide(false);
@@ -115,33 +63,8 @@ public class UI_HorseRideGameOver : MonoBehaviour
 			rank = GetRank(costTime);
 		}
 
-		PriceType betType = uiHorseRide.GetBetType();
-		string spriteName = betType == PriceType.Gem ? MyString.CommonGemName : MyString.CommonGoldName;
-		sBetType.spriteName = spriteName;
-		sWinType.spriteName = spriteName;
-
-		switch (betType)
-		{
-		case PriceType.Gem:
-			GameDataSave.AddGem(HorseRideCtrl.winNumber);
-			break;
-		case PriceType.Gold:
-			if (GameCtrl.GetInstance() != null)
-			{
-				float moreGold = GameCtrl.GetInstance().m_pCtrlPlayer.m_dMyCtrlPlayerData.m_dPropertyAdd.GetMoreGold;
-				if (moreGold > float.Epsilon)
-				{
-					HorseRideCtrl.winNumber += (int)(moreGold * HorseRideCtrl.winNumber);
-				}
-			}
-			GameDataSave.AddGold(HorseRideCtrl.winNumber);
-			break;
-		}
-		UI_Manage.GetInstance().uiCommon.uiBackMoneyBlood.UpdateMoney();
-
+		HorseRideCtrl.winNumber = PayWinnings(uiHorseRide.GetBetType(), HorseRideCtrl.betNumber, HorseRideCtrl.winNumber);
 		lTime.text = costTime.ToString("F1");
-		lBetNum.text = HorseRideCtrl.betNumber.ToString();
-		lWinNum.text = HorseRideCtrl.winNumber.ToString();
 
 		if (HorseRideCtrl.GiveUp)
 		{
@@ -160,10 +83,7 @@ public class UI_HorseRideGameOver : MonoBehaviour
 			lDescribe.text = "你用了" + costTime.ToString("F1") + "秒! 这是你的奖励!";
 		}
 
-		if (rank <= 3)
-			AudioController.GetInstance().PlaySound(AudioName.win, 1.0f);
-		else
-			AudioController.GetInstance().PlaySound(AudioName.lose, 1.0f);
+		PlayResultSound(rank <= 3);
 		return rank;
 	}
 

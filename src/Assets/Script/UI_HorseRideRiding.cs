@@ -1,22 +1,21 @@
 using UnityEngine;
 
 //骑马比赛: 比赛中(摇杆控制马, 冲刺按钮, 计时)
-public class UI_HorseRideRiding : MonoBehaviour
+public class UI_HorseRideRiding : UI_MiniGamePlaying
 {
 	private UI_HorseRide uiHorseRide;
 
-	public UIButton buttonBack;				//放弃比赛
 	public UIButton buttonHorseSprint;		//冲刺
 	public UISprite horseSprint;			//冲刺能量
 	public UILabel lTime;					//已用时间
 	public UILabel lGoldTime;				//金牌时间
 
-	private bool buttonEnable = true;
 	private bool isRiding = false;
 	private float startTime = 0f;
 	private float costTime = 0f;
 
-	void Start()
+	//冲刺按钮要的是按住/松开, 不是点击
+	protected override void Start()
 	{
 		UIEventListener.Get(buttonBack.gameObject).onClick = ButtonOnClicked;
 		UIEventListener.Get(buttonHorseSprint.gameObject).onPress = ButtonOnPressing;
@@ -46,10 +45,7 @@ public class UI_HorseRideRiding : MonoBehaviour
 		lGoldTime.text = HorseRideCtrl.GetHorseGameOriData().gold_time.ToString();
 
 		UI_Common uiCommon = UI_Manage.GetInstance().uiCommon;
-		uiCommon.Show(UICommonType.MyJoystick, null);
-		uiCommon.uiJoystick.SetJoystickStart(On_JoystickMoveStart);
-		uiCommon.uiJoystick.SetJoystickHolding(On_JoystickHolding);
-		uiCommon.uiJoystick.SetJoystickEnd(On_JoystickMoveEnd);
+		ShowMyJoystick(uiCommon);
 		uiCommon.Show(UICommonType.UICamerRotate, null);
 
 		EnableButtons();
@@ -69,42 +65,16 @@ public class UI_HorseRideRiding : MonoBehaviour
 		gameObject.SetActiveRecursively(false);
 	}
 
-	public void EnableButtons()
+	protected override UIButton[] GetButtons()
 	{
-		buttonEnable = true;
-		buttonBack.isEnabled = true;
-		buttonHorseSprint.isEnabled = true;
+		return new UIButton[] { buttonBack, buttonHorseSprint };
 	}
 
-	public void DisableButtons()
+	protected override void GiveUp()
 	{
-		buttonEnable = false;
-		buttonBack.isEnabled = false;
-		buttonHorseSprint.isEnabled = false;
-	}
-
-	public void KeyEscapeClicked()
-	{
-		if (buttonBack.gameObject.active)
-		{
-			ButtonOnClicked(buttonBack.gameObject);
-		}
-	}
-
-	void ButtonOnClicked(GameObject button)
-	{
-		if (!buttonEnable)
-		{
-			return;
-		}
-		if (button == buttonBack.gameObject)
-		{
-			AudioController.GetInstance().PlaySound(AudioName.ui_button_close);
-			DisableButtons();
-			ArriveDestination();
-			HorseRideCtrl.GiveUpCalculate();
-			GameCtrl.GetInstance().HrGameGiveUp();
-		}
+		ArriveDestination();
+		HorseRideCtrl.GiveUpCalculate();
+		GameCtrl.GetInstance().HrGameGiveUp();
 	}
 
 	void ButtonOnPressing(GameObject button, bool press)
@@ -155,22 +125,8 @@ public class UI_HorseRideRiding : MonoBehaviour
 		horseSprint.fillAmount = length;
 	}
 
-	void On_JoystickMoveStart(Vector2 preJoystickPos, Vector2 joystickPos)
-	{
-		InputPool.IsTouchRockBegin = true;
-		InputPool.IsTouchingRock = true;
-		InputPool.RockPreTouchingPos = joystickPos;
-		InputPool.RockTouchingPos = joystickPos;
-	}
-
-	void On_JoystickHolding(Vector2 preJoystickPos, Vector2 joystickPos)
-	{
-		InputPool.IsTouchingRock = true;
-		InputPool.RockPreTouchingPos = preJoystickPos;
-		InputPool.RockTouchingPos = joystickPos;
-	}
-
-	void On_JoystickMoveEnd(Vector2 preJoystickPos, Vector2 joystickPos)
+	//冲刺按住时松开摇杆, 马继续向前
+	protected override void On_JoystickMoveEnd(Vector2 preJoystickPos, Vector2 joystickPos)
 	{
 		if (InputPool.buttonHorseSprint)
 		{
@@ -179,10 +135,6 @@ public class UI_HorseRideRiding : MonoBehaviour
 			InputPool.RockTouchingPos = new Vector2(0, 1.0f);
 			return;
 		}
-		InputPool.IsTouchRockBegin = false;
-		InputPool.IsTouchingRock = false;
-		InputPool.isTouchRockEnd = true;
-		InputPool.RockPreTouchingPos = preJoystickPos;
-		InputPool.RockTouchingPos = joystickPos;
+		base.On_JoystickMoveEnd(preJoystickPos, joystickPos);
 	}
 }

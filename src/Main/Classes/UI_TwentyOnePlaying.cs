@@ -1,7 +1,7 @@
 using UnityEngine;
 
 //二十一点: 牌桌(下注, 发牌, 保险, 要牌, 停牌, 加倍, 结算)
-public class UI_TwentyOnePlaying : MonoBehaviour
+public class UI_TwentyOnePlaying : UI_MiniGameWindow
 {
 	private UI_TwentyOne uiTwentyOne;
 
@@ -31,21 +31,6 @@ public class UI_TwentyOnePlaying : MonoBehaviour
 	public int addNum = 50;
 	private int curBet = 100;
 
-	private bool buttonEnable = true;
-
-	void Start()
-	{
-		UIEventListener.Get(buttonLeave.gameObject).onClick = ButtonOnClicked;
-		UIEventListener.Get(buttonSub.gameObject).onClick = ButtonOnClicked;
-		UIEventListener.Get(buttonAdd.gameObject).onClick = ButtonOnClicked;
-		UIEventListener.Get(buttonDeal.gameObject).onClick = ButtonOnClicked;
-		UIEventListener.Get(buttonHit.gameObject).onClick = ButtonOnClicked;
-		UIEventListener.Get(buttonStand.gameObject).onClick = ButtonOnClicked;
-		UIEventListener.Get(buttonDouble.gameObject).onClick = ButtonOnClicked;
-		UIEventListener.Get(buttonInsurance.gameObject).onClick = ButtonOnClicked;
-		UIEventListener.Get(buttonNoInsurance.gameObject).onClick = ButtonOnClicked;
-	}
-
 	public void Show(UI_TwentyOne _uiTo, TwentyOneWindows window)
 	{
 		GameCtrl.SetTimeScale(1.0f);
@@ -74,40 +59,14 @@ public class UI_TwentyOnePlaying : MonoBehaviour
 		gameObject.SetActiveRecursively(false);
 	}
 
-	public void EnableButtons()
+	protected override UIButton[] GetButtons()
 	{
-		buttonEnable = true;
-		buttonLeave.isEnabled = true;
-		buttonSub.isEnabled = true;
-		buttonAdd.isEnabled = true;
-		buttonDeal.isEnabled = true;
-		buttonHit.isEnabled = true;
-		buttonStand.isEnabled = true;
-		buttonDouble.isEnabled = true;
-		buttonInsurance.isEnabled = true;
-		buttonNoInsurance.isEnabled = true;
+		return new UIButton[] { buttonLeave, buttonSub, buttonAdd, buttonDeal, buttonHit, buttonStand, buttonDouble, buttonInsurance, buttonNoInsurance };
 	}
 
-	public void DisableButtons()
+	protected override UIButton GetEscapeButton()
 	{
-		buttonEnable = false;
-		buttonLeave.isEnabled = false;
-		buttonSub.isEnabled = false;
-		buttonAdd.isEnabled = false;
-		buttonDeal.isEnabled = false;
-		buttonHit.isEnabled = false;
-		buttonStand.isEnabled = false;
-		buttonDouble.isEnabled = false;
-		buttonInsurance.isEnabled = false;
-		buttonNoInsurance.isEnabled = false;
-	}
-
-	public void KeyEscapeClicked()
-	{
-		if (buttonLeave.gameObject.active)
-		{
-			ButtonOnClicked(buttonLeave.gameObject);
-		}
+		return buttonLeave;
 	}
 
 	//按牌局阶段显示可用的按钮
@@ -151,7 +110,7 @@ public class UI_TwentyOnePlaying : MonoBehaviour
 		return priceType;
 	}
 
-	void ButtonOnClicked(GameObject button)
+	protected override void ButtonOnClicked(GameObject button)
 	{
 		if (!buttonEnable)
 		{

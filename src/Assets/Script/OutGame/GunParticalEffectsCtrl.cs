@@ -165,52 +165,15 @@ public class GunParticalEffectsCtrl : MonoBehaviour
     //特效上的触发区域：玩家走进去时出现交互按钮（接任务、进出场景），或到达目的地
     void AddTrigger(GameObject effect, Effects effectType, ColliderMissionParam missionParam)
     {
-        ColliderType colliderType = ColliderType.Null;
-        Vector3 size = new Vector3(3.0f, 3.0f, 3.0f);
-        switch (effectType)
+        ColliderType colliderType = GetTriggerType(effectType);
+        if (colliderType == ColliderType.Null)
         {
-            case Effects.MissionMainEffect:
-                colliderType = ColliderType.MissionMainSender;
-                break;
-            case Effects.MissionBranchEffect:
-                colliderType = ColliderType.MissionBranchSender;
-                break;
-            case Effects.DestinationEffect:
-                colliderType = ColliderType.DestinationArrive;
-                break;
-            case Effects.SceneInOut_Bar_Door:
-                colliderType = ColliderType.SceneInOut_Bar;
-                size = new Vector3(4.0f, 4.0f, 4.0f);
-                break;
-            case Effects.SceneInOut_NoviceVillage_Door:
-            case Effects.SceneInOut_NoviceVillage_Transmit:
-                colliderType = ColliderType.SceneInOut_NoviceVillage;
-                size = new Vector3(4.0f, 4.0f, 4.0f);
-                break;
-            case Effects.SceneInOut_Canyon_Transmit:
-                colliderType = ColliderType.SceneInOut_Canyon;
-                size = new Vector3(4.0f, 4.0f, 4.0f);
-                break;
-            case Effects.SceneInOut_Cell_Transmit:
-                colliderType = ColliderType.SceneInOut_Cell;
-                size = new Vector3(4.0f, 4.0f, 4.0f);
-                break;
-            case Effects.SceneInOut_Cemetery_Transmit:
-                colliderType = ColliderType.SceneInOut_Cemetery;
-                size = new Vector3(4.0f, 4.0f, 4.0f);
-                break;
-            case Effects.SceneInOut_Forest_Door:
-            case Effects.SceneInOut_Forest_Transmit:
-                colliderType = ColliderType.SceneInOut_Forest;
-                size = new Vector3(4.0f, 4.0f, 4.0f);
-                break;
-            case Effects.SceneInOut_Mine_Door:
-                colliderType = ColliderType.SceneInOut_Mine;
-                size = new Vector3(4.0f, 4.0f, 4.0f);
-                break;
-            default:
-                return;
+            return;
         }
+        //任务标记和目的地3米见方，进出场景的门和传送点4米
+        bool missionMark = colliderType == ColliderType.MissionMainSender || colliderType == ColliderType.MissionBranchSender
+            || colliderType == ColliderType.DestinationArrive;
+        Vector3 size = missionMark ? new Vector3(3.0f, 3.0f, 3.0f) : new Vector3(4.0f, 4.0f, 4.0f);
 
         effect.layer = LayerMask.NameToLayer("Ignore Raycast");//不挡子弹
         BoxCollider box = effect.AddComponent<BoxCollider>();
@@ -226,5 +189,37 @@ public class GunParticalEffectsCtrl : MonoBehaviour
         sender.collideType = colliderType;
         sender.followPoint = followPoint.transform;
         sender.extraCollider = missionParam;
+    }
+
+    //特效的触发类型，没有触发区域的特效为Null
+    static ColliderType GetTriggerType(Effects effectType)
+    {
+        switch (effectType)
+        {
+            case Effects.MissionMainEffect:
+                return ColliderType.MissionMainSender;
+            case Effects.MissionBranchEffect:
+                return ColliderType.MissionBranchSender;
+            case Effects.DestinationEffect:
+                return ColliderType.DestinationArrive;
+            case Effects.SceneInOut_Bar_Door:
+                return ColliderType.SceneInOut_Bar;
+            case Effects.SceneInOut_NoviceVillage_Door:
+            case Effects.SceneInOut_NoviceVillage_Transmit:
+                return ColliderType.SceneInOut_NoviceVillage;
+            case Effects.SceneInOut_Canyon_Transmit:
+                return ColliderType.SceneInOut_Canyon;
+            case Effects.SceneInOut_Cell_Transmit:
+                return ColliderType.SceneInOut_Cell;
+            case Effects.SceneInOut_Cemetery_Transmit:
+                return ColliderType.SceneInOut_Cemetery;
+            case Effects.SceneInOut_Forest_Door:
+            case Effects.SceneInOut_Forest_Transmit:
+                return ColliderType.SceneInOut_Forest;
+            case Effects.SceneInOut_Mine_Door:
+                return ColliderType.SceneInOut_Mine;
+            default:
+                return ColliderType.Null;
+        }
     }
 }

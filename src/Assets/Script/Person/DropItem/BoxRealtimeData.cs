@@ -50,33 +50,26 @@ public class BoxRealtimeData
         switch (boxType)
         {
             case BoxType.Wooden:
-                WoodenVeryRareIndex = Random.Range(0, 4);
-                WoodenRareIndex = Random.Range(0, 4);
-                WoodenUncommonIndex = Random.Range(0, 4);
-                WoodenCommonIndex = Random.Range(0, 4);
-                WoodenRefreshTime = MathfVec.GetServeSecondsTime();
+                Refresh(out WoodenVeryRareIndex, out WoodenRareIndex, out WoodenUncommonIndex, out WoodenCommonIndex, out WoodenRefreshTime);
                 break;
             case BoxType.Bronze:
-                BronzeVeryRareIndex = Random.Range(0, 4);
-                BronzeRareIndex = Random.Range(0, 4);
-                BronzeUncommonIndex = Random.Range(0, 4);
-                BronzeCommonIndex = Random.Range(0, 4);
-                BronzeRefreshTime = MathfVec.GetServeSecondsTime();
+                Refresh(out BronzeVeryRareIndex, out BronzeRareIndex, out BronzeUncommonIndex, out BronzeCommonIndex, out BronzeRefreshTime);
                 break;
             case BoxType.Silver:
-                SilverVeryRareIndex = Random.Range(0, 4);
-                SilverRareIndex = Random.Range(0, 4);
-                SilverUncommonIndex = Random.Range(0, 4);
-                SilverCommonIndex = Random.Range(0, 4);
-                SilverRefreshTime = MathfVec.GetServeSecondsTime();
+                Refresh(out SilverVeryRareIndex, out SilverRareIndex, out SilverUncommonIndex, out SilverCommonIndex, out SilverRefreshTime);
                 break;
             case BoxType.Gold:
-                GoldVeryRareIndex = Random.Range(0, 4);
-                GoldRareIndex = Random.Range(0, 4);
-                GoldUncommonIndex = Random.Range(0, 4);
-                GoldCommonIndex = Random.Range(0, 4);
-                GoldRefreshTime = MathfVec.GetServeSecondsTime();
+                Refresh(out GoldVeryRareIndex, out GoldRareIndex, out GoldUncommonIndex, out GoldCommonIndex, out GoldRefreshTime);
                 break;
         }
+    }
+
+    private static void Refresh(out int veryRareIndex, out int rareIndex, out int uncommonIndex, out int commonIndex, out long refreshTime)
+    {
+        veryRareIndex = Random.Range(0, 4);
+        rareIndex = Random.Range(0, 4);
+        uncommonIndex = Random.Range(0, 4);
+        commonIndex = Random.Range(0, 4);
+        refreshTime = MathfVec.GetServeSecondsTime();
     }
 }

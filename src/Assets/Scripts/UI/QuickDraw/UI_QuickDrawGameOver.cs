@@ -1,27 +1,11 @@
 using UnityEngine;
 
 //快速拔枪: 游戏结束, 发放奖励
-public class UI_QuickDrawGameOver : MonoBehaviour
+public class UI_QuickDrawGameOver : UI_MiniGameOver
 {
-    public UI_AnimationCtrl uiAnimationCtrl;
     private UI_QuickDraw uiQuickDraw;
 
-    public UIButton buttonLeave;		//离开
     public UIButton buttonRetry;		//再来一局
-    public UILabel lBetNum;
-    public UISprite sBetType;
-    public UILabel lWinNum;
-    public UISprite sWinType;
-    public UILabel lTitle;
-    public UILabel lDescribe;
-
-    private bool buttonEnable = true;
-
-    void Start()
-    {
-        UIEventListener.Get(buttonLeave.gameObject).onClick = ButtonOnClicked;
-        UIEventListener.Get(buttonRetry.gameObject).onClick = ButtonOnClicked;
-    }
 
     public void Show(UI_QuickDraw _uiQd)
     {
@@ -33,58 +17,22 @@ public class UI_QuickDrawGameOver : MonoBehaviour
         EnableButtons();
         CheckMission();
 
-        uiAnimationCtrl.Show(UIAnimationType.Alpha_Scale, null, AnimationOutFinished);
+        PlayShowAnimation();
     }
 
-    public void Hide(bool enforce)
+    protected override UIButton[] GetButtons()
     {
-        if (enforce)
-            AnimationOutFinished();
-        else
-            uiAnimationCtrl.Hide(false);
+        return new UIButton[] { buttonLeave, buttonRetry };
     }
 
-    public void AnimationOutFinished()
+    protected override void LeaveGame()
     {
-        gameObject.SetActiveRecursively(false);
+        GameCtrl.GetInstance().QdGameOverLeave();
     }
 
-    public void EnableButtons()
+    protected override void OtherButtonClicked(GameObject button)
     {
-        buttonEnable = true;
-        buttonLeave.isEnabled = true;
-        buttonRetry.isEnabled = true;
-    }
-
-    public void DisableButtons()
-    {
-        buttonEnable = false;
-        buttonLeave.isEnabled = false;
-        buttonRetry.isEnabled = false;
-    }
-
-    public void KeyEscapeClicked()
-    {
-        if (buttonLeave.gameObject.active)
-        {
-            ButtonOnClicked(buttonLeave.gameObject);
-        }
-    }
-
-    void ButtonOnClicked(GameObject button)
-    {
-        if (!buttonEnable)
-        {
-            return;
-        }
-        GameCtrl.SetTimeScale(1.0f);
-        if (button == buttonLeave.gameObject)
-        {
-            AudioController.GetInstance().PlaySound(AudioName.ui_button_normal, 1.0f);
-            DisableButtons();
-            GameCtrl.GetInstance().QdGameOverLeave();
-        }
-        else if (button == buttonRetry.gameObject)
+        if (button == buttonRetry.gameObject)
         {
             AudioController.GetInstance().PlaySound(AudioName.ui_button_normal, 1.0f);
             Hide(false);
@@ -96,37 +44,8 @@ public class UI_QuickDrawGameOver : MonoBehaviour
     //发放奖励, 显示结果
     void UpdateState()
     {
-        PriceType betType = uiQuickDraw.GetBetType();
-        string spriteName = betType == PriceType.Gem ? MyString.CommonGemName : MyString.CommonGoldName;
-        sBetType.spriteName = spriteName;
-        sWinType.spriteName = spriteName;
-
-        switch (betType)
-        {
-        case PriceType.Gem:
-            GameDataSave.AddGem(QuickDrawCtrl.winNumber);
-            break;
-        case PriceType.Gold:
-            if (GameCtrl.GetInstance() != null)
-            {
-                float moreGold = GameCtrl.GetInstance().m_pCtrlPlayer.m_dMyCtrlPlayerData.m_dPropertyAdd.GetMoreGold;
-                if (moreGold > float.Epsilon)
-                {
-                    QuickDrawCtrl.winNumber += (int)(moreGold * QuickDrawCtrl.winNumber);
-                }
-            }
-            GameDataSave.AddGold(QuickDrawCtrl.winNumber);
-            break;
-        }
-        UI_Manage.GetInstance().uiCommon.uiBackMoneyBlood.UpdateMoney();
-
-        lBetNum.text = QuickDrawCtrl.betNumber.ToString();
-        lWinNum.text = QuickDrawCtrl.winNumber.ToString();
-
-        if (QuickDrawCtrl.winNumber >= QuickDrawCtrl.betNumber)
-            AudioController.GetInstance().PlaySound(AudioName.win, 1.0f);
-        else
-            AudioController.GetInstance().PlaySound(AudioName.lose, 1.0f);
+        QuickDrawCtrl.winNumber = PayWinnings(uiQuickDraw.GetBetType(), QuickDrawCtrl.betNumber, QuickDrawCtrl.winNumber);
+        PlayResultSound(QuickDrawCtrl.winNumber >= QuickDrawCtrl.betNumber);
 
         if (QuickDrawCtrl.GiveUp)
         {

@@ -1,11 +1,10 @@
 using UnityEngine;
 
 //快速拔枪: 决斗中的界面(移动摇杆, 点击屏幕开枪, 能否打中 AI 的提示)
-public class UI_QuickDrawShooting : MonoBehaviour
+public class UI_QuickDrawShooting : UI_MiniGamePlaying
 {
     private UI_QuickDraw uiQuickDraw;
 
-    public UIButton buttonBack;			//放弃游戏
     public UIButton buttonShoot;		//全屏: 点击开枪
     public UILabel lRound;				//轮次
     public UILabel lBetNum;				//下注
@@ -16,14 +15,6 @@ public class UI_QuickDrawShooting : MonoBehaviour
 
     public string spriteCanShoot = "QD_CanShoot";
     public string spriteCannotShoot = "QD_CannotShoot";
-
-    private bool buttonEnable = true;
-
-    void Start()
-    {
-        UIEventListener.Get(buttonBack.gameObject).onClick = ButtonOnClicked;
-        UIEventListener.Get(buttonShoot.gameObject).onClick = ButtonOnClicked;
-    }
 
     public void Show(UI_QuickDraw _uiQd)
     {
@@ -41,42 +32,20 @@ public class UI_QuickDrawShooting : MonoBehaviour
         gameObject.SetActiveRecursively(false);
     }
 
-    public void EnableButtons()
+    protected override UIButton[] GetButtons()
     {
-        buttonEnable = true;
-        buttonBack.isEnabled = true;
-        buttonShoot.isEnabled = true;
+        return new UIButton[] { buttonBack, buttonShoot };
     }
 
-    public void DisableButtons()
+    protected override void GiveUp()
     {
-        buttonEnable = false;
-        buttonBack.isEnabled = false;
-        buttonShoot.isEnabled = false;
+        QuickDrawCtrl.GiveUpCalculate();
+        GameCtrl.GetInstance().QdShootingGiveUp();
     }
 
-    public void KeyEscapeClicked()
+    protected override void OtherButtonClicked(GameObject button)
     {
-        if (buttonBack.gameObject.active)
-        {
-            ButtonOnClicked(buttonBack.gameObject);
-        }
-    }
-
-    void ButtonOnClicked(GameObject button)
-    {
-        if (!buttonEnable)
-        {
-            return;
-        }
-        if (button == buttonBack.gameObject)
-        {
-            AudioController.GetInstance().PlaySound(AudioName.ui_button_close);
-            DisableButtons();
-            QuickDrawCtrl.GiveUpCalculate();
-            GameCtrl.GetInstance().QdShootingGiveUp();
-        }
-        else if (button == buttonShoot.gameObject)
+        if (button == buttonShoot.gameObject)
         {
             InputPool.HasTouchedScreen = true;
         }
@@ -111,39 +80,12 @@ public class UI_QuickDrawShooting : MonoBehaviour
         UI_Common uiCommon = UI_Manage.GetInstance().uiCommon;
         if (enable)
         {
-            uiCommon.Show(UICommonType.MyJoystick, null);
-            uiCommon.uiJoystick.SetJoystickStart(On_JoystickMoveStart);
-            uiCommon.uiJoystick.SetJoystickHolding(On_JoystickHolding);
-            uiCommon.uiJoystick.SetJoystickEnd(On_JoystickMoveEnd);
+            ShowMyJoystick(uiCommon);
         }
         else
         {
             uiCommon.Hide(UICommonType.MyJoystick);
             InputPool.ClearRockButton();
         }
-    }
-
-    void On_JoystickMoveStart(Vector2 preJoystickPos, Vector2 joystickPos)
-    {
-        InputPool.IsTouchRockBegin = true;
-        InputPool.IsTouchingRock = true;
-        InputPool.RockPreTouchingPos = joystickPos;
-        InputPool.RockTouchingPos = joystickPos;
-    }
-
-    void On_JoystickHolding(Vector2 preJoystickPos, Vector2 joystickPos)
-    {
-        InputPool.IsTouchingRock = true;
-        InputPool.RockPreTouchingPos = preJoystickPos;
-        InputPool.RockTouchingPos = joystickPos;
-    }
-
-    void On_JoystickMoveEnd(Vector2 preJoystickPos, Vector2 joystickPos)
-    {
-        InputPool.IsTouchRockBegin = false;
-        InputPool.IsTouchingRock = false;
-        InputPool.isTouchRockEnd = true;
-        InputPool.RockPreTouchingPos = preJoystickPos;
-        InputPool.RockTouchingPos = joystickPos;
     }
 }

@@ -1,32 +1,9 @@
 using UnityEngine;
 
 //射击练习: 下注进入
-public class UI_ShootPracticeEnter : MonoBehaviour
+public class UI_ShootPracticeEnter : UI_MiniGameBetEnter
 {
-	public UI_AnimationCtrl uiAnimationCtrl;
 	private UI_ShootPractice uiShootPractice;
-
-	public UIButton buttonBack;
-	public UIButton buttonAccept;
-	public UIButton buttonSub;
-	public UIButton buttonAdd;
-	public UILabel lBetNum;
-	public UISprite sBetType;
-
-	public PriceType priceType = PriceType.Gold;
-	public int initBet = 100;
-	public int minBet = 50;
-	public int maxBet = 500;
-	public int addNum = 50;
-	private int curBet = 100;
-
-	void Start()
-	{
-		UIEventListener.Get(buttonBack.gameObject).onClick = ButtonOnClicked;
-		UIEventListener.Get(buttonAccept.gameObject).onClick = ButtonOnClicked;
-		UIEventListener.Get(buttonSub.gameObject).onClick = ButtonOnClicked;
-		UIEventListener.Get(buttonAdd.gameObject).onClick = ButtonOnClicked;
-	}
 
 	public void Show(UI_ShootPractice _uiSp)
 	{
@@ -34,125 +11,41 @@ public class UI_ShootPracticeEnter : MonoBehaviour
 		uiShootPractice = _uiSp;
 		gameObject.SetActiveRecursively(true);
 
-		curBet = initBet;
-		UpdateBet();
+		ResetBet();
 
 		EnableButtons();
-		uiAnimationCtrl.Show(UIAnimationType.Alpha_Scale, null, AnimationOutFinished);
+		PlayShowAnimation();
 	}
 
-	public void Hide(bool enforce)
+	protected override UIWindows GetWhichCallMe()
 	{
-		if (enforce)
-			AnimationOutFinished();
-		else
-			uiAnimationCtrl.Hide(false);
+		return uiShootPractice.uiPara.whichCallMe;
 	}
 
-	public void AnimationOutFinished()
+	protected override void HideGameUI()
 	{
-		gameObject.SetActiveRecursively(false);
+		UI_Manage.GetInstance().uiShootPracticeCreator.Hide(null);
 	}
 
-	public void EnableButtons()
+	protected override void LeaveGame()
 	{
-		buttonBack.isEnabled = true;
-		buttonAccept.isEnabled = true;
-		buttonSub.isEnabled = true;
-		buttonAdd.isEnabled = true;
+		GameCtrl.GetInstance().SpGameOverLeave();
 	}
 
-	public void DisableButtons()
+	protected override void AskForMoney(UICommonButtons button)
 	{
-		buttonBack.isEnabled = false;
-		buttonAccept.isEnabled = false;
-		buttonSub.isEnabled = false;
-		buttonAdd.isEnabled = false;
+		uiShootPractice.CommonButtonClicked(button);
 	}
 
-	public void KeyEscapeClicked()
+	protected override void AcceptGame()
 	{
-		if (buttonBack.gameObject.active)
+		if (!PayBet())
 		{
-			ButtonOnClicked(buttonBack.gameObject);
-		}
-	}
-
-	void ButtonOnClicked(GameObject button)
-	{
-		if (button == buttonBack.gameObject)
-		{
-			AudioController.GetInstance().PlaySound(AudioName.ui_button_close, 1);
-			UI_Manage.GetInstance().uiShootPracticeCreator.Hide(null);
-			UI_Manage.GetInstance().uiCommon.Hide(UICommonType.Coin_Gem);
-			switch (uiShootPractice.uiPara.whichCallMe)
-			{
-			case UIWindows.PlayingUI:
-				UI_Manage.GetInstance().uiPlayingUICreator.ShowUICommon();
-				UI_Manage.GetInstance().uiPlayingUICreator.EnableButtons();
-				break;
-			}
-			GameCtrl.GetInstance().SpGameOverLeave();
-		}
-		else if (button == buttonAccept.gameObject)
-		{
-			AudioController.GetInstance().PlaySound(AudioName.ui_button_normal, 1);
-			AcceptShootGame();
-		}
-		else if (button == buttonAdd.gameObject)
-		{
-			AudioController.GetInstance().PlaySound(AudioName.ui_button_normal, 1);
-			curBet = Mathf.Clamp(curBet + addNum, minBet, maxBet);
-			UpdateBet();
-		}
-		else if (button == buttonSub.gameObject)
-		{
-			AudioController.GetInstance().PlaySound(AudioName.ui_button_normal, 1);
-			curBet = Mathf.Clamp(curBet - addNum, minBet, maxBet);
-			UpdateBet();
-		}
-	}
-
-	public void UpdateBet()
-	{
-		sBetType.spriteName = priceType == PriceType.Gem ? MyString.CommonGemName : MyString.CommonGoldName;
-		lBetNum.text = curBet.ToString();
-	}
-
-	private void AcceptShootGame()
-	{
-		switch (priceType)
-		{
-		case PriceType.Gem:
-			if (GameDataSave.Gem < curBet)
-			{
-				uiShootPractice.CommonButtonClicked(UICommonButtons.GemAdd);
-				return;
-			}
-			GameDataSave.AddGem(-curBet);
-			break;
-		case PriceType.Gold:
-			if (GameDataSave.Gold < curBet)
-			{
-				uiShootPractice.CommonButtonClicked(UICommonButtons.GoldAdd);
-				return;
-			}
-			GameDataSave.AddGold(-curBet);
-			break;
+			return;
 		}
 		AndroidUnityInteract.FlurryTouched(AndroidUnityInteract.FlurryType.shoot_game_play, 1);
 		uiShootPractice.DisableButtons();
 		UI_Manage.GetInstance().uiCommon.uiBackMoneyBlood.UpdateMoney();
 		GameCtrl.GetInstance().AcceptShootGame();
-	}
-
-	public int GetBetNumber()
-	{
-		return curBet;
-	}
-
-	public PriceType GetBetType()
-	{
-		return priceType;
 	}
 }

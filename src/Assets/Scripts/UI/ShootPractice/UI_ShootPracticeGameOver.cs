@@ -1,26 +1,11 @@
 using UnityEngine;
 
 //射击练习: 游戏结束, 发放奖励
-public class UI_ShootPracticeGameOver : MonoBehaviour
+public class UI_ShootPracticeGameOver : UI_MiniGameOver
 {
-	public UI_AnimationCtrl uiAnimationCtrl;
 	private UI_ShootPractice uiShootPractice;
 
-	public UIButton buttonLeave;
-	public UILabel lBetNum;
-	public UISprite sBetType;
-	public UILabel lWinNum;
-	public UISprite sWinType;
 	public UILabel lScore;
-	public UILabel lTitle;
-	public UILabel lDescribe;
-
-	private bool buttonEnable = true;
-
-	void Start()
-	{
-		UIEventListener.Get(buttonLeave.gameObject).onClick = ButtonOnClicked;
-	}
 
 	public void Show(UI_ShootPractice _uiSp)
 	{
@@ -32,93 +17,21 @@ public class UI_ShootPracticeGameOver : MonoBehaviour
 		EnableButtons();
 		CheckMission();
 
-		uiAnimationCtrl.Show(UIAnimationType.Alpha_Scale, null, AnimationOutFinished);
+		PlayShowAnimation();
 	}
 
-	public void Hide(bool enforce)
+	protected override void LeaveGame()
 	{
-		if (enforce)
-			AnimationOutFinished();
-		else
-			uiAnimationCtrl.Hide(false);
-	}
-
-	public void AnimationOutFinished()
-	{
-		gameObject.SetActiveRecursively(false);
-	}
-
-	public void EnableButtons()
-	{
-		buttonEnable = true;
-		buttonLeave.isEnabled = true;
-	}
-
-	public void DisableButtons()
-	{
-		buttonEnable = false;
-		buttonLeave.isEnabled = false;
-	}
-
-	public void KeyEscapeClicked()
-	{
-		if (buttonLeave.gameObject.active)
-		{
-			ButtonOnClicked(buttonLeave.gameObject);
-		}
-	}
-
-	void ButtonOnClicked(GameObject button)
-	{
-		if (!buttonEnable)
-		{
-			return;
-		}
-		if (button == buttonLeave.gameObject)
-		{
-			GameCtrl.SetTimeScale(1.0f);
-			AudioController.GetInstance().PlaySound(AudioName.ui_button_normal, 1.0f);
-			DisableButtons();
-			GameCtrl.GetInstance().SpGameOverLeave();
-		}
+		GameCtrl.GetInstance().SpGameOverLeave();
 	}
 
 	void UpdateState()
 	{
 		ShootPracticeCtrl.Calculate();
 
-		PriceType betType = uiShootPractice.GetBetType();
-		string spriteName = betType == PriceType.Gem ? MyString.CommonGemName : MyString.CommonGoldName;
-		sBetType.spriteName = spriteName;
-		sWinType.spriteName = spriteName;
-
-		switch (betType)
-		{
-		case PriceType.Gem:
-			GameDataSave.AddGem(ShootPracticeCtrl.winNumber);
-			break;
-		case PriceType.Gold:
-			if (GameCtrl.GetInstance() != null)
-			{
-				float moreGold = GameCtrl.GetInstance().m_pCtrlPlayer.m_dMyCtrlPlayerData.m_dPropertyAdd.GetMoreGold;
-				if (moreGold > float.Epsilon)
-				{
-					ShootPracticeCtrl.winNumber += (int)(moreGold * ShootPracticeCtrl.winNumber);
-				}
-			}
-			GameDataSave.AddGold(ShootPracticeCtrl.winNumber);
-			break;
-		}
-		UI_Manage.GetInstance().uiCommon.uiBackMoneyBlood.UpdateMoney();
-
-		lBetNum.text = ShootPracticeCtrl.betNumber.ToString();
-		lWinNum.text = ShootPracticeCtrl.winNumber.ToString();
+		ShootPracticeCtrl.winNumber = PayWinnings(uiShootPractice.GetBetType(), ShootPracticeCtrl.betNumber, ShootPracticeCtrl.winNumber);
 		lScore.text = ShootPracticeCtrl.currentScore.ToString();
-
-		if (ShootPracticeCtrl.winNumber >= ShootPracticeCtrl.betNumber)
-			AudioController.GetInstance().PlaySound(AudioName.win, 1.0f);
-		else
-			AudioController.GetInstance().PlaySound(AudioName.lose, 1.0f);
+		PlayResultSound(ShootPracticeCtrl.winNumber >= ShootPracticeCtrl.betNumber);
 
 		if (ShootPracticeCtrl.GiveUp)
 		{

@@ -1,22 +1,14 @@
 using UnityEngine;
 
 //射击练习: 射击中(点击屏幕开枪, 显示轮次/时间/积分/连中)
-public class UI_ShootPracticeShooting : MonoBehaviour
+public class UI_ShootPracticeShooting : UI_MiniGamePlaying
 {
 	private UI_ShootPractice uiShootPractice;
 
-	public UIButton buttonBack;		//放弃
 	public UILabel lRound;
 	public UILabel lTime;
 	public UILabel lScore;
 	public UILabel lCombo;
-
-	private bool buttonEnable = true;
-
-	void Start()
-	{
-		UIEventListener.Get(buttonBack.gameObject).onClick = ButtonOnClicked;
-	}
 
 	void Update()
 	{
@@ -40,39 +32,15 @@ public class UI_ShootPracticeShooting : MonoBehaviour
 		gameObject.SetActiveRecursively(false);
 	}
 
-	public void EnableButtons()
+	protected override UIButton[] GetButtons()
 	{
-		buttonEnable = true;
-		buttonBack.isEnabled = true;
+		return new UIButton[] { buttonBack };
 	}
 
-	public void DisableButtons()
+	protected override void GiveUp()
 	{
-		buttonEnable = false;
-		buttonBack.isEnabled = false;
-	}
-
-	public void KeyEscapeClicked()
-	{
-		if (buttonBack.gameObject.active)
-		{
-			ButtonOnClicked(buttonBack.gameObject);
-		}
-	}
-
-	void ButtonOnClicked(GameObject button)
-	{
-		if (!buttonEnable)
-		{
-			return;
-		}
-		if (button == buttonBack.gameObject)
-		{
-			AudioController.GetInstance().PlaySound(AudioName.ui_button_close);
-			DisableButtons();
-			ShootPracticeCtrl.GiveUpCalculate();
-			GameCtrl.GetInstance().SpShootingGiveUp();
-		}
+		ShootPracticeCtrl.GiveUpCalculate();
+		GameCtrl.GetInstance().SpShootingGiveUp();
 	}
 
 	public void UpdateState()

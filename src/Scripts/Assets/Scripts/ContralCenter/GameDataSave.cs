@@ -109,160 +109,12 @@ public static class GameDataSave
     public static void AwakeLoad()
     {
         FirstInstallGame = ReadFirstInstallGame();
-        Gold = PlayerPrefs.GetInt("Gold", Gold);
-        Gem = PlayerPrefs.GetInt("Gem", Gem);
-        PistolBullet = PlayerPrefs.GetInt("PistolBullet", PistolBullet);
-        ShotgunBullet = PlayerPrefs.GetInt("ShotgunBullet", ShotgunBullet);
-        RilfeBullet = PlayerPrefs.GetInt("RilfeBullet", RilfeBullet);
-        PistolBulletMax = PlayerPrefs.GetInt("PistolBulletMax", PistolBulletMax);
-        ShotgunBulletMax = PlayerPrefs.GetInt("ShotgunBulletMax", ShotgunBulletMax);
-        RilfeBulletMax = PlayerPrefs.GetInt("RilfeBulletMax", RilfeBulletMax);
-        MinBloodCurNum = PlayerPrefs.GetInt("MinBloodCurNum", MinBloodCurNum);
-        MaxBloodCurNum = PlayerPrefs.GetInt("MaxBloodCurNum", MaxBloodCurNum);
-        MinBloodMaxNum = PlayerPrefs.GetInt("MinBloodMaxNum", MinBloodMaxNum);
-        MaxBloodMaxNum = PlayerPrefs.GetInt("MaxBloodMaxNum", MaxBloodMaxNum);
-        GunPart1 = PlayerPrefs.GetInt("GunPart1", GunPart1);
-        GunPart2 = PlayerPrefs.GetInt("GunPart2", GunPart2);
-        GunPart3 = PlayerPrefs.GetInt("GunPart3", GunPart3);
-        GunPart4 = PlayerPrefs.GetInt("GunPart4", GunPart4);
-        AniSkinDeer = PlayerPrefs.GetInt("AniSkinDeer", AniSkinDeer);
-        AniSkinCheetah = PlayerPrefs.GetInt("AniSkinCheetah", AniSkinCheetah);
-        AniSkinBeer = PlayerPrefs.GetInt("AniSkinBeer", AniSkinBeer);
-        AniSkinWolf = PlayerPrefs.GetInt("AniSkinWolf", AniSkinWolf);
-        AniSkinFox = PlayerPrefs.GetInt("AniSkinFox", AniSkinFox);
-        CollectableBottle = PlayerPrefs.GetInt("CollectableBottle", CollectableBottle);
-
-        MissionMainID = PlayerPrefs.GetInt("MissionMainID", MissionMainID);
-        MissionBranchID = PlayerPrefs.GetInt("MissionBranchID", MissionBranchID);
-        MissionTypeCurrentIndex = PlayerPrefs.GetInt("MissionTypeCurrentIndex", MissionTypeCurrentIndex);
-        ReceivedCurMissionMain = GetBool("ReceivedCurMissionMain", ReceivedCurMissionMain);
-        ReceivedCurMissionBranch = GetBool("ReceivedCurMissionBranch", ReceivedCurMissionBranch);
-        CurrentMissionID = PlayerPrefs.GetInt("CurrentMissionID", CurrentMissionID);
-        HasSavedSpecialMissionData = GetBool("HasSavedSpecialMissionData", HasSavedSpecialMissionData);
-        MissionSaveBlood = PlayerPrefs.GetInt("MissionSaveBlood", MissionSaveBlood);
-        MissionSavePistolBullet = PlayerPrefs.GetInt("MissionSavePistolBullet", MissionSavePistolBullet);
-        MissionSaveRilfeBullet = PlayerPrefs.GetInt("MissionSaveRilfeBullet", MissionSaveRilfeBullet);
-        MissionSaveShotgunBullet = PlayerPrefs.GetInt("MissionSaveShotgunBullet", MissionSaveShotgunBullet);
-
-        CurrentSceneID = PlayerPrefs.GetInt("CurrentSceneID", CurrentSceneID);
-        CurrentPlayerPosition = GetVector3("CurrentPlayerPosition", CurrentPlayerPosition);
-        CurrentPlayerRotation = GetVector3("CurrentPlayerRotation", CurrentPlayerRotation);
-        PlayerHasBurn = GetBool("PlayerHasBurn", PlayerHasBurn);
-        PlayerIsOnHorse = GetBool("PlayerIsOnHorse", PlayerIsOnHorse);
-
-        HasPlayedTutorial = GetBool("HasPlayedTutorial", HasPlayedTutorial);
-        TutorialStoreFinshed = GetBool("TutorialStoreFinshed", TutorialStoreFinshed);
-        TutorialMapFinshed = GetBool("TutorialMapFinshed", TutorialMapFinshed);
-        TutorialHasRideHorse = GetBool("TutorialHasRideHorse", TutorialHasRideHorse);
-        HasPlayedDartTutorial = GetBool("HasPlayedDartTutorial", HasPlayedDartTutorial);
-        HasPlayedQuickDrawTutorial = GetBool("HasPlayedQuickDrawTutorial", HasPlayedQuickDrawTutorial);
-        HasPlayedSevenDailyTutorial = GetBool("HasPlayedSevenDailyTutorial", HasPlayedSevenDailyTutorial);
-        HasShownBuyBulletTutorial = GetBool("HasShownBuyBulletTutorial", HasShownBuyBulletTutorial);
-        HasShowReplayTutorial = GetBool("HasShowReplayTutorial", HasShowReplayTutorial);
-        HasShowSideQuestDes = GetBool("HasShowSideQuestDes", HasShowSideQuestDes);
-        HasPlayedCloseGiveUp = GetBool("HasPlayedCloseGiveUp", HasPlayedCloseGiveUp);
-        HasPlayedBuyWeapon = GetBool("HasPlayedBuyWeapon", HasPlayedBuyWeapon);
-        HasPlayedUpgradWeapon = GetBool("HasPlayedUpgradWeapon", HasPlayedUpgradWeapon);
-        HasShowBoxHelp = GetBool("HasShowBoxHelp", HasShowBoxHelp);
-        HasPlayedMissionScale = GetBool("HasPlayedMissionScale", HasPlayedMissionScale);
-        HasShowWarningBadPhone = GetBool("HasShowWarningBadPhone", HasShowWarningBadPhone);
-        HasClickedSpecialOffer = GetBool("HasClickedSpecialOffer", HasClickedSpecialOffer);
-        ClickedMoregames = GetBool("ClickedMoregames", ClickedMoregames);
-
-        DailuBonusRewardDay = PlayerPrefs.GetInt("DailuBonusRewardDay", DailuBonusRewardDay);
-        DailyBonusDays = PlayerPrefs.GetInt("DailyBonusDays", DailyBonusDays);
-        VipRewardDay = PlayerPrefs.GetInt("VipRewardDay", VipRewardDay);
-        LastShowVipDayTime = PlayerPrefs.GetInt("LastShowVipDayTime", LastShowVipDayTime);
-        LastFreeRewardDay = PlayerPrefs.GetInt("LastFreeRewardDay", LastFreeRewardDay);
-        FreeRewardTimes = PlayerPrefs.GetInt("FreeRewardTimes", FreeRewardTimes);
-        FreeRevivalDayTime = PlayerPrefs.GetInt("FreeRevivalDayTime", FreeRevivalDayTime);
-        FreeRevivalTimesToday = PlayerPrefs.GetInt("FreeRevivalTimesToday", FreeRevivalTimesToday);
-        LTO_ShowDay = PlayerPrefs.GetInt("LTO_ShowDay", LTO_ShowDay);
-        LTO_ShowDay_InStore = PlayerPrefs.GetInt("LTO_ShowDay_InStore", LTO_ShowDay_InStore);
-
-        IsMusicOn = GetBool("IsMusicOn", IsMusicOn);
-        IsSFXOn = GetBool("IsSFXOn", IsSFXOn);
-        IsNotificationOn = GetBool("IsNotificationOn", IsNotificationOn);
-        AssetBundleSceneVersion = PlayerPrefs.GetInt("AssetBundleSceneVersion", AssetBundleSceneVersion);
+        LoadOrSave(false);
     }
 
     public static void SaveDatas()
     {
-        PlayerPrefs.SetInt("Gold", Gold);
-        PlayerPrefs.SetInt("Gem", Gem);
-        PlayerPrefs.SetInt("PistolBullet", PistolBullet);
-        PlayerPrefs.SetInt("ShotgunBullet", ShotgunBullet);
-        PlayerPrefs.SetInt("RilfeBullet", RilfeBullet);
-        PlayerPrefs.SetInt("PistolBulletMax", PistolBulletMax);
-        PlayerPrefs.SetInt("ShotgunBulletMax", ShotgunBulletMax);
-        PlayerPrefs.SetInt("RilfeBulletMax", RilfeBulletMax);
-        PlayerPrefs.SetInt("MinBloodCurNum", MinBloodCurNum);
-        PlayerPrefs.SetInt("MaxBloodCurNum", MaxBloodCurNum);
-        PlayerPrefs.SetInt("MinBloodMaxNum", MinBloodMaxNum);
-        PlayerPrefs.SetInt("MaxBloodMaxNum", MaxBloodMaxNum);
-        PlayerPrefs.SetInt("GunPart1", GunPart1);
-        PlayerPrefs.SetInt("GunPart2", GunPart2);
-        PlayerPrefs.SetInt("GunPart3", GunPart3);
-        PlayerPrefs.SetInt("GunPart4", GunPart4);
-        PlayerPrefs.SetInt("AniSkinDeer", AniSkinDeer);
-        PlayerPrefs.SetInt("AniSkinCheetah", AniSkinCheetah);
-        PlayerPrefs.SetInt("AniSkinBeer", AniSkinBeer);
-        PlayerPrefs.SetInt("AniSkinWolf", AniSkinWolf);
-        PlayerPrefs.SetInt("AniSkinFox", AniSkinFox);
-        PlayerPrefs.SetInt("CollectableBottle", CollectableBottle);
-
-        PlayerPrefs.SetInt("MissionMainID", MissionMainID);
-        PlayerPrefs.SetInt("MissionBranchID", MissionBranchID);
-        PlayerPrefs.SetInt("MissionTypeCurrentIndex", MissionTypeCurrentIndex);
-        SetBool("ReceivedCurMissionMain", ReceivedCurMissionMain);
-        SetBool("ReceivedCurMissionBranch", ReceivedCurMissionBranch);
-        PlayerPrefs.SetInt("CurrentMissionID", CurrentMissionID);
-        SetBool("HasSavedSpecialMissionData", HasSavedSpecialMissionData);
-        PlayerPrefs.SetInt("MissionSaveBlood", MissionSaveBlood);
-        PlayerPrefs.SetInt("MissionSavePistolBullet", MissionSavePistolBullet);
-        PlayerPrefs.SetInt("MissionSaveRilfeBullet", MissionSaveRilfeBullet);
-        PlayerPrefs.SetInt("MissionSaveShotgunBullet", MissionSaveShotgunBullet);
-
-        PlayerPrefs.SetInt("CurrentSceneID", CurrentSceneID);
-        SetVector3("CurrentPlayerPosition", CurrentPlayerPosition);
-        SetVector3("CurrentPlayerRotation", CurrentPlayerRotation);
-        SetBool("PlayerHasBurn", PlayerHasBurn);
-        SetBool("PlayerIsOnHorse", PlayerIsOnHorse);
-
-        SetBool("HasPlayedTutorial", HasPlayedTutorial);
-        SetBool("TutorialStoreFinshed", TutorialStoreFinshed);
-        SetBool("TutorialMapFinshed", TutorialMapFinshed);
-        SetBool("TutorialHasRideHorse", TutorialHasRideHorse);
-        SetBool("HasPlayedDartTutorial", HasPlayedDartTutorial);
-        SetBool("HasPlayedQuickDrawTutorial", HasPlayedQuickDrawTutorial);
-        SetBool("HasPlayedSevenDailyTutorial", HasPlayedSevenDailyTutorial);
-        SetBool("HasShownBuyBulletTutorial", HasShownBuyBulletTutorial);
-        SetBool("HasShowReplayTutorial", HasShowReplayTutorial);
-        SetBool("HasShowSideQuestDes", HasShowSideQuestDes);
-        SetBool("HasPlayedCloseGiveUp", HasPlayedCloseGiveUp);
-        SetBool("HasPlayedBuyWeapon", HasPlayedBuyWeapon);
-        SetBool("HasPlayedUpgradWeapon", HasPlayedUpgradWeapon);
-        SetBool("HasShowBoxHelp", HasShowBoxHelp);
-        SetBool("HasPlayedMissionScale", HasPlayedMissionScale);
-        SetBool("HasShowWarningBadPhone", HasShowWarningBadPhone);
-        SetBool("HasClickedSpecialOffer", HasClickedSpecialOffer);
-        SetBool("ClickedMoregames", ClickedMoregames);
-
-        PlayerPrefs.SetInt("DailuBonusRewardDay", DailuBonusRewardDay);
-        PlayerPrefs.SetInt("DailyBonusDays", DailyBonusDays);
-        PlayerPrefs.SetInt("VipRewardDay", VipRewardDay);
-        PlayerPrefs.SetInt("LastShowVipDayTime", LastShowVipDayTime);
-        PlayerPrefs.SetInt("LastFreeRewardDay", LastFreeRewardDay);
-        PlayerPrefs.SetInt("FreeRewardTimes", FreeRewardTimes);
-        PlayerPrefs.SetInt("FreeRevivalDayTime", FreeRevivalDayTime);
-        PlayerPrefs.SetInt("FreeRevivalTimesToday", FreeRevivalTimesToday);
-        PlayerPrefs.SetInt("LTO_ShowDay", LTO_ShowDay);
-        PlayerPrefs.SetInt("LTO_ShowDay_InStore", LTO_ShowDay_InStore);
-
-        SetBool("IsMusicOn", IsMusicOn);
-        SetBool("IsSFXOn", IsSFXOn);
-        SetBool("IsNotificationOn", IsNotificationOn);
-        PlayerPrefs.SetInt("AssetBundleSceneVersion", AssetBundleSceneVersion);
+        LoadOrSave(true);
 
         MyPlayerLoader.SaveMyPlayerRealtimeData();
         MissionMainLoader.SaveMissionMainRealTimeData();
@@ -360,6 +212,110 @@ public static class GameDataSave
     public static void SaveCollectableRealTimeData(ref string json) { PlayerPrefs.SetString("CollectableRealTimeData", json); }
     public static void ReadAchievementRealTimeData(ref string json) { json = PlayerPrefs.GetString("AchievementRealTimeData", string.Empty); }
     public static void SaveAchievementRealTimeData(ref string json) { PlayerPrefs.SetString("AchievementRealTimeData", json); }
+
+    // the saved values, each under its member name: save writes them, load reads them (the current value is the default)
+    private static void LoadOrSave(bool save)
+    {
+        SyncInt(save, "Gold", ref Gold);
+        SyncInt(save, "Gem", ref Gem);
+        SyncInt(save, "PistolBullet", ref PistolBullet);
+        SyncInt(save, "ShotgunBullet", ref ShotgunBullet);
+        SyncInt(save, "RilfeBullet", ref RilfeBullet);
+        SyncInt(save, "PistolBulletMax", ref PistolBulletMax);
+        SyncInt(save, "ShotgunBulletMax", ref ShotgunBulletMax);
+        SyncInt(save, "RilfeBulletMax", ref RilfeBulletMax);
+        SyncInt(save, "MinBloodCurNum", ref MinBloodCurNum);
+        SyncInt(save, "MaxBloodCurNum", ref MaxBloodCurNum);
+        SyncInt(save, "MinBloodMaxNum", ref MinBloodMaxNum);
+        SyncInt(save, "MaxBloodMaxNum", ref MaxBloodMaxNum);
+        SyncInt(save, "GunPart1", ref GunPart1);
+        SyncInt(save, "GunPart2", ref GunPart2);
+        SyncInt(save, "GunPart3", ref GunPart3);
+        SyncInt(save, "GunPart4", ref GunPart4);
+        SyncInt(save, "AniSkinDeer", ref AniSkinDeer);
+        SyncInt(save, "AniSkinCheetah", ref AniSkinCheetah);
+        SyncInt(save, "AniSkinBeer", ref AniSkinBeer);
+        SyncInt(save, "AniSkinWolf", ref AniSkinWolf);
+        SyncInt(save, "AniSkinFox", ref AniSkinFox);
+        SyncInt(save, "CollectableBottle", ref CollectableBottle);
+
+        SyncInt(save, "MissionMainID", ref MissionMainID);
+        SyncInt(save, "MissionBranchID", ref MissionBranchID);
+        SyncInt(save, "MissionTypeCurrentIndex", ref MissionTypeCurrentIndex);
+        SyncBool(save, "ReceivedCurMissionMain", ref ReceivedCurMissionMain);
+        SyncBool(save, "ReceivedCurMissionBranch", ref ReceivedCurMissionBranch);
+        SyncInt(save, "CurrentMissionID", ref CurrentMissionID);
+        SyncBool(save, "HasSavedSpecialMissionData", ref HasSavedSpecialMissionData);
+        SyncInt(save, "MissionSaveBlood", ref MissionSaveBlood);
+        SyncInt(save, "MissionSavePistolBullet", ref MissionSavePistolBullet);
+        SyncInt(save, "MissionSaveRilfeBullet", ref MissionSaveRilfeBullet);
+        SyncInt(save, "MissionSaveShotgunBullet", ref MissionSaveShotgunBullet);
+
+        SyncInt(save, "CurrentSceneID", ref CurrentSceneID);
+        SyncVector3(save, "CurrentPlayerPosition", ref CurrentPlayerPosition);
+        SyncVector3(save, "CurrentPlayerRotation", ref CurrentPlayerRotation);
+        SyncBool(save, "PlayerHasBurn", ref PlayerHasBurn);
+        SyncBool(save, "PlayerIsOnHorse", ref PlayerIsOnHorse);
+
+        SyncBool(save, "HasPlayedTutorial", ref HasPlayedTutorial);
+        SyncBool(save, "TutorialStoreFinshed", ref TutorialStoreFinshed);
+        SyncBool(save, "TutorialMapFinshed", ref TutorialMapFinshed);
+        SyncBool(save, "TutorialHasRideHorse", ref TutorialHasRideHorse);
+        SyncBool(save, "HasPlayedDartTutorial", ref HasPlayedDartTutorial);
+        SyncBool(save, "HasPlayedQuickDrawTutorial", ref HasPlayedQuickDrawTutorial);
+        SyncBool(save, "HasPlayedSevenDailyTutorial", ref HasPlayedSevenDailyTutorial);
+        SyncBool(save, "HasShownBuyBulletTutorial", ref HasShownBuyBulletTutorial);
+        SyncBool(save, "HasShowReplayTutorial", ref HasShowReplayTutorial);
+        SyncBool(save, "HasShowSideQuestDes", ref HasShowSideQuestDes);
+        SyncBool(save, "HasPlayedCloseGiveUp", ref HasPlayedCloseGiveUp);
+        SyncBool(save, "HasPlayedBuyWeapon", ref HasPlayedBuyWeapon);
+        SyncBool(save, "HasPlayedUpgradWeapon", ref HasPlayedUpgradWeapon);
+        SyncBool(save, "HasShowBoxHelp", ref HasShowBoxHelp);
+        SyncBool(save, "HasPlayedMissionScale", ref HasPlayedMissionScale);
+        SyncBool(save, "HasShowWarningBadPhone", ref HasShowWarningBadPhone);
+        SyncBool(save, "HasClickedSpecialOffer", ref HasClickedSpecialOffer);
+        SyncBool(save, "ClickedMoregames", ref ClickedMoregames);
+
+        SyncInt(save, "DailuBonusRewardDay", ref DailuBonusRewardDay);
+        SyncInt(save, "DailyBonusDays", ref DailyBonusDays);
+        SyncInt(save, "VipRewardDay", ref VipRewardDay);
+        SyncInt(save, "LastShowVipDayTime", ref LastShowVipDayTime);
+        SyncInt(save, "LastFreeRewardDay", ref LastFreeRewardDay);
+        SyncInt(save, "FreeRewardTimes", ref FreeRewardTimes);
+        SyncInt(save, "FreeRevivalDayTime", ref FreeRevivalDayTime);
+        SyncInt(save, "FreeRevivalTimesToday", ref FreeRevivalTimesToday);
+        SyncInt(save, "LTO_ShowDay", ref LTO_ShowDay);
+        SyncInt(save, "LTO_ShowDay_InStore", ref LTO_ShowDay_InStore);
+
+        SyncBool(save, "IsMusicOn", ref IsMusicOn);
+        SyncBool(save, "IsSFXOn", ref IsSFXOn);
+        SyncBool(save, "IsNotificationOn", ref IsNotificationOn);
+        SyncInt(save, "AssetBundleSceneVersion", ref AssetBundleSceneVersion);
+    }
+
+    private static void SyncInt(bool save, string key, ref int value)
+    {
+        if (save)
+            PlayerPrefs.SetInt(key, value);
+        else
+            value = PlayerPrefs.GetInt(key, value);
+    }
+
+    private static void SyncBool(bool save, string key, ref bool value)
+    {
+        if (save)
+            SetBool(key, value);
+        else
+            value = GetBool(key, value);
+    }
+
+    private static void SyncVector3(bool save, string key, ref Vector3 value)
+    {
+        if (save)
+            SetVector3(key, value);
+        else
+            value = GetVector3(key, value);
+    }
 
     private static bool GetBool(string key, bool defaultValue)
     {
