@@ -13,6 +13,10 @@ public static class Scenes
             Root<AndroidUnityInteract>();
             Root<BillingManager>();
             Root<GameSceneDownload>();
+            // The shop's model stage (the menu's shop shows the player, horse, weapons, supplies and chests), and
+            // the character maker it asks for the models (a game scene's comes with GameCommonCtrl).
+            Root<CharacterGenerate>();
+            Wired<UI_Shop_Model>(2000, 0);
             Root<GameSceneCtrl>();
         });
 
@@ -107,6 +111,7 @@ public static class Scenes
             foreach (Vector2 p in new[] { new Vector2(-60, -60), new Vector2(60, 60) })
                 enemies.listPolicePos.Add(Point("PolicePos", enemies.transform, p.x, p.y));
             own();
+            Wired<UI_Shop_Model>(2000, 0);
             Root<GameSceneCtrl>();
         });
     }
@@ -236,7 +241,7 @@ public static class Scenes
     {
         HorseRidePosCtrl hr = Wired<HorseRidePosCtrl>(x, z);
         Place(hr.MissionReceivePos, x, z);
-        Place(hr.PlayerPos, x, z - 5);
-        Place(hr.DestinationPos, x, z - 60);
+        Place(hr.PlayerPos, x, z + 5);
+        Place(hr.DestinationPos, x, z + 60);
     }
 }

@@ -59,6 +59,9 @@ public class UI_Manage : MonoBehaviour
 		instance = this;
 		DontDestroyOnLoad(gameObject);
 		ui_PlayingUIDropList.gameObject.SetActiveRecursively(false);
+		//游戏界面在 UICtrl 里一开始就有(隐藏着): 教程在显示它之前就设置它的步骤
+		uiPlayingUICreator.Init();
+		MonoInstance<UI_PlayingUI>.instance.gameObject.SetActiveRecursively(false);
 	}
 	
 	void OnDestroy()

@@ -174,7 +174,7 @@ public class UI_Tutorial : MonoBehaviour
 		case TutorialStep.ShopScrollWeapon:		return "滑动武器列表";
 		case TutorialStep.ShopWaitingClickBuy:	return "点击装备";
 		case TutorialStep.ShopWaitingClickBack:	return "点击返回";
-		case TutorialStep.UseKnifeAttack:		return "用小刀攻击敌人";
+		case TutorialStep.UseKnifeAttack:		return "走近敌人, 用霰弹枪消灭他";
 		case TutorialStep.EnmeyDied:			return "敌人被消灭了";
 		case TutorialStep.GoPickDrops:			return "去拾取掉落的物品";
 		case TutorialStep.PickdedBlood:			return "拿到了血瓶, 点击地图";

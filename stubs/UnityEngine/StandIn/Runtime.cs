@@ -157,7 +157,7 @@ namespace UnityEngine.StandIn
             if (!t.m_gameObject.m_activeSelf) return null;
             Transform up = t;
             int i = want.Length - 1;
-            while (i >= 0 && (object)up != null && up.m_gameObject.name == want[i]) { up = up.m_parent; i--; }
+            while (i >= 0 && (object)up != null && Matches(up, want[i])) { up = up.m_parent; i--; }
             if (i < 0) return t.m_gameObject;
             foreach (Transform c in t.m_children)
             {
@@ -165,6 +165,23 @@ namespace UnityEngine.StandIn
                 if ((object)hit != null) return hit;
             }
             return null;
+        }
+
+        // A path part is a name, or "name[N]": the N-th (from 0) active one of that name among its siblings
+        // (rows of a list copied from one template all carry the same name).
+        static bool Matches(Transform t, string part)
+        {
+            int open = part.EndsWith("]") ? part.LastIndexOf('[') : -1;
+            int n;
+            if (open < 0 || !int.TryParse(part.Substring(open + 1, part.Length - open - 2), out n)) return t.m_gameObject.name == part;
+            string name = part.Substring(0, open);
+            if (t.m_gameObject.name != name || (object)t.m_parent == null) return false;
+            foreach (Transform sibling in t.m_parent.m_children)
+            {
+                if (sibling.m_gameObject.name != name || !sibling.m_gameObject.m_activeSelf) continue;
+                if (n-- == 0) return (object)sibling == t;
+            }
+            return false;
         }
 
         public static void SendMessage(GameObject go, string method, object arg)

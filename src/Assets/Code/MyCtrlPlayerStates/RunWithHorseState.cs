@@ -48,11 +48,13 @@ namespace MyCtrlPlayerStates
 
             if (InputPool.buttonShootClicked || InputPool.buttonShootPressing)
             {
-                InputPool.buttonShootClicked = false;
+                //拔枪后这一下点击还要开枪
                 if (MyPlayerLoader.GetMyPlayerRealtimeData().isUsingGun && player.ctrlPlayer.HasBulletsGunType())
                 {
                     player.GetFSM().ChangeState(ShootWithHorseState.Instance);
+                    return;
                 }
+                InputPool.buttonShootClicked = false;
             }
         }
 

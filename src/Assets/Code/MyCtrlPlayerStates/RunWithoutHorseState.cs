@@ -48,12 +48,14 @@ namespace MyCtrlPlayerStates
 
             if (InputPool.buttonShootClicked || InputPool.buttonShootPressing)
             {
-                InputPool.buttonShootClicked = false;
+                //拔枪后这一下点击还要开枪
                 if (MyPlayerLoader.GetMyPlayerRealtimeData().isUsingGun && player.ctrlPlayer.HasBulletsGunType())
                 {
                     player.GetFSM().ChangeState(ShootWithoutHorseState.Instance);
+                    return;
                 }
-                else if (player.ctrlPlayer.knife != null)
+                InputPool.buttonShootClicked = false;
+                if (player.ctrlPlayer.knife != null)
                 {
                     player.GetFSM().ChangeState(KnifeAttackState.Instance);
                 }

@@ -232,6 +232,11 @@ namespace GameCtrlStates
 
 		void ShowGameOver(GameCtrlEntity entity)
 		{
+			//躲闪的提示只在决斗中
+			if (!GameDataSave.HasPlayedQuickDrawTutorial)
+			{
+				UI_Manage.GetInstance().uiCommon.uiTutorial.SetTutorialShow(TutorialStep.FinishedAll);
+			}
 			UI_QuickDraw uiQuickDraw = MonoInstance<UI_QuickDraw>.instance;
 			if (uiQuickDraw != null)
 			{

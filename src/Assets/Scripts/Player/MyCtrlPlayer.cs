@@ -518,9 +518,35 @@ public class MyCtrlPlayer : PlayerBase
 				return;
 			}
 		}
-		Player enemy = GameCtrl.GetInstance().GetHeadLookTarget(ctrlPlayer);
+		Player enemy = FindAimEnemy();
 		AimTargetPlayer = enemy != null ? enemy.UpperArm : null;
 		AimTargetForCamera = AimTargetPlayer;
+	}
+
+	//前面最近的、还活着的、打得到的(任务人物不挨枪)AI
+	private Player FindAimEnemy()
+	{
+		Player enemy = null;
+		float minLenSQ = ParamData.HeadLookMaxLength * ParamData.HeadLookMaxLength;
+		Vector3 heading = ctrlPlayer.Heading();
+		System.Collections.Generic.List<PlayerBase> list = GameCtrl.GetInstance().GetEnermyActiveList();
+		for (int i = 0; i < list.Count; i++)
+		{
+			Player p = list[i].m_dPlayer;
+			if (p == null || p.gameObject.layer == GameCtrl.missionPlayerLayer
+				|| list[i].m_dPlayerBaseData.m_dProperty.m_dCurrentBlood <= 0)
+			{
+				continue;
+			}
+			Vector3 dir = p.GetPosition() - ctrlPlayer.GetPosition();
+			dir.y = 0;
+			if (dir.sqrMagnitude <= minLenSQ && Vector3.Dot(dir.normalized, heading) > 0)
+			{
+				minLenSQ = dir.sqrMagnitude;
+				enemy = p;
+			}
+		}
+		return enemy;
 	}
 
 	//枪的动作：拔枪、收枪、开枪、装子弹(骑马时用马上的拔枪收枪动作)
@@ -727,6 +753,7 @@ public class MyCtrlPlayer : PlayerBase
 		MyPlayerRealtimeData data = MyPlayerLoader.GetMyPlayerRealtimeData();
 		GunOriData gunData = GunLoader.GetGunOriData(data.gun_kind_ID);
 		ctrlPlayer.UseOneBullet();
+		UI_Manage.GetInstance().uiPlayingUICreator.CheckShootAndReloadButton();
 		PlayGunShootEffect(data.gun_kind_ID);
 		MissionCtrl.GetInstance().m_dMissionSpecialData.AddHitSumNum();
 

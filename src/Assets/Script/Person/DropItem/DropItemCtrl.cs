@@ -25,6 +25,10 @@ public class DropItemCtrl : MonoBehaviour
 		{
 			enabled = false;
 			MissionCtrl.GetInstance().PlayerNearDropItem(gameObject, ColliderType.DropItem);
+			if (!GameDataSave.HasPlayedTutorial)
+			{
+				MessageDispatcher.Instance.DispatchMsg(-1, gameCtrl.gameCtrlEntity.ID(), FSMMessageType.PickItem);//教程: 捡到了
+			}
 		}
 	}
 }
