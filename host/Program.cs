@@ -38,6 +38,7 @@ public static class Program
                 return false;
             case "click":
                 Notify(rest, "OnClick", null);
+                Runtime.PressKey(KeyCode.Mouse0); // a tap: the screen is touched this frame too
                 break;
             case "press":
                 Notify(rest, "OnPress", true);

@@ -118,6 +118,7 @@ public class MiniGameTests
     {
         string[] screens = Play(WalkTo(true, -100, 200, "2.6"), "click UI_TwentyOne/uiTwentyOneEnter/buttonAccept",
             "wait 3", "click UI_TwentyOne/uiTwentyOneShooting/buttonDeal", "wait 3",
+            "click UI_TwentyOne/uiTwentyOneShooting/buttonNoInsurance", "wait 1",
             "click UI_TwentyOne/uiTwentyOneShooting/buttonStand", "wait 5", "screen",
             "click UI_TwentyOne/uiTwentyOneShooting/buttonLeave", "wait 2", "screen").Split("scene: ");
         Assert.Contains("lResult: ", screens[1]);

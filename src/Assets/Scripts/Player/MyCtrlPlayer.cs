@@ -247,6 +247,9 @@ public class MyCtrlPlayer : PlayerBase
 		myHorse.SetRotation(rotationY);
 		myHorse.SetNavMesEnable(true);
 		myHorse.SetCurrentMoveStates(CommonMoveStates.MoveType.Idle, null);
+		//摄像机转到起点朝向的后面(马起跑时转向摄像机的方向)
+		Transform cam = GameCtrl.GetInstance().cameraCtrl.MainCamera.transform;
+		GameCtrl.GetInstance().cameraCtrl.SetRotation(Quaternion.Euler(cam.eulerAngles.x, rotationY, 0f));
 
 		ctrlPlayer.SetCurrentMoveStates(CommonMoveStates.MoveType.Idle, null);
 		ctrlPlayer.SetNavMesEnable(false);
@@ -506,14 +509,15 @@ public class MyCtrlPlayer : PlayerBase
 		}
 	}
 
-	//没有目标或目标已经死了、不见了时，找前面最近的敌人
+	//没有目标或目标已经死了、不见了、跑远了时，找前面最近的敌人
 	public void UpdateAimTarget()
 	{
 		if (AimTargetPlayer != null)
 		{
 			Player target = FindPlayer(AimTargetPlayer);
 			if (target != null && target.IsActive() && target.m_player != null
-				&& target.m_player.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood > 0)
+				&& target.m_player.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood > 0
+				&& (target.GetPosition() - ctrlPlayer.GetPosition()).sqrMagnitude <= ParamData.HeadLookMaxLength * ParamData.HeadLookMaxLength)
 			{
 				return;
 			}

@@ -1,0 +1,189 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+// Free roam in a game scene, played through the host with a save whose tutorial is done.
+public class InSceneTests
+{
+    static readonly string[] Enter = { "wait 2", "click buttonStart", "wait 15", "click UI_VipWindow/buttonBack", "wait 1" };
+
+    static GameProcess PlayedTutorial()
+    {
+        GameProcess game = new GameProcess();
+        game.Save("HasPlayedTutorial", 1, "TutorialStoreFinshed", 1, "TutorialMapFinshed", 1, "TutorialHasRideHorse", 1);
+        return game;
+    }
+
+    // A save of a game that was played into the village once, then changed: each (old, new) text of the
+    // playerprefs file replaced.
+    static GameProcess PlayedOnce(params string[] oldNew)
+    {
+        GameProcess game = PlayedTutorial();
+        game.Run(Enter.Concat(new[] { "quit" }).ToArray());
+        string file = Path.Combine(game.SaveFolder, "playerprefs.txt");
+        string text = File.ReadAllText(file);
+        for (int i = 0; i < oldNew.Length; i += 2)
+        {
+            Assert.Contains(oldNew[i], text);
+            text = text.Replace(oldNew[i], oldNew[i + 1]);
+        }
+        File.WriteAllText(file, text);
+        return game;
+    }
+
+    // Saved in the canyon at (x, z), facing north: the wolves' den is at (-35, 40), the deer and fox at (-40, 40).
+    static GameProcess InCanyon(float x, float z, params string[] oldNew)
+    {
+        return PlayedOnce(new[] { "CurrentSceneID\t1\n", "CurrentSceneID\t3\n",
+            "CurrentPlayerPositionX\t0\n", "CurrentPlayerPositionX\t" + x + "\n",
+            "CurrentPlayerPositionZ\t0\n", "CurrentPlayerPositionZ\t" + z + "\n" }.Concat(oldNew).ToArray());
+    }
+
+    static string Play(GameProcess game, params string[] commands)
+    {
+        return game.Run(Enter.Concat(commands).Concat(new[] { "quit" }).ToArray());
+    }
+
+    static string Line(string screen, string start)
+    {
+        return screen.Split('\n').LastOrDefault(line => line.Contains(start)) ?? "";
+    }
+
+    // The row of a backpack item on the map: its count, shown just before its name.
+    static string Count(string screen, string item)
+    {
+        string[] lines = screen.Split('\n');
+        int name = Array.FindLastIndex(lines, line => line.EndsWith("labelName: " + item, StringComparison.Ordinal));
+        return lines.Take(name).Last(line => line.Contains("labelCurNum: ")).Trim();
+    }
+
+    [Fact]
+    public void ShootingUsesABulletAndReloadingRefillsTheClip()
+    {
+        using (GameProcess game = PlayedTutorial())
+        {
+            string[] screens = Play(game, "click buttonShoot", "wait 1", "screen",
+                "click buttonBulletsReload", "wait 3", "screen").Split("scene: ");
+            Assert.Contains("label labelCurBullets: 5", screens[1]);
+            Assert.Contains("label labelSumBullets: 30", screens[1]);
+            Assert.Contains("button UI_PlayingUI/ObjectShootAndReload/buttonBulletsReload", screens[1]);
+            Assert.Contains("label labelCurBullets: 6", screens[2]);
+            Assert.Contains("label labelSumBullets: 29", screens[2]);
+            Assert.DoesNotContain("buttonBulletsReload", screens[2]);
+        }
+    }
+
+    [Fact]
+    public void TheWeaponListSwitchesToTheKnifeAndBack()
+    {
+        using (GameProcess game = PlayedTutorial())
+        {
+            string[] screens = Play(game, "click buttonRight", "wait 1", "screen", "click buttonLeft", "wait 1", "screen")
+                .Split("scene: ");
+            Assert.Contains("sprite buttonShoot: BT_gongJiGongJi", screens[1]);
+            Assert.DoesNotContain("labelCurBullets", screens[1]);
+            Assert.Contains("sprite buttonShoot: BT_gongJi\n", screens[2]);
+            Assert.Contains("label labelCurBullets: 6", screens[2]);
+        }
+    }
+
+    [Fact]
+    public void TheKnifeKillsAWolfWhoseSkinIsPickedUp()
+    {
+        using (GameProcess game = InCanyon(-37.5f, 30))
+        {
+            string screen = Play(game, "click buttonRight", "wait 1", "press buttonShoot",
+                "wait 6", "click uiBloodAddCtrl/buttonBloodAdd", "wait 6", "click uiBloodAddCtrl/buttonBloodAdd", "wait 6", "click uiBloodAddCtrl/buttonBloodAdd",
+                "wait 6", "release buttonShoot", "click buttonMiniMapPack", "wait 2", "screen");
+            Assert.NotEqual("label labelCurNum: x0", Count(screen, "Wolf Skin"));
+        }
+    }
+
+    [Fact]
+    public void ShootingAWolfAndAWhiskyBottleFillsTheBackpack()
+    {
+        using (GameProcess game = InCanyon(-37.5f, 30))
+        {
+            string screen = Play(game, "press buttonShoot", "wait 6", "click uiBloodAddCtrl/buttonBloodAdd", "wait 6",
+                "release buttonShoot", "click buttonMiniMapPack", "wait 2", "screen");
+            Assert.NotEqual("label labelCurNum: x0", Count(screen, "Wolf Skin"));
+            Assert.Equal("label labelCurNum: x0", Count(screen, "Whisky"));
+        }
+        // The canyon's whisky bottle stands at (50, 25).
+        using (GameProcess game = InCanyon(50, 23))
+        {
+            string screen = Play(game, "click buttonShoot", "wait 2", "click buttonMiniMapPack", "wait 2", "screen");
+            Assert.Equal("label labelCurNum: x1", Count(screen, "Whisky"));
+        }
+    }
+
+    [Fact]
+    public void TheHorseComesRidesAndSprints()
+    {
+        using (GameProcess game = PlayedTutorial())
+        {
+            string[] screens = Play(game, "click buttonHorse", "wait 3", "screen",
+                "press buttonHorseSprint", "wait 2", "release buttonHorseSprint", "wait 2", "screen",
+                "click buttonHorse", "wait 3", "screen").Split("scene: ");
+            Assert.Contains("button UI_PlayingUI/objectHorseSprint/buttonHorseSprint", screens[1]);
+            float before = float.Parse(Line(screens[1], "player: ").Split(", ")[2].TrimEnd(')'), System.Globalization.CultureInfo.InvariantCulture);
+            float after = float.Parse(Line(screens[2], "player: ").Split(", ")[2].TrimEnd(')'), System.Globalization.CultureInfo.InvariantCulture);
+            Assert.True(after > before + 5, before + " -> " + after);
+            Assert.DoesNotContain("buttonHorseSprint", screens[3]);
+        }
+    }
+
+    [Fact]
+    public void TheMapsBackpackUsesABloodVialSellsASkinAndExpands()
+    {
+        using (GameProcess game = PlayedOnce("\"current_blood\":100", "\"current_blood\":40",
+            "AniSkinWolf\t0\n", "AniSkinWolf\t3\n", "AniSkinFox\t0\n", "AniSkinFox\t5\n"))
+        {
+            string[] screens = Play(game, "click buttonMiniMapPack", "wait 2", "screen",
+                "click buttonUse", "wait 1", "screen",
+                "click UI_Map/uiBackPackCtrl/uiGrid/ItemPrefab(Clone)/buttonSell", "wait 1",
+                "click uiPackSell/buttonSell", "wait 1", "click uiPackSell/buttonBack", "wait 1", "screen",
+                "click buttonExpand", "wait 1", "click uiPackExpand/buttonExpand", "wait 1", "screen").Split("scene: ");
+            Assert.Contains("label labelBlood: 40/100", screens[1]);
+            Assert.Equal("label labelCurNum: x3", Count(screens[1], "Blood Vial"));
+            Assert.Contains("label labelBlood: 90/100", screens[2]);
+            Assert.Equal("label labelCurNum: x2", Count(screens[2], "Blood Vial"));
+            Assert.Equal("label labelCurNum: x2", Count(screens[3], "Wolf Skin"));
+            Assert.Contains("label labelGold: 1080", screens[3]);
+            Assert.Contains("label labelCapacityBefore: 6", screens[4]);
+            Assert.Equal("label labelCurNum: x3", Count(screens[4], "Fox Skin"));
+        }
+    }
+
+    [Fact]
+    public void DyingAndRestingWakesInTheBarWithTenBlood()
+    {
+        using (GameProcess game = InCanyon(-37.5f, 30, "\"current_blood\":100", "\"current_blood\":20"))
+        {
+            string[] screens = Play(game, "wait 20", "screen", "click buttonRest", "wait 15", "screen").Split("scene: ");
+            Assert.Contains("button UI_DiedRecover/buttonRest", screens[1]);
+            Assert.Contains("label labelBlood: 0/100", screens[1]);
+            Assert.StartsWith("bar", screens[2]);
+            Assert.Contains("label labelBlood: 10/100", screens[2]);
+            Assert.DoesNotContain("UI_DiedRecover", screens[2]);
+        }
+    }
+
+    [Fact]
+    public void DyingAndContinuingCostsFiveGemsAndTheAdButtonShowsNoAd()
+    {
+        using (GameProcess game = InCanyon(-37.5f, 30, "\"current_blood\":100", "\"current_blood\":20"))
+        {
+            string[] screens = Play(game, "wait 20", "click btUnityAds", "wait 2", "screen",
+                "click buttonContinue", "wait 1", "screen").Split("scene: ");
+            Assert.Contains("button UI_DiedRecover/buttonContinue", screens[1]);
+            Assert.Contains("label labelBlood: 0/100", screens[1]);
+            Assert.StartsWith("Canyon", screens[2]);
+            Assert.DoesNotContain("UI_DiedRecover", screens[2]);
+            Assert.Contains("label labelBlood: 100/100", screens[2]);
+            Assert.Contains("label labelGem: 5", screens[2]);
+            Assert.Contains("label labelGold: 1000", screens[2]);
+        }
+    }
+}
