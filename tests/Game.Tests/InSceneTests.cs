@@ -156,6 +156,22 @@ public class InSceneTests
         }
     }
 
+    // The townsfolk wander around the village square and run from the shots: the player rides after them and
+    // fires until one falls. Then police come from the edge of the village and shoot at the player.
+    [Fact]
+    public void KillingATownsmanBringsThePolice()
+    {
+        using (GameProcess game = PlayedOnce("PistolBullet\t30\n", "PistolBullet\t200\n", "PistolBulletMax\t60\n", "PistolBulletMax\t200\n"))
+        {
+            string[] chase = { "press buttonShoot", "wait 4", "release buttonShoot",
+                "press uiJoystick", "drag uiJoystick 0 200", "wait 1", "release uiJoystick" };
+            string screen = Play(game, new[] { "click buttonHorse", "wait 3" }
+                .Concat(Enumerable.Repeat(chase, 30).SelectMany(c => c)).Concat(new[] { "wait 20", "screen" }).ToArray());
+            Assert.Contains("label labelBlood: ", screen);
+            Assert.DoesNotContain("label labelBlood: 100/100", screen);
+        }
+    }
+
     [Fact]
     public void DyingAndRestingWakesInTheBarWithTenBlood()
     {

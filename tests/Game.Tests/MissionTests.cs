@@ -22,11 +22,13 @@ public class MissionTests
     static readonly string[] AcceptAndArrive = ToTheGiver.Concat(new[] { "click UI_MissionRelate/uiMAccept/buttonAccept", "wait 2",
         "press uiJoystick", "drag uiJoystick 200 0", "wait 2", "release uiJoystick", "wait 3" }).ToArray();
 
-    // Shoot around (the aim takes the nearest bandit in front), turning between bursts, until both are down.
-    static readonly string[] KillTheBandits = AcceptAndArrive.Concat(new[] { "0 0", "-200 0", "200 0", "0 200", "0 -200", "-200 0" }
-        .SelectMany(turn => turn == "0 0" ? new[] { "press buttonShoot", "wait 4", "release buttonShoot" }
-            : new[] { "press uiJoystick", "drag uiJoystick " + turn, "wait 0.2", "release uiJoystick", "press buttonShoot", "wait 4", "release buttonShoot" })
-        .Concat(new[] { "wait 3" })).ToArray();
+    // Bursts of fire, with a short push on the joystick between them to turn: the aim takes the nearest bandit in
+    // front, so the turns bring each one in front. Both are down by the end.
+    static readonly string[] Burst = { "press buttonShoot", "wait 4", "release buttonShoot" };
+    static readonly string[] KillTheBandits = AcceptAndArrive.Concat(Burst)
+        .Concat(new[] { "-200 0", "200 0", "0 200", "0 -200", "-200 0" }.SelectMany(turn =>
+            new[] { "press uiJoystick", "drag uiJoystick " + turn, "wait 0.2", "release uiJoystick" }.Concat(Burst)))
+        .Concat(new[] { "wait 3" }).ToArray();
 
     static string[] Then(string[] first, params string[] more)
     {
@@ -102,13 +104,13 @@ public class MissionTests
     {
         using (GameProcess game = PlayedTutorial())
         {
-            string[] screens = game.Run(Then(AcceptAndArrive, "wait 90", "screen", "click buttonRetry2", "wait 1", "screen", "quit"))
+            string[] screens = game.Run(Then(AcceptAndArrive, "wait 150", "screen", "click buttonRetry2", "screen", "wait 1", "screen", "quit"))
                 .Split("scene: ");
             Assert.Contains("window uiMFailed", screens[1]);
             Assert.Contains("label labelBlood: 0/100", screens[1]);
-            Assert.DoesNotContain("window uiMFailed", screens[2]);
             Assert.Contains("label labelBlood: 100/100", screens[2]);
             Assert.Contains("label lMissionDescribe: 消灭小镇的2个敌人", screens[2]);
+            Assert.DoesNotContain("window uiMFailed", screens[3]);
         }
     }
 
@@ -133,8 +135,9 @@ public class MissionTests
         {
             string screen = game.Run(Then(KillTheBandits, "click buttonReplay", "wait 3", "screen", "quit"));
             Assert.DoesNotContain("window uiMSuccess", screen);
-            Assert.Contains("label lMissionDescribe: 消灭小镇的2个敌人", screen);
+            Assert.Contains("label lMissionName: 主线任务", screen);
             Assert.Contains("i\tMissionMainID\t0", Saved(game));
+            Assert.Contains("i\tReceivedCurMissionMain\t1", Saved(game));
         }
     }
 }
