@@ -1,6 +1,7 @@
 // Runs the game as a player does: the host program in its own process, commands on standard input,
 // with its own save folder (and download folder), and returns what it printed.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 
@@ -16,6 +17,16 @@ public sealed class GameProcess : IDisposable
         string text = "";
         for (int i = 0; i < keysAndValues.Length; i += 2) text += "i\t" + keysAndValues[i] + "\t" + keysAndValues[i + 1] + "\n";
         File.WriteAllText(Path.Combine(SaveFolder, "playerprefs.txt"), text);
+    }
+
+    // A save whose tutorial is done, with more whole-number values (key, value...).
+    public static GameProcess AfterTutorial(params object[] more)
+    {
+        GameProcess game = new GameProcess();
+        List<object> save = new List<object> { "HasPlayedTutorial", 1, "TutorialStoreFinshed", 1, "TutorialMapFinshed", 1, "TutorialHasRideHorse", 1 };
+        save.AddRange(more);
+        game.Save(save.ToArray());
+        return game;
     }
 
     public string Run(params string[] commands)

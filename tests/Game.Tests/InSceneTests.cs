@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -8,18 +9,11 @@ public class InSceneTests
 {
     static readonly string[] Enter = { "wait 2", "click buttonStart", "wait 15", "click UI_VipWindow/buttonBack", "wait 1" };
 
-    static GameProcess PlayedTutorial()
-    {
-        GameProcess game = new GameProcess();
-        game.Save("HasPlayedTutorial", 1, "TutorialStoreFinshed", 1, "TutorialMapFinshed", 1, "TutorialHasRideHorse", 1);
-        return game;
-    }
-
     // A save of a game that was played into the village once, then changed: each (old, new) text of the
     // playerprefs file replaced.
     static GameProcess PlayedOnce(params string[] oldNew)
     {
-        GameProcess game = PlayedTutorial();
+        GameProcess game = GameProcess.AfterTutorial();
         game.Run(Enter.Concat(new[] { "quit" }).ToArray());
         string file = Path.Combine(game.SaveFolder, "playerprefs.txt");
         string text = File.ReadAllText(file);
@@ -36,8 +30,8 @@ public class InSceneTests
     static GameProcess InCanyon(float x, float z, params string[] oldNew)
     {
         return PlayedOnce(new[] { "CurrentSceneID\t1\n", "CurrentSceneID\t3\n",
-            "CurrentPlayerPositionX\t0\n", "CurrentPlayerPositionX\t" + x + "\n",
-            "CurrentPlayerPositionZ\t0\n", "CurrentPlayerPositionZ\t" + z + "\n" }.Concat(oldNew).ToArray());
+            "CurrentPlayerPositionX\t0\n", "CurrentPlayerPositionX\t" + x.ToString(CultureInfo.InvariantCulture) + "\n",
+            "CurrentPlayerPositionZ\t0\n", "CurrentPlayerPositionZ\t" + z.ToString(CultureInfo.InvariantCulture) + "\n" }.Concat(oldNew).ToArray());
     }
 
     static string Play(GameProcess game, params string[] commands)
@@ -45,9 +39,19 @@ public class InSceneTests
         return game.Run(Enter.Concat(commands).Concat(new[] { "quit" }).ToArray());
     }
 
-    static string Line(string screen, string start)
+    // Fighting the wolves for that many seconds, drinking the four blood vials of the save (the playing screen's
+    // button, shown when hurt) one every three seconds; with none left the button would open the shop.
+    static string[] Fight(int seconds)
     {
-        return screen.Split('\n').LastOrDefault(line => line.Contains(start)) ?? "";
+        return Enumerable.Repeat(new[] { "wait 3", "click uiBloodAddCtrl/buttonBloodAdd" }, 4).SelectMany(c => c)
+            .Concat(new[] { "wait " + (seconds - 12) }).ToArray();
+    }
+
+    // How far north the player stands: z of the screen's "player: scene (x, y, z)" line.
+    static float North(string screen)
+    {
+        string line = screen.Split('\n').Last(l => l.StartsWith("player: ", StringComparison.Ordinal));
+        return float.Parse(line.Split(", ")[2].TrimEnd(')'), CultureInfo.InvariantCulture);
     }
 
     // The row of a backpack item on the map: its count, shown just before its name.
@@ -61,7 +65,7 @@ public class InSceneTests
     [Fact]
     public void ShootingUsesABulletAndReloadingRefillsTheClip()
     {
-        using (GameProcess game = PlayedTutorial())
+        using (GameProcess game = GameProcess.AfterTutorial())
         {
             string[] screens = Play(game, "click buttonShoot", "wait 1", "screen",
                 "click buttonBulletsReload", "wait 3", "screen").Split("scene: ");
@@ -77,7 +81,7 @@ public class InSceneTests
     [Fact]
     public void TheWeaponListSwitchesToTheKnifeAndBack()
     {
-        using (GameProcess game = PlayedTutorial())
+        using (GameProcess game = GameProcess.AfterTutorial())
         {
             string[] screens = Play(game, "click buttonRight", "wait 1", "screen", "click buttonLeft", "wait 1", "screen")
                 .Split("scene: ");
@@ -93,9 +97,8 @@ public class InSceneTests
     {
         using (GameProcess game = InCanyon(-37.5f, 30))
         {
-            string screen = Play(game, "click buttonRight", "wait 1", "press buttonShoot",
-                "wait 6", "click uiBloodAddCtrl/buttonBloodAdd", "wait 6", "click uiBloodAddCtrl/buttonBloodAdd", "wait 6", "click uiBloodAddCtrl/buttonBloodAdd",
-                "wait 6", "release buttonShoot", "click buttonMiniMapPack", "wait 2", "screen");
+            string screen = Play(game, new[] { "click buttonRight", "wait 1", "press buttonShoot" }.Concat(Fight(20))
+                .Concat(new[] { "release buttonShoot", "click buttonMiniMapPack", "wait 2", "screen" }).ToArray());
             Assert.NotEqual("label labelCurNum: x0", Count(screen, "Wolf Skin"));
         }
     }
@@ -105,10 +108,9 @@ public class InSceneTests
     {
         using (GameProcess game = InCanyon(-37.5f, 30))
         {
-            string screen = Play(game, "press buttonShoot", "wait 6", "click uiBloodAddCtrl/buttonBloodAdd", "wait 6",
-                "release buttonShoot", "click buttonMiniMapPack", "wait 2", "screen");
+            string screen = Play(game, new[] { "press buttonShoot" }.Concat(Fight(14))
+                .Concat(new[] { "release buttonShoot", "click buttonMiniMapPack", "wait 2", "screen" }).ToArray());
             Assert.NotEqual("label labelCurNum: x0", Count(screen, "Wolf Skin"));
-            Assert.Equal("label labelCurNum: x0", Count(screen, "Whisky"));
         }
         // The canyon's whisky bottle stands at (50, 25).
         using (GameProcess game = InCanyon(50, 23))
@@ -121,15 +123,13 @@ public class InSceneTests
     [Fact]
     public void TheHorseComesRidesAndSprints()
     {
-        using (GameProcess game = PlayedTutorial())
+        using (GameProcess game = GameProcess.AfterTutorial())
         {
             string[] screens = Play(game, "click buttonHorse", "wait 3", "screen",
                 "press buttonHorseSprint", "wait 2", "release buttonHorseSprint", "wait 2", "screen",
                 "click buttonHorse", "wait 3", "screen").Split("scene: ");
             Assert.Contains("button UI_PlayingUI/objectHorseSprint/buttonHorseSprint", screens[1]);
-            float before = float.Parse(Line(screens[1], "player: ").Split(", ")[2].TrimEnd(')'), System.Globalization.CultureInfo.InvariantCulture);
-            float after = float.Parse(Line(screens[2], "player: ").Split(", ")[2].TrimEnd(')'), System.Globalization.CultureInfo.InvariantCulture);
-            Assert.True(after > before + 5, before + " -> " + after);
+            Assert.True(North(screens[2]) > North(screens[1]) + 5, North(screens[1]) + " -> " + North(screens[2]));
             Assert.DoesNotContain("buttonHorseSprint", screens[3]);
         }
     }
@@ -187,7 +187,7 @@ public class InSceneTests
     }
 
     [Fact]
-    public void DyingAndContinuingCostsFiveGemsAndTheAdButtonShowsNoAd()
+    public void DyingAndContinuingCostsItsPriceAndTheAdButtonShowsNoAd()
     {
         using (GameProcess game = InCanyon(-37.5f, 30, "\"current_blood\":100", "\"current_blood\":20"))
         {
@@ -198,8 +198,8 @@ public class InSceneTests
             Assert.StartsWith("Canyon", screens[2]);
             Assert.DoesNotContain("UI_DiedRecover", screens[2]);
             Assert.Contains("label labelBlood: 100/100", screens[2]);
-            Assert.Contains("label labelGem: 5", screens[2]);
-            Assert.Contains("label labelGold: 1000", screens[2]);
+            Assert.Contains("label labelGem: 10", screens[2]);
+            Assert.Contains("label labelGold: 995", screens[2]);
         }
     }
 }

@@ -7,13 +7,6 @@ using Xunit;
 // game-over window and back to the playing screen.
 public class MiniGameTests
 {
-    static GameProcess PlayedTutorial()
-    {
-        GameProcess game = new GameProcess();
-        game.Save("HasPlayedTutorial", 1, "TutorialStoreFinshed", 1, "TutorialMapFinshed", 1, "TutorialHasRideHorse", 1);
-        return game;
-    }
-
     // From the menu into the saved scene (NoviceVillage), or on to the bar, then a walk on the joystick by (dx, dy)
     // for some seconds, and a click on the follow button that shows there.
     static string[] WalkTo(bool bar, int dx, int dy, string seconds)
@@ -28,7 +21,7 @@ public class MiniGameTests
 
     static string Play(string[] walk, params string[] commands)
     {
-        using (GameProcess game = PlayedTutorial())
+        using (GameProcess game = GameProcess.AfterTutorial())
         {
             return game.Run(walk.Concat(commands).Concat(new[] { "quit" }).ToArray());
         }
@@ -52,7 +45,7 @@ public class MiniGameTests
     [Fact]
     public void QuickDrawLostToTheFirstCowboyPaysNothingAndLeavingReturnsToThePlayingScreen()
     {
-        using (GameProcess game = PlayedTutorial())
+        using (GameProcess game = GameProcess.AfterTutorial())
         {
             string[] screens = game.Run(WalkTo(false, -200, 200, "5.7").Concat(new[] { "screen",
                 "click UI_QuickDraw/uiQdReady/buttonAccept", "wait 15", "screen", "click UI_QuickDraw/uiQdGameOver/buttonLeave",
@@ -130,10 +123,8 @@ public class MiniGameTests
     [Fact]
     public void ABetLargerThanTheGoldOpensTheStoreAndTakesNothing()
     {
-        using (GameProcess game = new GameProcess())
+        using (GameProcess game = GameProcess.AfterTutorial("Gold", 40))
         {
-            game.Save("HasPlayedTutorial", 1, "TutorialStoreFinshed", 1, "TutorialMapFinshed", 1, "TutorialHasRideHorse", 1,
-                "Gold", 40);
             string screen = game.Run(WalkTo(false, -200, 200, "5.7").Concat(new[] {
                 "click UI_QuickDraw/uiQdReady/buttonAccept", "wait 1", "screen", "quit" }).ToArray());
             Assert.Contains("window UI_Store", screen);

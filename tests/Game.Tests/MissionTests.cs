@@ -7,13 +7,6 @@ using Xunit;
 // (NV_DilapidatedHouse, 0, 40), then to kill the two bandits who come out there.
 public class MissionTests
 {
-    static GameProcess PlayedTutorial()
-    {
-        GameProcess game = new GameProcess();
-        game.Save("HasPlayedTutorial", 1, "TutorialStoreFinshed", 1, "TutorialMapFinshed", 1, "TutorialHasRideHorse", 1);
-        return game;
-    }
-
     // Into the village, to the mission giver, and the follow button (the accept window).
     static readonly string[] ToTheGiver = { "wait 2", "click buttonStart", "wait 15", "click UI_VipWindow/buttonBack",
         "press uiJoystick", "drag uiJoystick -50 200", "wait 8.2", "release uiJoystick", "wait 1", "click buttonFollow", "wait 2" };
@@ -43,7 +36,7 @@ public class MissionTests
     [Fact]
     public void AcceptingTheFirstMainMissionShowsItOnThePlayingScreen()
     {
-        using (GameProcess game = PlayedTutorial())
+        using (GameProcess game = GameProcess.AfterTutorial())
         {
             string[] screens = game.Run(Then(ToTheGiver, "screen", "click UI_MissionRelate/uiMAccept/buttonAccept", "wait 2", "screen", "quit"))
                 .Split("scene: ");
@@ -59,7 +52,7 @@ public class MissionTests
     [Fact]
     public void TheMissionListShowsTheDailyQuestsAndTracksAMainMission()
     {
-        using (GameProcess game = PlayedTutorial())
+        using (GameProcess game = GameProcess.AfterTutorial())
         {
             string[] screens = game.Run("wait 2", "click buttonStart", "wait 15", "click UI_VipWindow/buttonBack",
                 "click buttonMission", "wait 1", "screen", "click buttonMainMission", "wait 1", "screen",
@@ -75,7 +68,7 @@ public class MissionTests
     [Fact]
     public void ReachingTheDestinationStartsTheNextStep()
     {
-        using (GameProcess game = PlayedTutorial())
+        using (GameProcess game = GameProcess.AfterTutorial())
         {
             string screen = game.Run(Then(AcceptAndArrive, "screen", "quit"));
             Assert.Contains("label lMissionDescribe: 消灭小镇的2个敌人", screen);
@@ -85,7 +78,7 @@ public class MissionTests
     [Fact]
     public void FinishingTheFirstMainMissionPaysItsRewardAndOffersTheNext()
     {
-        using (GameProcess game = PlayedTutorial())
+        using (GameProcess game = GameProcess.AfterTutorial())
         {
             string[] screens = game.Run(Then(KillTheBandits, "screen", "click buttonOK", "wait 1", "click buttonMission", "wait 1", "screen", "quit"))
                 .Split("scene: ");
@@ -102,7 +95,7 @@ public class MissionTests
     [Fact]
     public void DyingInAMissionOffersARetryThatRestoresTheBlood()
     {
-        using (GameProcess game = PlayedTutorial())
+        using (GameProcess game = GameProcess.AfterTutorial())
         {
             string[] screens = game.Run(Then(AcceptAndArrive, "wait 150", "screen", "click buttonRetry2", "screen", "wait 1", "screen", "quit"))
                 .Split("scene: ");
@@ -117,7 +110,7 @@ public class MissionTests
     [Fact]
     public void LeavingDuringTheFightAsksAndGivingUpClearsTheMission()
     {
-        using (GameProcess game = PlayedTutorial())
+        using (GameProcess game = GameProcess.AfterTutorial())
         {
             string[] screens = game.Run(Then(AcceptAndArrive, "click buttonPause", "wait 1", "click UI_Pause/buttonMainMenu", "wait 2", "screen",
                 "click uiMGiveUp/buttonGiveUp", "wait 2", "screen", "quit")).Split("scene: ");
@@ -131,7 +124,7 @@ public class MissionTests
     [Fact]
     public void AFinishedMissionCanBeReplayed()
     {
-        using (GameProcess game = PlayedTutorial())
+        using (GameProcess game = GameProcess.AfterTutorial())
         {
             string screen = game.Run(Then(KillTheBandits, "click buttonReplay", "wait 3", "screen", "quit"));
             Assert.DoesNotContain("window uiMSuccess", screen);

@@ -4,13 +4,6 @@ using Xunit;
 
 public class SceneTests
 {
-    static GameProcess PlayedTutorial()
-    {
-        GameProcess game = new GameProcess();
-        game.Save("HasPlayedTutorial", 1, "TutorialStoreFinshed", 1, "TutorialMapFinshed", 1, "TutorialHasRideHorse", 1);
-        return game;
-    }
-
     static string PlayerLine(string screen)
     {
         return screen.Split('\n').Last(line => line.StartsWith("player: ", StringComparison.Ordinal));
@@ -19,7 +12,7 @@ public class SceneTests
     [Fact]
     public void StartEntersTheSavedSceneWithThePlayerAndThePlayingScreen()
     {
-        using (GameProcess game = PlayedTutorial())
+        using (GameProcess game = GameProcess.AfterTutorial())
         {
             string screen = game.Run("wait 2", "click buttonStart", "wait 15", "screen", "quit");
             Assert.Contains("scene: NoviceVillage", screen);
@@ -36,7 +29,7 @@ public class SceneTests
     [Fact]
     public void WalkingThroughTheBarDoorTravelsThereAndTheNextStartComesBack()
     {
-        using (GameProcess game = PlayedTutorial())
+        using (GameProcess game = GameProcess.AfterTutorial())
         {
             string[] screens = game.Run("wait 2", "click buttonStart", "wait 15", "click UI_VipWindow/buttonBack",
                 "press uiJoystick", "drag uiJoystick 0 200", "wait 3", "release uiJoystick", "wait 1", "screen",

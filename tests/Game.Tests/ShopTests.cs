@@ -9,15 +9,6 @@ public class ShopTests
     const string Row = "UI_Shop/uiEquipmentList/uiGrid/ShopItemPrefab(Clone)";
 
     // A save past the tutorial, with more whole-number values (key, value...).
-    static GameProcess PlayedTutorial(params object[] more)
-    {
-        GameProcess game = new GameProcess();
-        List<object> save = new List<object> { "HasPlayedTutorial", 1, "TutorialStoreFinshed", 1, "TutorialMapFinshed", 1, "TutorialHasRideHorse", 1 };
-        save.AddRange(more);
-        game.Save(save.ToArray());
-        return game;
-    }
-
     // The menu's Store button (the shop on its Clothes tab), then the commands; the screens printed.
     static string[] InMenuShop(GameProcess game, params string[] commands)
     {
@@ -52,7 +43,7 @@ public class ShopTests
     [Fact]
     public void BuyingAGunCostsItsPriceAndShowsItOwnedAndWithoutTheGoldTheStoreOpens()
     {
-        using (GameProcess game = PlayedTutorial())
+        using (GameProcess game = GameProcess.AfterTutorial())
         {
             string[] screens = InMenuShop(game, "click " + Tabs + "buttonGun", "wait 1", "screen",
                 "click " + Row + "/buttonBuy", "wait 1", "screen",
@@ -73,7 +64,7 @@ public class ShopTests
     [Fact]
     public void EquippingAGunFromTheWeaponListChangesThePlayingScreensWeaponAndBackReturnsToIt()
     {
-        using (GameProcess game = PlayedTutorial("Gold", 5000))
+        using (GameProcess game = GameProcess.AfterTutorial("Gold", 5000))
         {
             string[] screens = InGame(game, "screen", "click weaponList2/MyOnclick", "wait 1",
                 "click " + Row + "/buttonBuy", "wait 1", "click " + Row + "/buttonEquip", "wait 1",
@@ -90,7 +81,7 @@ public class ShopTests
     [Fact]
     public void ClothesAreBoughtAndWornAndTheDefenceGoesUp()
     {
-        using (GameProcess game = PlayedTutorial())
+        using (GameProcess game = GameProcess.AfterTutorial())
         {
             string[] screens = InMenuShop(game, "screen", "click " + Row + "/buttonBuy", "wait 1",
                 "click " + Row + "/buttonEquip", "wait 1", "screen", "click uiBackMoneyBlood/buttonBack", "wait 1", "screen");
@@ -110,7 +101,7 @@ public class ShopTests
     [Fact]
     public void AHorseIsBoughtAndRidden()
     {
-        using (GameProcess game = PlayedTutorial("Gold", 5000))
+        using (GameProcess game = GameProcess.AfterTutorial("Gold", 5000))
         {
             string[] screens = InMenuShop(game, "click " + Tabs + "buttonHorse", "wait 1", "screen",
                 "click " + Row + "/buttonBuy", "wait 1", "click " + Row + "/buttonEquip", "wait 1", "screen");
@@ -127,7 +118,7 @@ public class ShopTests
     [Fact]
     public void AmmoFillsUpToTheBagAtAPartPriceThenTheBagIsFull()
     {
-        using (GameProcess game = PlayedTutorial())
+        using (GameProcess game = GameProcess.AfterTutorial())
         {
             string[] screens = InGame(game, "click uiBackMoneyBlood/buttonBloodAdd", "wait 1", "screen",
                 "click " + Row + "/buttonBuy", "wait 1", "screen",
@@ -152,7 +143,7 @@ public class ShopTests
     [Fact]
     public void ABloodVialIsBoughtUpToTheBag()
     {
-        using (GameProcess game = PlayedTutorial("MinBloodCurNum", 4))
+        using (GameProcess game = GameProcess.AfterTutorial("MinBloodCurNum", 4))
         {
             string[] screens = InMenuShop(game, "click " + Tabs + "buttonSupplies", "wait 1",
                 "click " + Row + "[1]/buttonBuy", "wait 1", "screen", "click " + Row + "[1]/buttonBuy", "wait 1", "screen");
@@ -169,7 +160,7 @@ public class ShopTests
     [Fact]
     public void AChestIsPaidForOpensAndGivesAReward()
     {
-        using (GameProcess game = PlayedTutorial("Gold", 5000))
+        using (GameProcess game = GameProcess.AfterTutorial("Gold", 5000))
         {
             string[] screens = InMenuShop(game, "click " + Tabs + "buttonBox", "wait 1", "screen",
                 "click " + Row + "/buttonBuy", "wait 1", "screen", "wait 3", "screen");
@@ -185,7 +176,7 @@ public class ShopTests
     [Fact]
     public void RefreshingAChestCostsTwoAStartedHourOfItsCooldown()
     {
-        using (GameProcess game = PlayedTutorial())
+        using (GameProcess game = GameProcess.AfterTutorial())
         {
             string[] screens = InMenuShop(game, "click " + Tabs + "buttonBox", "wait 1", "screen",
                 "click UI_Shop/uiBoxInfo/buttonRefresh", "wait 1", "screen");
@@ -197,7 +188,7 @@ public class ShopTests
     [Fact]
     public void UpgradingAGunTakesItsPriceAndGunPartsAndRaisesItsLevel()
     {
-        using (GameProcess game = PlayedTutorial("GunPart1", 10))
+        using (GameProcess game = GameProcess.AfterTutorial("GunPart1", 10))
         {
             string[] screens = InMenuShop(game, "click " + Tabs + "buttonGun", "wait 1",
                 "click UI_Shop/uiPentagon/buttonUpgrade", "wait 1", "screen",
@@ -221,7 +212,7 @@ public class ShopTests
     [Fact]
     public void TheFreeGoldVideoShowsNoAdAndAddsNothing()
     {
-        using (GameProcess game = PlayedTutorial())
+        using (GameProcess game = GameProcess.AfterTutorial())
         {
             string[] screens = InMenuShop(game, "click UI_Shop/btUnityAds", "wait 2", "screen");
             Assert.Contains("labelGold: 1000", screens[1]);
@@ -232,7 +223,7 @@ public class ShopTests
     [Fact]
     public void TheVipButtonOpensTheVipWindow()
     {
-        using (GameProcess game = PlayedTutorial())
+        using (GameProcess game = GameProcess.AfterTutorial())
         {
             string[] screens = InMenuShop(game, "click UI_Shop/btVip", "wait 1", "screen",
                 "click UI_VipWindow/buttonBack", "wait 1", "screen");

@@ -22,7 +22,7 @@ public class UI_DiedRecover : MonoInstance<UI_DiedRecover>, UIBase
     public UISprite sUnityAds;
 
     private int price = 5;
-    private PriceType priceType = PriceType.Gem;
+    private PriceType priceType;
     private UIWindows whichCallMe;
 
     public void EnableButtons()
