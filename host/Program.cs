@@ -15,6 +15,8 @@ public static class Program
         if (!string.IsNullOrEmpty(save)) Runtime.SaveFolder = save;
         string download = Environment.GetEnvironmentVariable("GAME_DOWNLOAD_DIR");
         if (!string.IsNullOrEmpty(download)) Runtime.DownloadFolder = download;
+        string seed = Environment.GetEnvironmentVariable("GAME_RANDOM_SEED");
+        if (!string.IsNullOrEmpty(seed)) UnityEngine.Random.seed = int.Parse(seed, CultureInfo.InvariantCulture);
 
         Scenes.Register();
         Runtime.LoadScene("Start");

@@ -40,6 +40,7 @@ public sealed class GameProcess : IDisposable
             UseShellExecute = false,
         };
         start.Environment["GAME_SAVE_DIR"] = SaveFolder;
+        start.Environment["GAME_RANDOM_SEED"] = "1";
         start.Environment["GAME_DOWNLOAD_DIR"] = DownloadFolder ?? Path.Combine(SaveFolder, "downloads");
         using (Process process = Process.Start(start))
         {
