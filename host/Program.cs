@@ -154,8 +154,9 @@ public static class Program
             lines.AppendLine("  sprite " + t.name + ": " + sprite.spriteName
                 + (sprite.fillAmount < 1f ? string.Format(CultureInfo.InvariantCulture, " (filled {0:0.00})", sprite.fillAmount) : ""));
         UIButton button = t.GetComponent<UIButton>();
+        UITweener pulse = t.GetComponent<TweenScale>();
         if (button != null && button.isEnabled)
-            lines.AppendLine("  button " + path);
+            lines.AppendLine("  button " + path + (pulse != null && pulse.enabled && pulse.style != UITweener.Style.Once ? " (pulsing)" : ""));
         for (int i = 0; i < t.childCount; i++)
         {
             Transform child = t.GetChild(i);

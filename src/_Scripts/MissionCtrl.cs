@@ -389,6 +389,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 			break;
 		case ModelBonesType.Zombies:
 			break;
+		case ModelBonesType.NPC:
 		case ModelBonesType.Cowboy:
             player.InitPlayer(PlayerBaseType.Cowboy);
             player.SetPlayerBones(animalObject.transform, modelBonesType);

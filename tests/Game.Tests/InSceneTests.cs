@@ -27,7 +27,7 @@ public class InSceneTests
     }
 
     // Saved in the canyon at (x, z), facing north: the wolves' den is at (-35, 40), the deer and fox at (-40, 40).
-    static GameProcess InCanyon(float x, float z, params string[] oldNew)
+    internal static GameProcess InCanyon(float x, float z, params string[] oldNew)
     {
         return PlayedOnce(new[] { "CurrentSceneID\t1\n", "CurrentSceneID\t3\n",
             "CurrentPlayerPositionX\t0\n", "CurrentPlayerPositionX\t" + x.ToString(CultureInfo.InvariantCulture) + "\n",

@@ -9,7 +9,7 @@ public class MiniGameTests
 {
     // From the menu into the saved scene (NoviceVillage), or on to the bar, then a walk on the joystick by (dx, dy)
     // for some seconds, and a click on the follow button that shows there.
-    static string[] WalkTo(bool bar, int dx, int dy, string seconds)
+    internal static string[] WalkTo(bool bar, int dx, int dy, string seconds)
     {
         string[] start = { "wait 2", "click buttonStart", "wait 15", "click UI_VipWindow/buttonBack" };
         string[] toBar = { "press uiJoystick", "drag uiJoystick 0 200", "wait 3", "release uiJoystick", "wait 1",

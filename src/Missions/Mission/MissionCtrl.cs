@@ -59,6 +59,7 @@ public partial class MissionCtrl:MonoInstance<MissionCtrl>
             break;
 
             //人
+            case ModelBonesType.NPC:
             case ModelBonesType.Cowboy: 
             {
                 modelGo = null;
@@ -123,6 +124,7 @@ public partial class MissionCtrl:MonoInstance<MissionCtrl>
         switch(ModelTypeConvert.ConvertAnimal2ModelBoneType(mm.animalType))
         {
             // NPC
+            case ModelBonesType.NPC:
             case ModelBonesType.Cowboy:
             {
                 modelGo = null;

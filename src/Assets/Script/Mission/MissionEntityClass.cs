@@ -23,6 +23,9 @@ public class MissionEntity : BaseEntity
 
     public void MyUpdate()
     {
+        //场景载入中(GameStart之前)任务不走: 载入完才显示游戏界面, 任务的计时等在那之后才开始
+        if (GameCtrl.GetInstance().gameCtrlEntity.GetFSM().GetCurrentState() == GameCtrlStates.InitialState.Instance)
+            return;
         if (m_dMissiondata.m_pStateMachine != null)
             m_dMissiondata.m_pStateMachine.Update();
     }

@@ -884,7 +884,9 @@ public class MyCtrlPlayer : PlayerBase
 				specialData.AddKnifeKillNum();
 			}
 		}
-		MessageDispatcher.Instance.DispatchMsg(ID(), target.m_player.ID(), FSMMessageType.BeHit, (int)part);
+		//马的状态机只在收到Die时死去(再让骑手落马)
+		bool horseDies = target.m_player is Horse && property.m_dCurrentBlood <= 0;
+		MessageDispatcher.Instance.DispatchMsg(ID(), target.m_player.ID(), horseDies ? FSMMessageType.Die : FSMMessageType.BeHit, (int)part);
 	}
 
 	//碰撞体所属的人物
