@@ -755,7 +755,7 @@ public class MyCtrlPlayer : PlayerBase
 	public void ShootOnce()
 	{
 		MyPlayerRealtimeData data = MyPlayerLoader.GetMyPlayerRealtimeData();
-		GunOriData gunData = GunLoader.GetGunOriData(data.gun_kind_ID);
+		GunOriData gunData = GunLoader.GetOwnedGunLevelData(data.gun_kind_ID);
 		ctrlPlayer.UseOneBullet();
 		UI_Manage.GetInstance().uiPlayingUICreator.CheckShootAndReloadButton();
 		PlayGunShootEffect(data.gun_kind_ID);
