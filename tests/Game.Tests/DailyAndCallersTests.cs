@@ -7,8 +7,6 @@ using Xunit;
 // times", "Play quick draw 1 times" and "Kill 5 bandits".
 public class DailyAndCallersTests
 {
-    static readonly string[] Enter = { "wait 2", "click buttonStart", "wait 15", "click UI_VipWindow/buttonBack", "wait 1" };
-
     // A save made during side mission 4 (given only after main mission 5): in the canyon, at its second step, three
     // bandits to kill within 180 seconds.
     static GameProcess InSideMissionFour()
@@ -18,7 +16,7 @@ public class DailyAndCallersTests
 
     static string[] Play(GameProcess game, params string[] commands)
     {
-        return game.Run(Enter.Concat(commands).Concat(new[] { "quit" }).ToArray()).Split("scene: ");
+        return game.Run(GameProcess.Enter.Concat(commands).Concat(new[] { "quit" }).ToArray()).Split("scene: ");
     }
 
     [Fact]
@@ -46,7 +44,7 @@ public class DailyAndCallersTests
 
             Assert.Contains("labelGold: 1500", screens[3]);
             Assert.DoesNotContain("(pulsing)", screens[3]);
-            Assert.Contains("\"hasReward\":[true,false,false]", File.ReadAllText(Path.Combine(game.SaveFolder, "playerprefs.txt")));
+            Assert.Contains("\"hasReward\":[true,false,false]", game.Saved());
         }
     }
 

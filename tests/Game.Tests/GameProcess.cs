@@ -3,10 +3,14 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.IO;
 
 public sealed class GameProcess : IDisposable
 {
+    // From the main menu into the saved scene, closing the VIP window of the day's first entry.
+    public static readonly string[] Enter = { "wait 2", "click buttonStart", "wait 15", "click UI_VipWindow/buttonBack", "wait 1" };
+
     public readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
     public string DownloadFolder;
 
@@ -16,7 +20,35 @@ public sealed class GameProcess : IDisposable
         Directory.CreateDirectory(SaveFolder);
         string text = "";
         for (int i = 0; i < keysAndValues.Length; i += 2) text += "i\t" + keysAndValues[i] + "\t" + keysAndValues[i + 1] + "\n";
-        File.WriteAllText(Path.Combine(SaveFolder, "playerprefs.txt"), text);
+        File.WriteAllText(SaveFile, text);
+    }
+
+    string SaveFile { get { return Path.Combine(SaveFolder, "playerprefs.txt"); } }
+
+    // The save as the game wrote it.
+    public string Saved()
+    {
+        return File.ReadAllText(SaveFile);
+    }
+
+    // The save changed by hand between two runs.
+    public void Resave(Func<string, string> edit)
+    {
+        File.WriteAllText(SaveFile, edit(Saved()));
+    }
+
+    // A save of a game whose tutorial is done, played into the village once.
+    public static GameProcess PlayedOnce()
+    {
+        GameProcess game = AfterTutorial();
+        game.Run(Enter.Concat(new[] { "quit" }).ToArray());
+        return game;
+    }
+
+    // Where the player stands in a printed screen: its last "player: scene (x, y, z)" line.
+    public static string PlayerLine(string screen)
+    {
+        return screen.Split('\n').Last(line => line.StartsWith("player: ", StringComparison.Ordinal));
     }
 
     // A save whose tutorial is done, with more whole-number values (key, value...).

@@ -7,22 +7,22 @@ using Xunit;
 // Free roam in a game scene, played through the host with a save whose tutorial is done.
 public class InSceneTests
 {
-    static readonly string[] Enter = { "wait 2", "click buttonStart", "wait 15", "click UI_VipWindow/buttonBack", "wait 1" };
+    static readonly string[] Enter = GameProcess.Enter;
 
     // A save of a game that was played into the village once, then changed: each (old, new) text of the
     // playerprefs file replaced.
     static GameProcess PlayedOnce(params string[] oldNew)
     {
-        GameProcess game = GameProcess.AfterTutorial();
-        game.Run(Enter.Concat(new[] { "quit" }).ToArray());
-        string file = Path.Combine(game.SaveFolder, "playerprefs.txt");
-        string text = File.ReadAllText(file);
-        for (int i = 0; i < oldNew.Length; i += 2)
+        GameProcess game = GameProcess.PlayedOnce();
+        game.Resave(text =>
         {
-            Assert.Contains(oldNew[i], text);
-            text = text.Replace(oldNew[i], oldNew[i + 1]);
-        }
-        File.WriteAllText(file, text);
+            for (int i = 0; i < oldNew.Length; i += 2)
+            {
+                Assert.Contains(oldNew[i], text);
+                text = text.Replace(oldNew[i], oldNew[i + 1]);
+            }
+            return text;
+        });
         return game;
     }
 
@@ -50,7 +50,7 @@ public class InSceneTests
     // How far north the player stands: z of the screen's "player: scene (x, y, z)" line.
     static float North(string screen)
     {
-        string line = screen.Split('\n').Last(l => l.StartsWith("player: ", StringComparison.Ordinal));
+        string line = GameProcess.PlayerLine(screen);
         return float.Parse(line.Split(", ")[2].TrimEnd(')'), CultureInfo.InvariantCulture);
     }
 

@@ -57,7 +57,7 @@ public class MiniGameTests
             Assert.Contains("window UI_PlayingUI", screens[3]);
             Assert.Contains("labelGold: 900", screens[3]);
             // the day's and the achievements' counts of games played
-            string save = File.ReadAllText(Path.Combine(game.SaveFolder, "playerprefs.txt"));
+            string save = game.Saved();
             Assert.Contains("\"hasPlayQuickDraw\":1", save);
             Assert.Contains("\"play_draw_num\":1", save);
         }

@@ -28,11 +28,6 @@ public class MissionTests
         return first.Concat(more).ToArray();
     }
 
-    static string Saved(GameProcess game)
-    {
-        return File.ReadAllText(Path.Combine(game.SaveFolder, "playerprefs.txt"));
-    }
-
     [Fact]
     public void AcceptingTheFirstMainMissionShowsItOnThePlayingScreen()
     {
@@ -45,7 +40,7 @@ public class MissionTests
             Assert.Contains("button UI_MissionRelate/uiMAccept/buttonAccept", screens[1]);
             Assert.DoesNotContain("window UI_MissionRelate", screens[2]);
             Assert.Contains("label lMissionDescribe: 前往小镇的目的地", screens[2]);
-            Assert.Contains("i\tReceivedCurMissionMain\t1", Saved(game));
+            Assert.Contains("i\tReceivedCurMissionMain\t1", game.Saved());
         }
     }
 
@@ -88,7 +83,7 @@ public class MissionTests
             Assert.Contains("label labelGem: 15", screens[1]);
             Assert.Contains("label labelTitle: Story 1", screens[2]);
             Assert.Contains("label objectFinished: 已完成", screens[2]);
-            Assert.Contains("i\tMissionMainID\t1", Saved(game));
+            Assert.Contains("i\tMissionMainID\t1", game.Saved());
         }
     }
 
@@ -117,7 +112,7 @@ public class MissionTests
             Assert.Contains("window uiMGiveUp", screens[1]);
             Assert.StartsWith("NoviceVillage", screens[2]);
             Assert.DoesNotContain("lMissionDescribe", screens[2]);
-            Assert.Contains("i\tReceivedCurMissionMain\t0", Saved(game));
+            Assert.Contains("i\tReceivedCurMissionMain\t0", game.Saved());
         }
     }
 
@@ -129,8 +124,8 @@ public class MissionTests
             string screen = game.Run(Then(KillTheBandits, "click buttonReplay", "wait 3", "screen", "quit"));
             Assert.DoesNotContain("window uiMSuccess", screen);
             Assert.Contains("label lMissionName: 主线任务", screen);
-            Assert.Contains("i\tMissionMainID\t0", Saved(game));
-            Assert.Contains("i\tReceivedCurMissionMain\t1", Saved(game));
+            Assert.Contains("i\tMissionMainID\t0", game.Saved());
+            Assert.Contains("i\tReceivedCurMissionMain\t1", game.Saved());
         }
     }
 }

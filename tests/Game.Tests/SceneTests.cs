@@ -4,11 +4,6 @@ using Xunit;
 
 public class SceneTests
 {
-    static string PlayerLine(string screen)
-    {
-        return screen.Split('\n').Last(line => line.StartsWith("player: ", StringComparison.Ordinal));
-    }
-
     [Fact]
     public void StartEntersTheSavedSceneWithThePlayerAndThePlayingScreen()
     {
@@ -36,12 +31,12 @@ public class SceneTests
                 "click buttonFollow", "wait 15", "screen", "quit").Split("scene: ");
             Assert.Contains("button UI_PlayingUI/uiFollow/buttonFollow", screens[1]);
             Assert.StartsWith("bar", screens[2]);
-            string inBar = PlayerLine(screens[2]);
+            string inBar = GameProcess.PlayerLine(screens[2]);
             Assert.StartsWith("player: bar", inBar);
 
             screens = game.Run("wait 2", "click buttonStart", "wait 15", "screen",
                 "click buttonPause", "wait 1", "click UI_Pause/buttonMainMenu", "wait 10", "screen", "quit").Split("scene: ");
-            Assert.Equal(inBar, PlayerLine(screens[1]));
+            Assert.Equal(inBar, GameProcess.PlayerLine(screens[1]));
             Assert.Contains("window UI_MainMenu", screens[2]);
             Assert.DoesNotContain("window UI_PlayingUI", screens[2]);
         }

@@ -11,30 +11,29 @@ using Xunit;
 // game runs on a fixed random seed, so each run plays out the same.
 public class SideMissionTests
 {
-    static readonly string[] Enter = { "wait 2", "click buttonStart", "wait 15", "click UI_VipWindow/buttonBack", "wait 1" };
-
     // Into the saved scene again the same day (the VIP window shows once a day).
     static readonly string[] Start = { "wait 2", "click buttonStart", "wait 15" };
 
     static GameProcess Played(int mainMissionID, float x, float z, int sceneID = 1, int pistolBullets = 30)
     {
-        GameProcess game = GameProcess.AfterTutorial();
-        game.Run(Enter.Concat(new[] { "quit" }).ToArray());
-        string file = Path.Combine(game.SaveFolder, "playerprefs.txt");
-        string[] lines = File.ReadAllLines(file);
-        for (int i = 0; i < lines.Length; i++)
+        GameProcess game = GameProcess.PlayedOnce();
+        game.Resave(text =>
         {
-            string[] cells = lines[i].Split('\t');
-            if (cells[1] == "MissionMainID") cells[2] = mainMissionID.ToString();
-            if (cells[1] == "CurrentSceneID") cells[2] = sceneID.ToString();
-            if (cells[1] == "PistolBullet") cells[2] = pistolBullets.ToString();
-            if (cells[1] == "CurrentPlayerPositionX") cells[2] = x.ToString(CultureInfo.InvariantCulture);
-            if (cells[1] == "CurrentPlayerPositionZ") cells[2] = z.ToString(CultureInfo.InvariantCulture);
-            if (cells[1].StartsWith("MissionMainRealTimeData") && int.Parse(cells[1].Substring(23)) < mainMissionID)
-                cells[2] = cells[2].Replace("\"hasFinished\":false", "\"hasFinished\":true");
-            lines[i] = string.Join("\t", cells);
-        }
-        File.WriteAllLines(file, lines);
+            string[] lines = text.TrimEnd('\n').Split('\n');
+            for (int i = 0; i < lines.Length; i++)
+            {
+                string[] cells = lines[i].Split('\t');
+                if (cells[1] == "MissionMainID") cells[2] = mainMissionID.ToString();
+                if (cells[1] == "CurrentSceneID") cells[2] = sceneID.ToString();
+                if (cells[1] == "PistolBullet") cells[2] = pistolBullets.ToString();
+                if (cells[1] == "CurrentPlayerPositionX") cells[2] = x.ToString(CultureInfo.InvariantCulture);
+                if (cells[1] == "CurrentPlayerPositionZ") cells[2] = z.ToString(CultureInfo.InvariantCulture);
+                if (cells[1].StartsWith("MissionMainRealTimeData") && int.Parse(cells[1].Substring(23)) < mainMissionID)
+                    cells[2] = cells[2].Replace("\"hasFinished\":false", "\"hasFinished\":true");
+                lines[i] = string.Join("\t", cells);
+            }
+            return string.Join("\n", lines) + "\n";
+        });
         return game;
     }
 
@@ -58,11 +57,6 @@ public class SideMissionTests
     static string[] Then(string[] first, params string[] more)
     {
         return first.Concat(more).Concat(new[] { "quit" }).ToArray();
-    }
-
-    static string Saved(GameProcess game)
-    {
-        return File.ReadAllText(Path.Combine(game.SaveFolder, "playerprefs.txt"));
     }
 
     [Fact]
@@ -108,7 +102,7 @@ public class SideMissionTests
             Assert.Contains("player: NoviceVillage (-15.3, 0.0, 40.0)", screens[2]);
             Assert.Contains("window UI_PlayingUI", screens[3]);
             Assert.DoesNotContain("lMissionDescribe", screens[3]);
-            Assert.Contains("\"ID\":11,\"hasFinished\":true", Saved(game));
+            Assert.Contains("\"ID\":11,\"hasFinished\":true", game.Saved());
         }
     }
 
@@ -180,7 +174,7 @@ public class SideMissionTests
             Assert.Contains("window uiMSuccess", screens[2]);
             Assert.Contains("label lMissionName: Side 11", screens[2]);
             Assert.Contains("label labelRewardNum: x1300", screens[2]);
-            Assert.Contains("{\"ID\":11,\"hasFinished\":true", Saved(game).Split('\n').Single(line => line.Contains("\tMissionBranchRealTimeData\t")));
+            Assert.Contains("{\"ID\":11,\"hasFinished\":true", game.Saved().Split('\n').Single(line => line.Contains("\tMissionBranchRealTimeData\t")));
         }
     }
 

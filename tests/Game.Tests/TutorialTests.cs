@@ -46,7 +46,7 @@ public class TutorialTests
             string menu = game.Run("wait 3", "screen", "quit");
             Assert.Contains("button UI_MainMenu/buttonStart", menu);
             Assert.DoesNotContain("window uiTutorial", menu);
-            Assert.Contains("i\tHasPlayedTutorial\t1", File.ReadAllText(Path.Combine(game.SaveFolder, "playerprefs.txt")));
+            Assert.Contains("i\tHasPlayedTutorial\t1", game.Saved());
         }
     }
 }
