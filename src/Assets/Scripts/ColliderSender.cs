@@ -97,8 +97,15 @@ public class ColliderSender : MonoBehaviour
                     MissionCtrl.GetInstance().PlayerEnterMissionRegion(missionParam.missionType, missionParam.missionID);
                 }
                 break;
-            case ColliderType.Null:
             case ColliderType.DropItem:
+                //掉落物：走到旁边就捡起来
+                MissionCtrl.GetInstance().PlayerNearDropItem(gameObject, collideType);
+                if (!GameDataSave.HasPlayedTutorial)
+                {
+                    MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().gameCtrlEntity.ID(), FSMMessageType.PickItem);//教程: 捡到了
+                }
+                return;
+            case ColliderType.Null:
                 return;
         }
         listInside.Remove(this);
