@@ -99,8 +99,6 @@ public class UI_Exit : MonoInstance<UI_Exit>, UIBase
 		else if (button == buttonMoreGame.gameObject)
 		{
 			AudioController.GetInstance().PlaySound(AudioName.ui_button_normal);
-			GameDataSave.ClickedMoregames = true;
-			if(MonoInstance<UI_MainMenu>.instance != null) MonoInstance<UI_MainMenu>.instance.CheckMoreGames();
 			AndroidUnityInteract.showMoreGames();
 		}
 	}
