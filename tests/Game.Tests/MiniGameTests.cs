@@ -94,7 +94,7 @@ public class MiniGameTests
     {
         // A swipe up by 0.4 of the screen's height hits the bull; longer lands higher, sideways lands aside:
         // treble 20 three times (181 left), then treble 20, 11 and the bull (121).
-        string area = "UI_Dart/uiForDrag/fullscreen";
+        string area = "UI_Dart/uiDartShooting/uiForDrag/fullscreen";
         string[] throws = new[] { "0 375", "0 375", "0 375", "0 375", "-77 288", "0 288" }.SelectMany(swipe => new[]
             { "press " + area, "drag " + area + " " + swipe, "release " + area, "wait 8" }).ToArray();
         string[] screens = Play(WalkTo(true, 100, 200, "2.6"), new[] { "click UI_Dart/uiDartEnter/buttonOnePlayer", "wait 3" }

@@ -66,7 +66,6 @@ public class UI_Dart : MonoInstance<UI_Dart>, UIBase
 			uiDartEnter.Show(this);
 			break;
 		case DartWindows.Shooting:
-			uiForDrag.Show(CameraDragArea.Fullscreen);
 			uiForDrag.SetDragDelegegate(CameraDragArea.Fullscreen, new DragWidget.OnDragDelegate(uiDartShooting.OnDrag));
 			uiForDrag.SetPressDelegegate(CameraDragArea.Fullscreen, new DragWidget.OnPressDelegate(uiDartShooting.OnPress));
 			// initialize or update
