@@ -32,7 +32,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                 var horseModel = hasEquipment ? "Models/UnitPrefabs/Animals/horse_dressing_windBringBackMission" : "Models/UnitPrefabs/Animals/horse";
                 objs.Add((GameObject)Object.Instantiate(Resources.Load(horseModel)));
             }
-            StartCoroutine(AddNonPermanentNpcComponent(objs[i], modelType, ModelTypeConvert.ConvertModel2Animal(modelTypes[i]), model.ID, ScenePosType.Null));
+            StartCoroutine(AddNonPermanentNpcComponent(objs[i], modelType, ModelTypeConvert.ConvertModel2Animal(modelTypes[i]), model.ID, ScenePosType.None));
         }
         yield return null;
     }
@@ -47,7 +47,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
             var modelPath = model.New_Path + "Model _" + model.modelName + ".stream";
             var obj = (GameObject)Object.Instantiate(Resources.Load(modelPath));
             objs.Add(obj);
-            StartCoroutine(AddPoliceComponent(objs[i], modelType, ModelTypeConvert.ConvertModel2Animal(model.modelType), model.ID, ScenePosType.Null));
+            StartCoroutine(AddPoliceComponent(objs[i], modelType, ModelTypeConvert.ConvertModel2Animal(model.modelType), model.ID, ScenePosType.None));
         }
         yield return null;
     }
@@ -122,7 +122,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
             case ModelBonesType.Cowboy:
                 {
                     Transform t = null;
-                    if (posType != ScenePosType.Null)
+                    if (posType != ScenePosType.None)
                     {
                         t = ScenePosCtrl.GetInstance().GetScenePos(posType);
                     }
@@ -194,7 +194,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
             case ModelBonesType.Cowboy:
                 {
                     Transform t = null;
-                    if (posType != ScenePosType.Null)
+                    if (posType != ScenePosType.None)
                     {
                         t = ScenePosCtrl.GetInstance().GetScenePos(posType);
                     }
@@ -261,7 +261,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
             case ModelBonesType.Cowboy:
                 {
                     Transform t = null;
-                    if (posType != ScenePosType.Null)
+                    if (posType != ScenePosType.None)
                     {
                         t = ScenePosCtrl.GetInstance().GetScenePos(posType);
                     }
