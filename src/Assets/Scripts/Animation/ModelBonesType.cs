@@ -15,5 +15,4 @@ public enum ModelBonesType
 	Deer,
 	Fox,
 	Eagle,
-	TutorialBad01,
 }

@@ -102,14 +102,5 @@ namespace GameCtrlStates
 			GameCtrl gameCtrl = GameCtrl.GetInstance();
 			MessageDispatcher.Instance.DispatchMsg(-1, gameCtrl.m_MissionEntity.ID(), FSMMessageType.Mission_SmallGameWin, (int)gameType);
 		}
-
-		//玩家水平面上离某点的距离平方
-		public static float PlayerDisSqr(Vector3 pos)
-		{
-			Vector3 my = GameCtrl.GetInstance().m_pCtrlPlayer.GetPosition();
-			my.y = 0;
-			pos.y = 0;
-			return (my - pos).sqrMagnitude;
-		}
 	}
 }

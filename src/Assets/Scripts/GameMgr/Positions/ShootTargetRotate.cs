@@ -50,11 +50,6 @@ public class ShootTargetRotate : MonoBehaviour
         isUp = false;
     }
 
-    public bool IsUp()
-    {
-        return isUp;
-    }
-
     void Update()
     {
         float step = Time.deltaTime / Mathf.Max(rotateTime, 0.01f);
