@@ -51,7 +51,7 @@ public class LimitedOfferLoader
         {
             if (!realtimeDatas.ContainsKey(listLimitedOfferID[i]))
             {
-                // the offers start counting down from the first start of the game
+                //限时优惠从第一次启动游戏开始倒计时
                 LimitedOfferRealtimeData data = new LimitedOfferRealtimeData();
                 data.ID = listLimitedOfferID[i];
                 data.Buyed = false;
@@ -87,7 +87,7 @@ public class LimitedOfferLoader
         return realtimeDatas[ID];
     }
 
-    // after the tutorial, while an offer is still not bought
+    //教程之后，还有没买的优惠时
     public static bool CanShowSpecialOffer()
     {
         if (!GameDataSave.HasPlayedTutorial)
@@ -104,7 +104,7 @@ public class LimitedOfferLoader
         return false;
     }
 
-    // the payment of offer ID went through: give its items; returns true when an owned item was traded for gems
+    //优惠ID付款成功：给物品；已有的物品换成宝石时返回true
     public static bool BuyedItem(int ID)
     {
         LimitedOfferOriData ori = datas[ID];

@@ -32,14 +32,14 @@ public class BloodLoader
         return datas[isBig ? 1 : 0];
     }
 
-    // can the bag of this vial still be made bigger
+    //这种血瓶的背包还能不能扩充
     public static bool CanExpand(bool isBig)
     {
         List<int> nums = GetBloodOriData(isBig).expand_nums;
         return GetBloodMax(isBig) < nums[nums.Count - 1];
     }
 
-    // what the next expansion costs and the bag size it gives
+    //下一次扩充的价格和扩充后的背包大小
     public static void GetExpandDropItem(bool isBig, ref DropGoodsType needType, ref int needNum, ref int nextExpand)
     {
         BloodOriData ori = GetBloodOriData(isBig);

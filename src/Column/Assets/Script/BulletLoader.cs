@@ -44,14 +44,14 @@ public class BulletLoader
         return null;
     }
 
-    // can the bag of this bullet still be made bigger
+    //这种子弹的背包还能不能扩充
     public static bool CanExpand(BulletType bulletType)
     {
         List<int> nums = GetBulletOriData(bulletType).expand_nums;
         return GetBulletMax(bulletType) < nums[nums.Count - 1];
     }
 
-    // what the next expansion costs and the bag size it gives
+    //下一次扩充的价格和扩充后的背包大小
     public static void GetExpandDropItem(BulletType bulletType, ref DropGoodsType needType, ref int needNum, ref int nextExpand)
     {
         BulletOriData ori = GetBulletOriData(bulletType);

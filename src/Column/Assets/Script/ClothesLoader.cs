@@ -4,7 +4,7 @@ using LitJson;
 public class ClothesLoader
 {
     private static int NUM = 24;
-    private static List<int> listClothesID = new List<int>();   // head, body, pants of suit 0, then of suit 1...
+    private static List<int> listClothesID = new List<int>();   //第0套的帽子、上衣、裤子，然后是第1套的...
     private static Dictionary<int, ClothesOriData> datas = new Dictionary<int, ClothesOriData>();
     private static Dictionary<int, ClothesRealtimeData> realtimeDatas = new Dictionary<int, ClothesRealtimeData>();
 
@@ -82,14 +82,14 @@ public class ClothesLoader
         return realtimeDatas[ID];
     }
 
-    // do the three pieces belong to one suit
+    //三件是不是同一套
     public static bool IsSuit(int headID, int bodyID, int pantID)
     {
         int suit = datas[headID].suit_ID;
         return datas[bodyID].suit_ID == suit && datas[pantID].suit_ID == suit;
     }
 
-    // what the clothes the player wears add: their defence, and the suit's ability when all three match
+    //玩家穿的衣服加的属性：防御，三件成套时再加套装能力
     public static void AddClothesProperty(PropertyAdd propertyAdd)
     {
         MyPlayerRealtimeData player = MyPlayerLoader.GetMyPlayerRealtimeData();
@@ -114,7 +114,7 @@ public class ClothesLoader
             case PropertyAddType.MoveUp:
                 propertyAdd.MoveSpeedUp += head.spec_num / 100f;
                 break;
-            // KnifeUp, HeadshotUp, HumanUp, NonhumanUp: no PropertyAdd member is read for them in this game.
+            //KnifeUp、HeadshotUp、HumanUp、NonhumanUp：游戏里没有读它们的PropertyAdd成员
             default:
                 break;
         }

@@ -3,7 +3,7 @@ using LitJson;
 
 public class GunLoader
 {
-    private static int NUM = 242;                   // 22 gun kinds x 11 levels (0..10)
+    private static int NUM = 242;                   //22种枪 x 11个等级(0..10)
     private static List<int> listGunKindID = new List<int>();
     private static Dictionary<int, GunOriData> datas = new Dictionary<int, GunOriData>();
     private static Dictionary<int, List<GunOriData>> levelDatas = new Dictionary<int, List<GunOriData>>();
@@ -20,7 +20,7 @@ public class GunLoader
         {
             ori = data;
             datas.Add(ori.ID, ori);
-            // the row of level 0 stands for the kind: its ID is the kind ID.
+            //0级那一行代表这种枪：它的ID就是种类ID
             if (!levelDatas.ContainsKey(ori.gun_kind_ID))
             {
                 levelDatas.Add(ori.gun_kind_ID, new List<GunOriData>());
@@ -95,13 +95,13 @@ public class GunLoader
         return realtimeDatas[ID];
     }
 
-    // the row of the level the player has reached for this gun kind
+    //这种枪玩家已升到的等级那一行
     public static GunOriData GetOwnedGunLevelData(int kindID)
     {
         return GetOwnedGunLevelData(kindID, realtimeDatas[kindID].currentLevel);
     }
 
-    // the row of the given level of this gun kind (the highest level when the gun has fewer)
+    //这种枪指定等级那一行(枪没有这么多级时取最高级)
     public static GunOriData GetOwnedGunLevelData(int kindID, int level)
     {
         List<GunOriData> levels = levelDatas[kindID];
@@ -116,7 +116,7 @@ public class GunLoader
         return result;
     }
 
-    // has the player got a gun that costs at least this much gold or this many gems
+    //玩家有没有一把价格不低于这么多金币或宝石的枪
     public static bool HasBuyedGoodWeapon(int priceGold, int priceGem)
     {
         for (int i = 0; i < listGunKindID.Count; i++)

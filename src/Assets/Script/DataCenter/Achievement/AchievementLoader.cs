@@ -9,7 +9,7 @@ public class AchievementLoader
     private static Dictionary<int, List<AchievementOriData>> typeDatas = new Dictionary<int, List<AchievementOriData>>();
     private static AchievementRealtimeData realtimeData = new AchievementRealtimeData();
 
-    // the step GetAchievementState looked at last
+    //GetAchievementState最后查看的那一步
     public static int ID;
     public static int rewardGold;
     public static int rewardGem;
@@ -67,7 +67,7 @@ public class AchievementLoader
         return realtimeData;
     }
 
-    // state of the next step to claim of this AchievementType; sets ID, rewardGold, rewardGem, curNum, desNum
+    //这种AchievementType下一个要领取的那一步的状态；设置ID、rewardGold、rewardGem、curNum、desNum
     public static AchievementState GetAchievementState(int achievementType)
     {
         List<AchievementOriData> steps = typeDatas[achievementType];
@@ -113,7 +113,7 @@ public class AchievementLoader
         return GetCurrentStep(achievementType).describe;
     }
 
-    // the reward of the current step was claimed: move on to the next step
+    //当前这一步的奖励领了：进到下一步
     public static void SetReward(int achievementType)
     {
         realtimeData.rewardLevels[achievementType]++;
@@ -160,7 +160,7 @@ public class AchievementLoader
             }
             case AchievementType.own_suit_num:
             {
-                // suits of which the player owns all three pieces
+                //玩家三件都有的套装
                 Dictionary<int, int> pieces = new Dictionary<int, int>();
                 List<int> ids = ClothesLoader.GetClothesKindIDs();
                 for (int i = 0; i < ids.Count; i++)

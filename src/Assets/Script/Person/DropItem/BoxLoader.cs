@@ -27,7 +27,7 @@ public class BoxLoader
 
     public static void LoadBoxRealtimeData()
     {
-        // a new player: refresh times 0, so each box draws its items the first time it is shown
+        //新玩家：刷新时间为0，每个箱子第一次显示时抽取物品
         realtimeData = null;
         if (!GameDataSave.ReadFirstInstallGame())
         {
@@ -62,7 +62,7 @@ public class BoxLoader
         return realtimeData;
     }
 
-    // draw new items for the box once its cooldown is over
+    //冷却时间过了，给箱子重新抽取物品
     public static void CheckShouldRefresh(int boxID)
     {
         if (!MathfVec.ServeTimeReady())
@@ -92,7 +92,7 @@ public class BoxLoader
         }
     }
 
-    // the item this rarity of the box shows now
+    //箱子这个稀有度现在显示的物品
     public static void GetBoxDropItem(BoxType boxType, BoxDropLevel boxDropLevel, ref BoxDropType dropType, ref int dropID, ref int dropNum)
     {
         BoxDropOriData drop = BoxDropLoader.GetBoxDropOriData((int)boxType * 4 + (int)boxDropLevel);
@@ -121,7 +121,7 @@ public class BoxLoader
         }
     }
 
-    // does the player own the item this rarity of the box shows now (goods are never owned)
+    //玩家有没有箱子这个稀有度现在显示的物品(普通物品永远算没有)
     public static bool IsBoxDropOwend(BoxType boxType, BoxDropLevel boxDropLevel)
     {
         BoxDropType dropType = BoxDropType.Null;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class BoxRealtimeData
 {
-    // which of the four items of each rarity a box shows now (0..3)
+    //箱子每个稀有度的四个物品里现在显示哪一个(0..3)
     public int WoodenVeryRareIndex;
     public int WoodenRareIndex;
     public int WoodenUncommonIndex;
@@ -20,13 +20,13 @@ public class BoxRealtimeData
     public int GoldUncommonIndex;
     public int GoldCommonIndex;
 
-    // MathfVec.GetServeSecondsTime() of the last change of the shown items
+    //上一次换显示物品时的MathfVec.GetServeSecondsTime()
     public long WoodenRefreshTime;
     public long BronzeRefreshTime;
     public long SilverRefreshTime;
     public long GoldRefreshTime;
 
-    // goods won from a box that did not fit in the bag, kept to be taken later
+    //从箱子得到但背包放不下的物品，留着以后再拿
     public bool HasLaterRewardWooden;
     public BoxDropType boxDropTypeWooden;
     public int boxDropIDWooden;
@@ -44,7 +44,7 @@ public class BoxRealtimeData
     public int boxDropIDGold;
     public int boxDropNumGold;
 
-    // draw again the items a box shows, and start its cooldown now
+    //重新抽取箱子显示的物品，从现在开始冷却
     public void RefreshBox(BoxType boxType)
     {
         switch (boxType)

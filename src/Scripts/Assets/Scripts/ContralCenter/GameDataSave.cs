@@ -1,13 +1,13 @@
 using UnityEngine;
 
-// The player's saved values: read from PlayerPrefs by AwakeLoad, written back by SaveDatas (keys = member names).
+//玩家存档的数据：AwakeLoad从PlayerPrefs读出，SaveDatas写回(键名就是成员名)
 public static class GameDataSave
 {
-    // money
+    //金币、宝石
     public static int Gold = 1000;
     public static int Gem = 10;
 
-    // backpack: bullets, blood vials, gun parts, animal skins, whisky bottles
+    //背包：子弹、血瓶、枪的零件、动物皮毛、威士忌酒瓶
     public static int PistolBullet = 30;
     public static int ShotgunBullet = 10;
     public static int RilfeBullet = 10;
@@ -29,7 +29,7 @@ public static class GameDataSave
     public static int AniSkinFox;
     public static int CollectableBottle;
 
-    // missions
+    //任务
     public static int MissionMainID;
     public static int MissionBranchID;
     public static int MissionTypeCurrentIndex;
@@ -42,20 +42,20 @@ public static class GameDataSave
     public static int MissionSaveRilfeBullet;
     public static int MissionSaveShotgunBullet;
 
-    // requests that only live until the next scene has handled them (not saved)
+    //只保留到下一个场景处理完的请求(不存档)
     public static bool ShouldReplayMission;
     public static bool IsReplayMissionMain;
     public static int ReplayMissionID = -1;
     public static bool ShouldRevival;
 
-    // where the player was
+    //玩家所在的位置
     public static int CurrentSceneID = -1;
     public static Vector3 CurrentPlayerPosition = Vector3.zero;
     public static Vector3 CurrentPlayerRotation = Vector3.zero;
     public static bool PlayerHasBurn;
     public static bool PlayerIsOnHorse;
 
-    // tutorials and hints already shown
+    //已经显示过的教程和提示
     public static bool HasPlayedTutorial;
     public static bool TutorialStoreFinshed;
     public static bool TutorialMapFinshed;
@@ -75,7 +75,7 @@ public static class GameDataSave
     public static bool HasClickedSpecialOffer;
     public static bool ClickedMoregames;
 
-    // days (day numbers from MathfVec) and daily counters
+    //日期(MathfVec算出的天数)和每天的计数
     public static int DailuBonusRewardDay = -1;
     public static int DailyBonusDays;
     public static int VipRewardDay = -1;
@@ -87,7 +87,7 @@ public static class GameDataSave
     public static int LTO_ShowDay = -1;
     public static int LTO_ShowDay_InStore = -1;
 
-    // settings
+    //设置
     public static bool IsMusicOn = true;
     public static bool IsSFXOn = true;
     public static bool IsNotificationOn = true;
@@ -100,7 +100,7 @@ public static class GameDataSave
         HasPlayedTutorial = GetBool("HasPlayedTutorial", false);
     }
 
-    // true until SaveDatas has run once (or after the save was wiped)
+    //SaveDatas还没运行过(或存档被清掉后)为true
     public static bool ReadFirstInstallGame()
     {
         return GetBool("FirstInstallGame", true);
@@ -185,7 +185,7 @@ public static class GameDataSave
         return CurrentPlayerRotation;
     }
 
-    // realtime data of the loaders, kept as JSON strings
+    //各个Loader的实时数据，存成JSON字符串
     public static void ReadMyPlayerRealTimeData(ref string json) { json = PlayerPrefs.GetString("MyPlayerRealTimeData", string.Empty); }
     public static void SaveMyPlayerRealTimeData(ref string json) { PlayerPrefs.SetString("MyPlayerRealTimeData", json); }
     public static void ReadMissionMainRealTimeData(int ID, ref string json) { json = PlayerPrefs.GetString("MissionMainRealTimeData" + ID, string.Empty); }
@@ -213,7 +213,7 @@ public static class GameDataSave
     public static void ReadAchievementRealTimeData(ref string json) { json = PlayerPrefs.GetString("AchievementRealTimeData", string.Empty); }
     public static void SaveAchievementRealTimeData(ref string json) { PlayerPrefs.SetString("AchievementRealTimeData", json); }
 
-    // the saved values, each under its member name: save writes them, load reads them (the current value is the default)
+    //存档的数据，每个都用成员名作键：save写入，load读出(当前值作默认值)
     private static void LoadOrSave(bool save)
     {
         SyncInt(save, "Gold", ref Gold);
