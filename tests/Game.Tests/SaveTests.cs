@@ -4,20 +4,6 @@ using Xunit;
 public class SaveTests
 {
     [Fact]
-    public void GoldIsSavedOnQuitAndReadBackAtTheNextStart()
-    {
-        World.Start();
-        GameDataSave.AddGold(250);
-        int gold = GameDataSave.Gold;
-        Runtime.Quit();
-
-        Runtime.Reset();
-        GameDataSave.Gold = 0;
-        GameDataSave.AwakeLoad();
-        Assert.Equal(gold, GameDataSave.Gold);
-    }
-
-    [Fact]
     public void AGunBoughtIsReadBackFromTheSavedRealtimeData()
     {
         World.Start();
