@@ -1,4 +1,5 @@
-// Stand-in for NGUI 3.x tweens (UITweener, TweenPosition, TweenScale, TweenAlpha, TweenTransform): linear, played over time.
+// Stand-in for NGUI 3.x tweens (UITweener, TweenPosition, TweenScale, TweenAlpha, TweenTransform): linear, played over time;
+// a tween that ends calls its finish callback (eventReceiver's callWhenFinished).
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -9,6 +10,9 @@ public abstract class UITweener : MonoBehaviour
     public float delay = 0f;
     public float duration = 1f;
     public bool ignoreTimeScale = true;
+    // Set in the prefab: the object told when a Once tween ends, and the method called on it.
+    public GameObject eventReceiver;
+    public string callWhenFinished;
 
     bool mStarted = false;
     float mStartTime = 0f;
@@ -72,6 +76,7 @@ public abstract class UITweener : MonoBehaviour
             mFactor = Mathf.Clamp01(mFactor);
             Sample(mFactor, true);
             enabled = false;
+            if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished);
         }
         else Sample(mFactor, false);
     }

@@ -146,7 +146,8 @@ public class ShopTests
         using (GameProcess game = GameProcess.AfterTutorial("MinBloodCurNum", 4))
         {
             string[] screens = InMenuShop(game, "click " + Tabs + "buttonSupplies", "wait 1",
-                "click " + Row + "[1]/buttonBuy", "wait 1", "screen", "click " + Row + "[1]/buttonBuy", "wait 1", "screen");
+                "click " + Row + "[1]/buttonBuy", "wait 1", "screen", "click " + Row + "[1]/buttonBuy", "wait 1", "screen",
+                "wait 4", "screen");
             Assert.Contains("lCurNum: 5", screens[1]);
             Assert.Contains("lMaxNum: 5", screens[1]);
             Assert.Contains("labelGold: 900", screens[1]);
@@ -154,6 +155,8 @@ public class ShopTests
             Assert.Contains("lCurNum: 5", screens[2]);
             Assert.Contains("labelGold: 900", screens[2]);
             Assert.Contains("window uiWordHints", screens[2]);
+            // the bag-full hint hides once its tween has played back
+            Assert.DoesNotContain("window uiWordHints", screens[3]);
         }
     }
 
