@@ -74,6 +74,24 @@ public class SideMissionTests
     }
 
     [Fact]
+    public void TheCharacterGalleryListsThePeopleOfTheFinishedMissions()
+    {
+        string[] gallery = { "key escape", "wait 1", "click UI_Pause/buttonCharacters", "wait 2", "screen" };
+        using (GameProcess game = Played(0, 0, 0))
+        {
+            string screen = game.Run(Then(Start, gallery));
+            Assert.Contains("label labelWords: 当你有麻烦的时候我会照顾你的.", screen);
+            Assert.DoesNotContain("labelName: 夏娃", screen);
+        }
+        // Stories 0 and 1 finished: Eve of Story 1 is listed too (with the next story's man and the side missions' people)
+        using (GameProcess game = Played(2, 0, 0))
+        {
+            string screen = game.Run(Then(Start, gallery));
+            Assert.Contains("labelName: 夏娃", screen);
+        }
+    }
+
+    [Fact]
     public void FindingTheLostGoodsIsShootingTheBottle()
     {
         // Side 6's goods: the whisky bottle at (26, 30). Shot from two metres south of it, it breaks and the mission is won.
