@@ -111,6 +111,9 @@ public static class Scenes
             foreach (Vector2 p in new[] { new Vector2(-60, -60), new Vector2(60, 60) })
                 enemies.listPolicePos.Add(Point("PolicePos", enemies.transform, p.x, p.y));
             own();
+            // As the menu's backdrop the scene gets no gameplay objects: the shop's model stage asks for the character
+            // maker that GameCommonCtrl brings in play.
+            if (GameSceneCtrl.GetCurrentSceneState() == SceneState.ForUI) Root<CharacterGenerate>();
             Wired<UI_Shop_Model>(2000, 0);
             Root<GameSceneCtrl>();
         });
