@@ -117,7 +117,25 @@ public static class Program
             if (lines.Length > 0) screen.Append("window " + window.name + "\n" + lines);
         }
 
+        // What the camera sees that a tap can hit: the game's main camera, or a camera of higher depth drawing on the
+        // screen over it (a mini game's); each collider whose middle is on the screen and is what a tap's ray there hits
+        // first, by its parent's and its own name, with its position in pixels.
         GameCtrl game = GameCtrl.GetInstance();
+        Camera camera = game != null && game.cameraCtrl != null ? game.cameraCtrl.MainCamera : null;
+        foreach (GameObject root in Runtime.RootObjects())
+            foreach (Camera c in root.GetComponentsInChildren<Camera>())
+                if (camera != null && c.enabled && c.targetTexture == null && c.depth > camera.depth) camera = c;
+        if (camera != null && camera.enabled && camera.gameObject.activeInHierarchy)
+            foreach (GameObject root in Runtime.RootObjects())
+                foreach (Collider c in root.GetComponentsInChildren<Collider>())
+                {
+                    Vector3 p = camera.WorldToScreenPoint(c.bounds.center);
+                    RaycastHit hit;
+                    if (p.z > 0f && p.x >= 0f && p.x <= UnityEngine.Screen.width && p.y >= 0f && p.y <= UnityEngine.Screen.height
+                        && Physics.Raycast(camera.ScreenPointToRay(p), out hit) && hit.collider == c)
+                        screen.AppendLine(string.Format(CultureInfo.InvariantCulture, "target {0}/{1}: ({2:0}, {3:0})",
+                            c.transform.parent.name, c.name, p.x, p.y));
+                }
         if (game != null && game.myPlayer != null)
         {
             Vector3 p = game.myPlayer.transform.position;

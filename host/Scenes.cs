@@ -54,6 +54,9 @@ public static class Scenes
             DartPosCtrl dart = Wired<DartPosCtrl>(6, 6);
             Place(dart.PlayerPos, 6, 8);
             Place(dart.DartBoard, 6, 11, 1.7f);
+            // The board's face can be hit (its collider); the dart camera draws over the game's main camera.
+            dart.DartBoard.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.34f, 0.34f, 0.02f);
+            dart.CamDart.depth = 1;
             Place(dart.DartStartPos, 6, 8.5f, 1.5f);
             Place(dart.CamNormalPos, 6, 7, 1.8f);
             Place(dart.CamTargetPos, 6, 10, 1.7f);
