@@ -159,21 +159,28 @@ public class SideMissionTests
     }
 
     [Fact]
-    public void KillingTheCellsBanditsAndBringingTheBootyBackWinsTheSideMission()
+    public void KillingTheCanyonsBanditsAndBringingTheBootyBackToTheCellWinsTheSideMission()
     {
-        // Side 11 at the cell's way out to the canyon (0, -10 in the cell), unlocked by Story 11: kill the two bandits
-        // who come from Cell_MissionEnemyB (-30, 40), then bring the booty back to the giver, where the player stands.
-        using (GameProcess game = Played(12, 0, 0, 4))
+        // Side 11 at the cell's way out to the canyon (0, -10 in the cell), unlocked by Story 11: through that way out to
+        // the canyon (coming in at -20, 0 facing east), turn north at once to the two bandits who come from
+        // Canyon_MissionEnemyD (-15, 40) and shoot them once they are within 15 m, a blood vial drunk between the bursts;
+        // then back to the cell (the way in, 4 m west), where the giver stands again and takes the booty.
+        using (GameProcess game = Played(12, 0, 0, 4, 60))
         {
             string[] accept = Walk(Start, "0 -200", 1.9f).Concat(new[] { "wait 1", "click buttonFollow", "wait 2", "screen",
                 "click UI_MissionRelate/uiMAccept/buttonAccept", "wait 3" }).ToArray();
-            string[] fight = Walk(accept, "0 200", 0.2f).Concat(new[] { "wait 10" })
-                .Concat(Bursts("", "", "-200 0", "200 0", "0 200", "0 -200", "-200 0")).ToArray();
-            string[] screens = game.Run(Then(fight, "screen")).Split("scene: ");
-            Assert.Contains("label lMissionDescribe: 消灭监狱的2个敌人，然后把战利品带回监狱.", screens[1]);
-            Assert.Contains("window uiMSuccess", screens[2]);
-            Assert.Contains("label lMissionName: Side 11", screens[2]);
-            Assert.Contains("label labelRewardNum: x1300", screens[2]);
+            string[] toCanyon = Walk(accept, "0 -200", 0.8f).Concat(new[] { "wait 1", "click buttonFollow", "wait 1" }).ToArray();
+            string[] fight = Walk(toCanyon, "-200 0", 0.2f).Concat(new[] { "wait 4" }).Concat(Bursts("", ""))
+                .Concat(new[] { "click uiBloodAddCtrl/buttonBloodAdd", "wait 1" }).Concat(Bursts("", "", "", "", "", ""))
+                .Concat(new[] { "screen" }).ToArray();
+            string[] screens = game.Run(Then(Travel(fight, "-200 0", 1), "screen")).Split("scene: ");
+            Assert.Contains("label lMissionDescribe: 消灭峡谷的2个敌人，然后把战利品带回监狱.", screens[1]);
+            Assert.StartsWith("Canyon", screens[2]);
+            Assert.Contains("label lMissionDescribe: 把战利品带回监狱", screens[2]);
+            Assert.StartsWith("cell", screens[3]);
+            Assert.Contains("window uiMSuccess", screens[3]);
+            Assert.Contains("label lMissionName: Side 11", screens[3]);
+            Assert.Contains("label labelRewardNum: x1300", screens[3]);
             Assert.Contains("{\"ID\":11,\"hasFinished\":true", game.Saved().Split('\n').Single(line => line.Contains("\tMissionBranchRealTimeData\t")));
         }
     }

@@ -676,8 +676,6 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                         return;
                     }
 
-                    DestroyNPCPlayer(missionData.missionRecPosType);
-                    DestroyNpcEffct(missionData.missionRecPosType);
                     AllMissionPoss.Add(missionData.missionRecPosType);
                     StartCoroutine(GenerateModel(NonTaskNpcLoader.GetNPCenemyOriData(missionData.mission_animal_ID).animalType, missionData.mission_animal_ID, missionData.missionRecPosType,
                         true,
