@@ -23,7 +23,7 @@ public class DailyAndCallersTests
     public void ADartGameFinishesTheDartsQuestWhoseRewardIsClaimedOnce()
     {
         // One game of darts in the bar (the throws of MiniGameTests), then the mission list and its claim button.
-        string area = "UI_Dart/uiForDrag/fullscreen";
+        string area = "UI_Dart/uiDartShooting/uiForDrag/fullscreen";
         string claim = "UI_ReplayMission/uiGrid/ItemPrefab(Clone)/buttonClaim";
         string[] darts = MiniGameTests.WalkTo(true, 100, 200, "2.6")
             .Concat(new[] { "click UI_Dart/uiDartEnter/buttonOnePlayer", "wait 3" })

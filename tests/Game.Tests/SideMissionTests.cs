@@ -111,7 +111,7 @@ public class SideMissionTests
     {
         // Side 2 at the bar waiter (-25, 40 in the bar), unlocked by Story 1: win the darts (at 6, 6) within three
         // rounds. Finishing 301 in the second round pays the game's win and the mission's reward.
-        string area = "UI_Dart/uiForDrag/fullscreen";
+        string area = "UI_Dart/uiDartShooting/uiForDrag/fullscreen";
         string[] throws = new[] { "0 375", "0 375", "0 375", "0 375", "-77 288", "0 288" }.SelectMany(swipe => new[]
             { "press " + area, "drag " + area + " " + swipe, "release " + area, "wait 8" }).ToArray();
         using (GameProcess game = Played(2, -25, 30, 2))
