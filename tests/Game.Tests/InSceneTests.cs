@@ -78,6 +78,17 @@ public class InSceneTests
         }
     }
 
+    // At level 3 the Colt's clip holds 7 (guns.txt), as the upgrade window shows.
+    [Fact]
+    public void ReloadingAnUpgradedGunFillsItsLargerClip()
+    {
+        using (GameProcess game = PlayedOnce("\"ID\":0,\"own\":true,\"currentLevel\":0", "\"ID\":0,\"own\":true,\"currentLevel\":3"))
+        {
+            string screen = Play(game, "click buttonShoot", "wait 1", "click buttonBulletsReload", "wait 3", "screen");
+            Assert.Contains("label labelCurBullets: 7", screen);
+        }
+    }
+
     [Fact]
     public void TheWeaponListSwitchesToTheKnifeAndBack()
     {

@@ -661,7 +661,7 @@ public class MyCtrlPlayer : PlayerBase
 			return false;
 		}
 		data.IsReloading = true;
-		GunOriData gunData = GunLoader.GetGunOriData(MyPlayerLoader.GetMyPlayerRealtimeData().gun_kind_ID);
+		GunOriData gunData = GunLoader.GetOwnedGunLevelData(MyPlayerLoader.GetMyPlayerRealtimeData().gun_kind_ID);
 		data.m_tReloadRegulator.ResetPeriodTime(gunData.reload_time);
 		if (data.IsGunOut)
 		{
@@ -708,7 +708,7 @@ public class MyCtrlPlayer : PlayerBase
 				}
 				PlayUpperAnimation(GetGunAnimation(GunAction.Shoot, onHorse));
 				ShootOnce();
-				GunOriData gunData = GunLoader.GetGunOriData(MyPlayerLoader.GetMyPlayerRealtimeData().gun_kind_ID);
+				GunOriData gunData = GunLoader.GetOwnedGunLevelData(MyPlayerLoader.GetMyPlayerRealtimeData().gun_kind_ID);
 				data.m_tShootRegulator.ResetPeriodTime(Mathf.Max(0.1f, gunData.shoot_time));
 			}
 			return true;

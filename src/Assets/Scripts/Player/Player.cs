@@ -1133,7 +1133,7 @@ public class Player : MonoBehaviour
 		GunRealtimeData realData = GunLoader.GetGunRealtimeData(gunData.ID);
 		BulletType bulletType = GetBulletType(gunData);
 		int bag = GetBagBullets(bulletType);
-		int num = Mathf.Min(gunData.bullet_num - realData.bulletsNum, bag);
+		int num = Mathf.Min(GunLoader.GetOwnedGunLevelData(gunData.ID).bullet_num - realData.bulletsNum, bag);
 		if (num > 0)
 		{
 			realData.bulletsNum += num;
@@ -1159,7 +1159,7 @@ public class Player : MonoBehaviour
 	public bool IsBulletsClipFull()
 	{
 		GunOriData gunData = GetUsingGunData();
-		return gunData == null || GunLoader.GetGunRealtimeData(gunData.ID).bulletsNum >= gunData.bullet_num;
+		return gunData == null || GunLoader.GetGunRealtimeData(gunData.ID).bulletsNum >= GunLoader.GetOwnedGunLevelData(gunData.ID).bullet_num;
 	}
 
 	//弹夹没满，背包里还有子弹
