@@ -233,4 +233,16 @@ public class ShopTests
             Assert.Contains("window UI_Shop", screens[2]);
         }
     }
+
+    // A VIP point for every 200 gold spent: the Navy's 1000 gold gives 5.
+    [Fact]
+    public void SpendingGoldRaisesTheVipPoints()
+    {
+        using (GameProcess game = GameProcess.AfterTutorial())
+        {
+            string[] screens = InMenuShop(game, "click " + Tabs + "buttonGun", "wait 1", "click " + Row + "/buttonBuy", "wait 1",
+                "click UI_Shop/btVip", "wait 1", "screen");
+            Assert.Contains("label labelPoints: 5/250", screens[1]);
+        }
+    }
 }

@@ -134,14 +134,33 @@ public static class GameDataSave
         PlayerPrefs.Save();
     }
 
+    // earned and spent money is counted for the achievements, the VIP points and the daily quests
     public static void AddGold(int num)
     {
         Gold += num;
+        if (num > 0)
+        {
+            AchievementLoader.GetAchievementRealtimeData().earn_gold += num;
+        }
+        else
+        {
+            AchievementLoader.GetAchievementRealtimeData().spend_gold -= num;
+            DailyMissionLoader.GetDailyMissionRealtimeData().hasSpendGold -= num;
+        }
     }
 
     public static void AddGem(int num)
     {
         Gem += num;
+        if (num > 0)
+        {
+            AchievementLoader.GetAchievementRealtimeData().earn_gem += num;
+        }
+        else
+        {
+            AchievementLoader.GetAchievementRealtimeData().spend_gem -= num;
+            DailyMissionLoader.GetDailyMissionRealtimeData().hasSpendGem -= num;
+        }
     }
 
     public static void SaveGold(int gold)
