@@ -99,6 +99,8 @@ public class GameRegion
 
         player.headBoxCollider = SetBox(player.headBoxCollider, "HeadCollider", headBone, headSize, player, headPart);
         player.bodyBoxCollider = SetBox(player.bodyBoxCollider, "BodyCollider", bodyBone, bodySize, player, ColliderBodyParts.Body);
+        //没有骨骼的模型头和身体挂在同一处：头的碰撞盒放在身体的上面
+        player.headBoxCollider.center = headBone == bodyBone ? new Vector3(0f, (bodySize.y + headSize.y) / 2f, 0f) : Vector3.zero;
     }
 
     static BoxCollider SetBox(BoxCollider old, string name, Transform bone, Vector3 size, Player player, ColliderBodyParts part)

@@ -765,7 +765,10 @@ public class MyCtrlPlayer : PlayerBase
 		Vector3 dir;
 		if (AimTargetPlayer != null)
 		{
-			dir = AimTargetPlayer.position - origin;
+			//瞄准上臂；和敌人打中主角时一样(BulletTailFactory)，五枪里有一枪打向头
+			Player target = FindPlayer(AimTargetPlayer);
+			bool toHead = target != null && target.headBoxCollider != null && Random.value < 0.2f;
+			dir = (toHead ? target.headBoxCollider.bounds.center : AimTargetPlayer.position) - origin;
 		}
 		else
 		{
