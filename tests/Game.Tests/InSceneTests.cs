@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 // Free roam in a game scene, played through the host with a save whose tutorial is done.
@@ -180,6 +181,19 @@ public class InSceneTests
                 .Concat(Enumerable.Repeat(chase, 30).SelectMany(c => c)).Concat(new[] { "wait 20", "screen" }).ToArray());
             Assert.Contains("label labelBlood: ", screen);
             Assert.DoesNotContain("label labelBlood: 100/100", screen);
+        }
+    }
+
+    // The townsfolk wander around the player on the village square. One shot sends them all running, so of a burst
+    // fired after it (the aim takes the nearest in front) some shots find no one; without the fright every one hits.
+    [Fact]
+    public void GunfireScaresTheTownsfolkAway()
+    {
+        using (GameProcess game = GameProcess.AfterTutorial())
+        {
+            Play(game, "wait 10", "click buttonShoot", "wait 6", "press buttonShoot", "wait 4", "release buttonShoot");
+            Match hits = Regex.Match(game.Saved(), "\"HitNum\":(\\d+),\"HitSumNum\":(\\d+)");
+            Assert.True(int.Parse(hits.Groups[1].Value) < int.Parse(hits.Groups[2].Value), hits.Value);
         }
     }
 

@@ -25,6 +25,8 @@ namespace MyCtrlPlayerStates
         {
             player.PullOutGun(true);
             GameCtrl.GetInstance().SetIsShooting(true);
+            //开枪吓跑镇上的居民
+            MissionCtrl.GetInstance().PlayerAttackedNpc(player.ctrlPlayer.GetPosition());
         }
 
         public override void Execute(MyCtrlPlayer player)

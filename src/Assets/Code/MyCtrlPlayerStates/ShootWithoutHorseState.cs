@@ -26,6 +26,8 @@ namespace MyCtrlPlayerStates
             player.ctrlPlayer.SetCurrentMoveStates(CommonMoveStates.MoveType.RockCtrl, null);
             player.PullOutGun(false);
             GameCtrl.GetInstance().SetIsShooting(true);
+            //开枪吓跑镇上的居民
+            MissionCtrl.GetInstance().PlayerAttackedNpc(player.ctrlPlayer.GetPosition());
         }
 
         public override void Execute(MyCtrlPlayer player)
