@@ -661,7 +661,7 @@ public class MyCtrlPlayer : PlayerBase
 			return false;
 		}
 		data.IsReloading = true;
-		GunOriData gunData = GunLoader.GetGunOriData(MyPlayerLoader.GetMyPlayerRealtimeData().gun_kind_ID);
+		GunOriData gunData = GunLoader.GetOwnedGunLevelData(MyPlayerLoader.GetMyPlayerRealtimeData().gun_kind_ID);
 		data.m_tReloadRegulator.ResetPeriodTime(gunData.reload_time);
 		if (data.IsGunOut)
 		{
@@ -708,7 +708,7 @@ public class MyCtrlPlayer : PlayerBase
 				}
 				PlayUpperAnimation(GetGunAnimation(GunAction.Shoot, onHorse));
 				ShootOnce();
-				GunOriData gunData = GunLoader.GetGunOriData(MyPlayerLoader.GetMyPlayerRealtimeData().gun_kind_ID);
+				GunOriData gunData = GunLoader.GetOwnedGunLevelData(MyPlayerLoader.GetMyPlayerRealtimeData().gun_kind_ID);
 				data.m_tShootRegulator.ResetPeriodTime(Mathf.Max(0.1f, gunData.shoot_time));
 			}
 			return true;
@@ -765,7 +765,10 @@ public class MyCtrlPlayer : PlayerBase
 		Vector3 dir;
 		if (AimTargetPlayer != null)
 		{
-			dir = AimTargetPlayer.position - origin;
+			//瞄准上臂；和敌人打中主角时一样(BulletTailFactory)，五枪里有一枪打向头
+			Player target = FindPlayer(AimTargetPlayer);
+			bool toHead = target != null && target.headBoxCollider != null && Random.value < 0.2f;
+			dir = (toHead ? target.headBoxCollider.bounds.center : AimTargetPlayer.position) - origin;
 		}
 		else
 		{
