@@ -134,7 +134,7 @@ public static class GameDataSave
         PlayerPrefs.Save();
     }
 
-    // earned and spent money is counted for the achievements, the VIP points and the daily quests
+    //赚到和花掉的钱计入成就、VIP积分和每日任务
     public static void AddGold(int num)
     {
         Gold += num;
