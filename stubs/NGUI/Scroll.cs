@@ -4,8 +4,8 @@ using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
 {
-    public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
-    public enum DragEffect { None, Momentum, MomentumAndSpring }
+    public enum Movement { Horizontal, Vertical, Unrestricted }
+    public enum DragEffect { MomentumAndSpring }
     public delegate void OnDragNotification();
 
     public Movement movement = Movement.Horizontal;
@@ -99,7 +99,7 @@ public class UIScrollView : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement { Horizontal, Vertical }
+    public enum Arrangement { Horizontal }
 
     public Arrangement arrangement = Arrangement.Horizontal;
     public int maxPerLine = 0;

@@ -33,8 +33,6 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-
     protected virtual void Start() { Update(); }
 
     // Advances the factor by the frame's time (real time when ignoreTimeScale); a Once tween stops at its end.

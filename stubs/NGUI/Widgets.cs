@@ -16,7 +16,6 @@ public class UIWidget : UIRect
     [SerializeField] protected Color mColor = Color.white;
     [SerializeField] protected int mWidth = 100;
     [SerializeField] protected int mHeight = 100;
-    [SerializeField] protected int mDepth = 0;
 
     // Set by NGUI's renderer; nothing renders here, so it stays null.
     public UIDrawCall drawCall;
@@ -25,7 +24,6 @@ public class UIWidget : UIRect
     public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
     public int width { get { return mWidth; } set { mWidth = value; } }
     public int height { get { return mHeight; } set { mHeight = value; } }
-    public int depth { get { return mDepth; } set { mDepth = value; } }
     public virtual Texture mainTexture { get { return null; } set { } }
 
     // NGUI sizes the widget to its sprite or texture; there are no pixel sizes here.

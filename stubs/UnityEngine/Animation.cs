@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         Default = 0,
         Once = 1,
-        Clamp = 1,
         Loop = 2,
         PingPong = 4,
         ClampForever = 8
@@ -23,9 +22,7 @@ namespace UnityEngine
     public enum AnimationCullingType
     {
         AlwaysAnimate = 0,
-        BasedOnRenderers = 1,
-        BasedOnClipBounds = 2,
-        BasedOnUserBounds = 3
+        BasedOnRenderers = 1
     }
 
     public sealed class AnimationEvent
@@ -120,7 +117,6 @@ namespace UnityEngine
 
         public void AddMixingTransform(Transform mix) { AddMixingTransform(mix, true); }
         public void AddMixingTransform(Transform mix, bool recursive) { if (!ReferenceEquals(mix, null)) m_Mixing.Add(mix); }
-        public void RemoveMixingTransform(Transform mix) { m_Mixing.Remove(mix); }
 
         internal WrapMode EffectiveWrapMode
         {
@@ -222,7 +218,6 @@ namespace UnityEngine
         public bool playAutomatically = true;
         public WrapMode wrapMode = WrapMode.Default;
         public AnimationCullingType cullingType = AnimationCullingType.AlwaysAnimate;
-        public bool animatePhysics;
 
         private List<AnimationState> States
         {
@@ -279,8 +274,6 @@ namespace UnityEngine
             return s == null ? null : s.clip;
         }
 
-        public int GetClipCount() { return States.Count; }
-
         public void AddClip(AnimationClip clip, string newName)
         {
             if (ReferenceEquals(clip, null) || newName == null)
@@ -295,11 +288,6 @@ namespace UnityEngine
         public void RemoveClip(string clipName)
         {
             States.RemoveAll(s => s.name == clipName);
-        }
-
-        public void RemoveClip(AnimationClip clip)
-        {
-            States.RemoveAll(s => ReferenceEquals(s.clip, clip));
         }
 
         public bool isPlaying
@@ -334,8 +322,6 @@ namespace UnityEngine
             return s != null;
         }
 
-        // Others are let go at once rather than faded out.
-        public void CrossFade(string animation) { CrossFade(animation, 0.3f, PlayMode.StopSameLayer); }
         public void CrossFade(string animation, float fadeLength) { CrossFade(animation, fadeLength, PlayMode.StopSameLayer); }
         public void CrossFade(string animation, float fadeLength, PlayMode mode) { Start(animation, mode); }
 
@@ -364,17 +350,6 @@ namespace UnityEngine
         {
             AnimationState s = Find(name);
             if (s != null) s.Stop();
-        }
-
-        public void Rewind()
-        {
-            foreach (AnimationState s in States) s.time = 0f;
-        }
-
-        public void Rewind(string name)
-        {
-            AnimationState s = Find(name);
-            if (s != null) s.time = 0f;
         }
 
         // Applies the current pose: nothing to pose here.

@@ -7,8 +7,6 @@ namespace UnityEngine
 {
     public sealed class Application
     {
-        public static void LoadLevel(string name) { World.RequestLoad(name, null); }
-
         public static AsyncOperation LoadLevelAsync(string name)
         {
             var op = new AsyncOperation();
@@ -16,16 +14,9 @@ namespace UnityEngine
             return op;
         }
 
-        public static string loadedLevelName { get { return Runtime.CurrentScene; } }
-        public static bool isLoadingLevel { get { return World.s_pendingScene != null; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
 
         public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
-        public static string persistentDataPath { get { return Runtime.SaveFolder; } }
-        public static string temporaryCachePath { get { return Path.GetTempPath().TrimEnd('/', '\\'); } }
 
         public static RuntimePlatform platform
         {
@@ -48,6 +39,5 @@ namespace UnityEngine
         }
 
         public static void Quit() { Runtime.s_quitRequested = true; }
-        public static void OpenURL(string url) { Runtime.Log?.WriteLine("OpenURL: " + url); }
     }
 }

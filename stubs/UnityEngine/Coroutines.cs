@@ -35,10 +35,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction, IYieldWait
     {
         internal bool m_done;
-        public bool isDone { get { return m_done; } }
-        public float progress { get { return m_done ? 1f : 0f; } }
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
         bool IYieldWait.KeepWaiting { get { return !m_done; } }
     }
 }

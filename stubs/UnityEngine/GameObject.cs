@@ -25,13 +25,6 @@ namespace UnityEngine
             World.Register(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            World.BeginDefer();
-            try { foreach (Type t in components) AddComponent(t); }
-            finally { World.EndDefer(); }
-        }
-
         public Transform transform { get { return m_transform; } }
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
@@ -102,14 +95,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_components)
-                for (Type t = c.GetType(); t != null; t = t.BaseType)
-                    if (t.Name == type) return c;
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
@@ -140,22 +125,10 @@ namespace UnityEngine
             foreach (Transform child in t.m_children) Collect(child, includeInactive, list);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_transform; (object)t != null; t = t.m_parent)
-            {
-                T found = t.m_gameObject.GetComponent<T>();
-                if (found != null) return found;
-            }
-            return default(T);
-        }
-
         public Animation animation { get { return GetComponent<Animation>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
 
         public void SendMessage(string methodName) { World.SendMessage(this, methodName, null, false); }
-        public void SendMessage(string methodName, object value) { World.SendMessage(this, methodName, value, true); }
     }
 }

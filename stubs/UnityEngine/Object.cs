@@ -18,8 +18,6 @@ namespace UnityEngine
 
         internal virtual bool IsAlive { get { return !m_destroyed; } }
 
-        public int GetInstanceID() { return m_id; }
-
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
         public override int GetHashCode() { return m_id; }
 
@@ -54,7 +52,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { World.Destroy(obj, false); }
         public static void DestroyImmediate(Object obj) { World.Destroy(obj, true); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { World.Destroy(obj, true); }
 
         public static void DontDestroyOnLoad(Object target)
         {

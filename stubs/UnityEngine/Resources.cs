@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         public static Object Load(string path) { return Assets.Load(path, null); }
         public static Object Load(string path, Type systemTypeInstance) { return Assets.Load(path, systemTypeInstance); }
-        public static T Load<T>(string path) where T : Object { return Assets.Load(path, typeof(T)) as T; }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { m_done = true }; }
     }
 
@@ -18,7 +17,6 @@ namespace UnityEngine
         internal byte[] m_bytes = new byte[0];
 
         public string text { get { return Encoding.UTF8.GetString(m_bytes).TrimStart('\uFEFF'); } }
-        public byte[] bytes { get { return m_bytes; } }
         public override string ToString() { return text; }
     }
 }

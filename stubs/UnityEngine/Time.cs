@@ -3,18 +3,14 @@ namespace UnityEngine
 {
     public sealed class Time
     {
-        internal static float s_time, s_deltaTime, s_timeScale = 1f, s_realtime, s_unscaledDeltaTime, s_levelLoadTime;
+        internal static float s_time, s_deltaTime, s_timeScale = 1f, s_realtime, s_unscaledDeltaTime;
         internal static int s_frameCount;
 
         public static float time { get { return s_time; } }
         public static float deltaTime { get { return s_deltaTime; } }
-        public static float smoothDeltaTime { get { return s_deltaTime; } }
-        public static float unscaledTime { get { return s_realtime; } }
         public static float unscaledDeltaTime { get { return s_unscaledDeltaTime; } }
         public static float realtimeSinceStartup { get { return s_realtime; } }
-        public static float timeSinceLevelLoad { get { return s_time - s_levelLoadTime; } }
         public static int frameCount { get { return s_frameCount; } }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
 
         public static float timeScale
         {
@@ -33,7 +29,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            s_time = s_deltaTime = s_realtime = s_unscaledDeltaTime = s_levelLoadTime = 0f;
+            s_time = s_deltaTime = s_realtime = s_unscaledDeltaTime = 0f;
             s_timeScale = 1f;
             s_frameCount = 0;
         }

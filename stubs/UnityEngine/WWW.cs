@@ -37,8 +37,6 @@ namespace UnityEngine
             return new WWW(url, true, version);
         }
 
-        public string url { get { return m_Url; } }
-
         public bool isDone { get { Poll(); return m_Done; } }
 
         public float progress
@@ -53,12 +51,6 @@ namespace UnityEngine
 
         // null while downloading and on success.
         public string error { get { Poll(); return m_Error; } }
-
-        public byte[] bytes { get { Poll(); return m_Bytes; } }
-
-        public string text { get { byte[] b = bytes; return b == null ? string.Empty : Encoding.UTF8.GetString(b); } }
-
-        public int size { get { byte[] b = bytes; return b == null ? 0 : b.Length; } }
 
         public AssetBundle assetBundle
         {
@@ -104,11 +96,6 @@ namespace UnityEngine
     public sealed class AssetBundle : Object
     {
         internal AssetBundle(string name) { this.name = name; }
-
-        // Unity's bundle format is not read: a bundle has no assets of its own here.
-        public Object mainAsset { get { return null; } }
-
-        public void Unload(bool unloadAllLoadedObjects) { }
     }
 
     // Keeps which url/version pairs were downloaded through LoadFromCacheOrDownload, in a small file in the

@@ -254,7 +254,6 @@ namespace UnityEngine.StandIn
         {
             foreach (GameObject go in Roots()) if (!go.m_dontDestroyOnLoad) DestroyNow(go);
             Compact();
-            Time.s_levelLoadTime = Time.s_time;
             BeginDefer();
             try { build(); }
             finally { EndDefer(); }
