@@ -59,6 +59,17 @@ public static class Scenes
             Place(dart.CamTargetPos, 6, 10, 1.7f);
             TwentyOnePosCtrl twentyOne = Wired<TwentyOnePosCtrl>(-6, 6);
             Place(twentyOne.PlayerPos, -6, 8);
+            // The waiter's round (PermanentNpcLineCtrl line 0): from his marker to the bar owner's and the tables.
+            PermanentNpcLineCtrl lines = Root<PermanentNpcLineCtrl>();
+            PermanentNpcPosCtrl line = Point("WaiterLine", lines.transform, -25, 40).gameObject.AddComponent<PermanentNpcPosCtrl>();
+            lines.listLines = new System.Collections.Generic.List<PermanentNpcPosCtrl> { line };
+            line.posList = new System.Collections.Generic.List<PermanentNpcPos>();
+            foreach (Vector2 p in new[] { new Vector2(-25, 40), new Vector2(-45, 40), new Vector2(-6, 10), new Vector2(6, 10) })
+            {
+                PermanentNpcPos pos = Point("PermanentNpcPos", line.transform, p.x, p.y).gameObject.AddComponent<PermanentNpcPos>();
+                pos.WaitingTime = 3;
+                line.posList.Add(pos);
+            }
         });
         GameScene("Canyon", () =>
         {

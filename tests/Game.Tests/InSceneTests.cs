@@ -172,6 +172,33 @@ public class InSceneTests
         }
     }
 
+    // The bar's waiter walks his round: to a point of his line, waits there, then on to the next. Played in this
+    // process, the save's values set as a save in the bar after the tutorial would read, to see him.
+    [Fact]
+    public void TheBarsWaiterWalksHisRound()
+    {
+        World.Start();
+        GameDataSave.HasPlayedTutorial = GameDataSave.TutorialStoreFinshed = GameDataSave.TutorialMapFinshed = GameDataSave.TutorialHasRideHorse = true;
+        GameDataSave.CurrentSceneID = (int)GameScenes.Bar;
+        try
+        {
+            World.Start();
+            foreach (string command in Enter) Program.Execute(command);
+            MissionPerson waiter = (MissionPerson)MissionCtrl.GetInstance().nonTaskPerNpcPlayers
+                .Single(npc => ((MissionPerson)npc.m_player).GetFSM().GetCurrentState().GetType().Name == "Waiter").m_player;
+            UnityEngine.Vector3 start = waiter.m_dPlayer.transform.position;
+            Program.Execute("wait 20");
+            Assert.True(waiter.curIndex > 0, "at point " + waiter.curIndex);
+            Assert.True(UnityEngine.Vector3.Distance(start, waiter.m_dPlayer.transform.position) > 10, start + " -> " + waiter.m_dPlayer.transform.position);
+        }
+        finally
+        {
+            foreach (string command in new[] { "click buttonPause", "click UI_Pause/buttonMainMenu", "wait 10" }) Program.Execute(command);
+            GameDataSave.HasPlayedTutorial = GameDataSave.TutorialStoreFinshed = GameDataSave.TutorialMapFinshed = GameDataSave.TutorialHasRideHorse = false;
+            GameDataSave.CurrentSceneID = -1;
+        }
+    }
+
     [Fact]
     public void DyingAndRestingWakesInTheBarWithTenBlood()
     {
