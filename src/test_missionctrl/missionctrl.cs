@@ -280,6 +280,8 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
             {
                 NonTaskNpcOriData npcOriData = NonTaskNpcLoader.GetNPCenemyOriData(npcID);
 
+                player.m_player.m_dPlayerBaseData.m_dProperty.m_dMaxBlood = npcOriData.max_blood;
+                player.m_player.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood = npcOriData.max_blood;
                 player.m_dPlayerData.m_dMoveParam.m_dMaxSpeed.CanSprint = false;
                 player.m_dPlayerData.m_dMoveParam.m_dMaxSpeed.MaxSprintSpeed = npcOriData.run_speed;
                 player.m_dPlayerData.m_dMoveParam.m_dMaxSpeed.MaxRunSpeed = npcOriData.run_speed;

@@ -231,6 +231,25 @@ public class SideMissionTests
     }
 
     [Fact]
+    public void KillingEveryoneInTheVillageWinsTheKillAllPeopleMission()
+    {
+        // Story 6, saved under way: everyone in the village is to be killed, the bounty hunter at NV_QuickDraw (-20, 20),
+        // the sheriff (-10, 40), the groom (10, 40) and the blacksmith (30, 40). From 10 m north of the bounty hunter,
+        // facing him, the player shoots him, turns toward the sheriff and shoots, then walks east twice to shoot the
+        // groom and the blacksmith (the aim takes the nearest one in front).
+        using (GameProcess game = Played(6, -20, 30, 1, 60))
+        {
+            game.Resave(text => text.Replace("ReceivedCurMissionMain\t0", "ReceivedCurMissionMain\t1").Replace("CurrentPlayerRotationY\t0", "CurrentPlayerRotationY\t180"));
+            string[] shoot = { "press buttonShoot", "wait 9", "release buttonShoot", "wait 2" };
+            string[] sheriff = Walk(Start.Concat(shoot).ToArray(), "-200 0", 0.3f).Concat(new[] { "wait 2" }).Concat(shoot).ToArray();
+            string[] fight = Walk(Walk(sheriff, "200 200", 4).Concat(shoot).ToArray(), "200 200", 5).Concat(shoot).ToArray();
+            string screen = game.Run(Then(fight, "screen"));
+            Assert.Contains("window uiMSuccess", screen);
+            Assert.Contains("label lMissionName: Story 6", screen);
+        }
+    }
+
+    [Fact]
     public void FindingTheLostHorseInTheCellAndRidingItBackWinsTheSideMission()
     {
         // Side 1 at NV_StableHorse (15, 40), unlocked by Story 2: through the canyon to the cell, take the horse at

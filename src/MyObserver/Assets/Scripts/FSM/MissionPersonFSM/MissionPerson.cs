@@ -60,6 +60,7 @@ public class MissionPerson : PlayerBase
             }
             if (m_dPlayerBaseData.m_dProperty.m_dCurrentBlood <= 0)
             {
+                MissionCtrl.GetInstance().KilledAI(m_dPlayer);
                 m_pStateMachine.ChangeState(MissionPersonStates.Die.Instance);
             }
             else if (current == MissionPersonStates.BeHit.Instance)
