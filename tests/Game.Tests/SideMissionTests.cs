@@ -231,6 +231,24 @@ public class SideMissionTests
     }
 
     [Fact]
+    public void TheTopLevelTwinAceKillsTheForestsOgres()
+    {
+        // Story 10, saved at its second step in the forest (a download): kill the two ogres that come from
+        // Forest_MissionKillOgre (-40, 40). With the Twin Ace at its top level the player shoots both down as they come.
+        using (GameProcess game = Played(10, -40, -20, 6))
+        {
+            Directory.CreateDirectory(Path.Combine(game.SaveFolder, "downloads"));
+            File.WriteAllBytes(Path.Combine(game.SaveFolder, "downloads", "scenes.unity3d"), new byte[1000]);
+            game.Resave(text => text.Replace("ReceivedCurMissionMain\t0", "ReceivedCurMissionMain\t1").Replace("MissionTypeCurrentIndex\t0", "MissionTypeCurrentIndex\t1")
+                .Replace("{\"ID\":88,\"own\":false,\"currentLevel\":0", "{\"ID\":88,\"own\":true,\"currentLevel\":10")
+                .Replace("\"gun_kind_ID\":0,\"pistol_ID\":0", "\"gun_kind_ID\":88,\"pistol_ID\":88"));
+            string screen = game.Run(Then(Start, "press buttonShoot", "wait 10", "release buttonShoot", "screen"));
+            Assert.Contains("window uiMSuccess", screen);
+            Assert.Contains("label lMissionName: Story 10", screen);
+        }
+    }
+
+    [Fact]
     public void KillingEveryoneInTheVillageWinsTheKillAllPeopleMission()
     {
         // Story 6, saved under way: everyone in the village is to be killed, the bounty hunter at NV_QuickDraw (-20, 20),
