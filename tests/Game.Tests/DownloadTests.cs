@@ -15,9 +15,8 @@ public class DownloadTests
             Assert.Contains("window UI_Downloading", screen);
             Assert.Contains("No Internet Connection!", screen);
 
-            game.DownloadFolder = Path.Combine(game.SaveFolder, "downloads");
-            Directory.CreateDirectory(game.DownloadFolder);
-            File.WriteAllBytes(Path.Combine(game.DownloadFolder, "scenes.unity3d"), new byte[1000]);
+            game.DownloadFolder = null;
+            game.DownloadScenes();
             screen = game.Run("wait 10", "click UI_SevenDaily/buttonClose", "click buttonStart", "wait 15", "screen", "quit");
             Assert.Contains("scene: Forest", screen);
             Assert.DoesNotContain("window UI_Downloading", screen);

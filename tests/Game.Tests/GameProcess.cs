@@ -25,6 +25,14 @@ public sealed class GameProcess : IDisposable
 
     string SaveFile { get { return Path.Combine(SaveFolder, "playerprefs.txt"); } }
 
+    // The scenes' asset bundle in the download folder: the downloaded scenes (Forest, Mine, Cemetery) can be entered.
+    public void DownloadScenes()
+    {
+        string folder = DownloadFolder ?? Path.Combine(SaveFolder, "downloads");
+        Directory.CreateDirectory(folder);
+        File.WriteAllBytes(Path.Combine(folder, "scenes.unity3d"), new byte[1000]);
+    }
+
     // The save as the game wrote it.
     public string Saved()
     {

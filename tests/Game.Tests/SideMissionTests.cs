@@ -1,5 +1,4 @@
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -237,8 +236,7 @@ public class SideMissionTests
         // zombies crawl out: bursts of fire, a blood vial after each.
         using (GameProcess game = Played(13, 0, -10, 6, 60))
         {
-            Directory.CreateDirectory(Path.Combine(game.SaveFolder, "downloads"));
-            File.WriteAllBytes(Path.Combine(game.SaveFolder, "downloads", "scenes.unity3d"), new byte[1000]);
+            game.DownloadScenes();
             string[] accept = Walk(Start, "0 -200", 1.9f).Concat(new[] { "wait 1", "click buttonFollow", "wait 2", "screen",
                 "click UI_MissionRelate/uiMAccept/buttonAccept" }).ToArray();
             string[] arrive = Walk(Travel(accept, "0 200", 8.5f).Concat(new[] { "screen" }).ToArray(), "-140 200", 12)
@@ -262,8 +260,7 @@ public class SideMissionTests
         // Forest_MissionKillOgre (-40, 40). With the Twin Ace at its top level the player shoots both down as they come.
         using (GameProcess game = Played(10, -40, -20, 6))
         {
-            Directory.CreateDirectory(Path.Combine(game.SaveFolder, "downloads"));
-            File.WriteAllBytes(Path.Combine(game.SaveFolder, "downloads", "scenes.unity3d"), new byte[1000]);
+            game.DownloadScenes();
             game.Resave(text => text.Replace("ReceivedCurMissionMain\t0", "ReceivedCurMissionMain\t1").Replace("MissionTypeCurrentIndex\t0", "MissionTypeCurrentIndex\t1")
                 .Replace("{\"ID\":88,\"own\":false,\"currentLevel\":0", "{\"ID\":88,\"own\":true,\"currentLevel\":10")
                 .Replace("\"gun_kind_ID\":0,\"pistol_ID\":0", "\"gun_kind_ID\":88,\"pistol_ID\":88"));
