@@ -82,7 +82,7 @@ public class MissionTests
             Assert.Contains("label labelRewardNum: x200", screens[1]);
             Assert.Contains("label labelGem: 15", screens[1]);
             // The special goal "爆头1次" (one headshot) is met and pays its 150 gold.
-            Assert.Contains("sprite spriteExtra2: icon_etFailed", screens[1]);
+            Assert.Contains("sprite spriteExtra2: icon_etComplete", screens[1]);
             Assert.Contains("label labelGold: 1350", screens[1]);
             Assert.Contains("label labelTitle: Story 1", screens[2]);
             Assert.Contains("label objectFinished: 已完成", screens[2]);

@@ -111,8 +111,8 @@ public class MyString : MonoBehaviour
 	static public string[] MinBulletsUI		   = new string[]{"ICON_youXiZiDan_1","ICON_youXiZiDan_2","ICON_youXiZiDan_3"};
 	
 	//特殊任务UI：
-	static public string SpecMisFinishedUIname     = "icon_etFailed";
-	static public string SpecMisNotFinishedUIname  = "icon_etComplete";
+	static public string SpecMisFinishedUIname     = "icon_etComplete";
+	static public string SpecMisNotFinishedUIname  = "icon_etFailed";
 	static public string SpecMisNoHaveUIname       = "icon_etNonu";
 	
 	
