@@ -180,7 +180,8 @@ public class UI_DartGameOver : MonoBehaviour
 		}
 		if (DartCtrl.GiveUp == false && GameCtrl.GetInstance() != null)
 		{
-			MissionCtrl.GetInstance().m_dMissionData.DartFinishMinRound = DartCtrl.currentRound;
+			if (MissionCtrl.GetInstance() != null)
+				MissionCtrl.GetInstance().m_dMissionData.DartFinishMinRound = DartCtrl.currentRound;
 			
 			MessageDispatcher.Instance.DispatchMsg(
 				-1,
