@@ -1,4 +1,4 @@
-// Stand-in for Unity's renderers, materials, shaders, textures, meshes and lights: nothing is drawn, they hold their values.
+// Stand-in for Unity's renderers, particle systems, materials, shaders, textures, meshes and lights: nothing is drawn, they hold their values.
 using System;
 using System.Collections.Generic;
 
@@ -235,6 +235,14 @@ namespace UnityEngine
     public class TrailRenderer : Renderer
     {
         public float time = 5f;
+    }
+
+    // Nothing is emitted: a particle system only keeps how far it has been played.
+    public class ParticleSystem : Component
+    {
+        public float time;
+
+        public void Simulate(float t, bool withChildren, bool restart) { time = restart ? t : time + t; }
     }
 
     public sealed class Light : Behaviour

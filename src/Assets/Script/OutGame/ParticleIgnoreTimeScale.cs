@@ -23,8 +23,13 @@ public class ParticleIgnoreTimeScale : MonoBehaviour
         {
             return;
         }
-        playedTime += Time.realtimeSinceStartup - lastRealTime;
+        float deltaRealTime = Time.realtimeSinceStartup - lastRealTime;
+        playedTime += deltaRealTime;
         lastRealTime = Time.realtimeSinceStartup;
+        foreach (ParticleSystem ps in GetComponentsInChildren<ParticleSystem>())
+        {
+            ps.Simulate(deltaRealTime, false, false);
+        }
         if (playedTime >= lifeTime)
         {
             isPlaying = false;
