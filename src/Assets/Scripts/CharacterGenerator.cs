@@ -64,7 +64,12 @@ public class CharacterGenerator
 				}
 			}
 			render.bones = elementBones.ToArray();
+			Transform template = render.transform.root;
 			render.transform.parent = root.transform;
+			if (template != render.transform)
+			{
+				Object.Destroy(template.gameObject);
+			}
 			render.transform.localPosition = Vector3.zero;
 			render.transform.localRotation = Quaternion.identity;
 			render.name = elements[i];
