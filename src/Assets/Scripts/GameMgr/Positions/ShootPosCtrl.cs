@@ -103,8 +103,8 @@ public class ShootPosCtrl : MonoBehaviour
 
         enemyPosition.y = 0;
         myPosition.y = 0;
-        float score = 0, maxScore = 0;
-        int maxScoreIndex = 0;
+        float score = 0, maxScore = -1;
+        int maxScoreIndex = -1;
         Vector3 playerNeckPos = GameCtrl.GetInstance().myPlayer.Neck.position;
         RaycastHit hit;
 
@@ -153,6 +153,8 @@ public class ShootPosCtrl : MonoBehaviour
             }
 
         }
+        if (maxScoreIndex < 0)
+            return null;
         listCanShootPos[maxScoreIndex].hasEnemy = true;
         return listCanShootPos[maxScoreIndex];
     }
