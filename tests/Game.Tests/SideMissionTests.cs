@@ -271,6 +271,19 @@ public class SideMissionTests
     }
 
     [Fact]
+    public void TheCemeterysSecondWaveComesWithoutWaitingForTheFirst()
+    {
+        // Story 7, saved at its first fight in the cemetery (a download): three zombies, and three seconds on the next
+        // step's two, while the first three still stand.
+        using (GameProcess game = Played(7, 0, 0, 5))
+        {
+            game.DownloadScenes();
+            game.Resave(text => text.Replace("ReceivedCurMissionMain\t0", "ReceivedCurMissionMain\t1").Replace("MissionTypeCurrentIndex\t0", "MissionTypeCurrentIndex\t1"));
+            Assert.Contains("label lMissionDescribe: 消灭墓地的2个敌人", game.Run(Then(Start, "screen")));
+        }
+    }
+
+    [Fact]
     public void KillingEveryoneInTheVillageWinsTheKillAllPeopleMission()
     {
         // Story 6, saved under way: everyone in the village is to be killed, the bounty hunter at NV_QuickDraw (-20, 20),

@@ -801,6 +801,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
     {
         yield return new WaitForSeconds(waitTime);
         
+        GameDataSave.MissionTypeCurrentIndex = nextIndex;
         ParseMission(true);
     } 
 
