@@ -237,6 +237,17 @@ namespace UnityEngine
         public float time = 5f;
     }
 
+    public class LineRenderer : Renderer
+    {
+        private Vector3[] m_Positions = new Vector3[0];
+
+        public bool useWorldSpace = true;
+
+        public void SetVertexCount(int count) { Array.Resize(ref m_Positions, count); }
+
+        public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
+    }
+
     // Nothing is emitted: a particle system only keeps how far it has been played.
     public class ParticleSystem : Component
     {

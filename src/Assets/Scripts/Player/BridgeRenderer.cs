@@ -9,6 +9,8 @@ public class BridgeRenderer : MonoBehaviour
 	//缰绳两端现在的位置(世界坐标)：0、1是马嚼子左右，2、3是左右手
 	private Vector3[] points = new Vector3[4];
 
+	private LineRenderer m_lineRenderer;
+
 	public void SetTransform(Transform leftHand, Transform rightHand)
 	{
 		m_tLeftHand = leftHand;
@@ -30,6 +32,20 @@ public class BridgeRenderer : MonoBehaviour
 		points[2] = m_tLeftHand != null ? m_tLeftHand.position : horse.HumanHangParent.position;
 		points[3] = m_tRightHand != null ? m_tRightHand.position : horse.HumanHangParent.position;
 		transform.position = (points[0] + points[1] + points[2] + points[3]) * 0.25f;
+		if (m_lineRenderer == null)
+		{
+			m_lineRenderer = GetComponent<LineRenderer>();
+			if (m_lineRenderer == null)
+			{
+				m_lineRenderer = gameObject.AddComponent<LineRenderer>();
+			}
+		}
+		m_lineRenderer.useWorldSpace = true;
+		m_lineRenderer.SetVertexCount(4);
+		m_lineRenderer.SetPosition(0, points[2]);
+		m_lineRenderer.SetPosition(1, points[0]);
+		m_lineRenderer.SetPosition(2, points[1]);
+		m_lineRenderer.SetPosition(3, points[3]);
 	}
 
 	private Player GetHorse()
