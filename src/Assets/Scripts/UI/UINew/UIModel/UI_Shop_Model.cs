@@ -470,7 +470,8 @@ public class UI_Shop_Model : MonoBehaviour {
 		
 		if(weaponType == curWeaponType && curWeaponID == ID)
 		{
-			modelWeapon.gameObject.SetActiveRecursively(true);
+			if(modelWeapon != null)
+				modelWeapon.gameObject.SetActiveRecursively(true);
 			return;
 		}
 		
@@ -486,12 +487,23 @@ public class UI_Shop_Model : MonoBehaviour {
 		{
 			case WeaponType.Gun_Short:
 			case WeaponType.Gun_Long:
-				StartCoroutine(GenerateGun(ID, WeaponGenerateBackCall));
+				StartCoroutine(GenerateGun(ID, WeaponBackCallFor(weaponType, ID)));
 				break;
 			case WeaponType.Knife:
-				StartCoroutine(GenerateKnife(ID, WeaponGenerateBackCall));
+				StartCoroutine(GenerateKnife(ID, WeaponBackCallFor(weaponType, ID)));
 				break;
 		}
+	}
+
+	private GeneratFinishedOneDelegate WeaponBackCallFor(WeaponType weaponType, int ID)
+	{
+		return delegate(GameObject model)
+		{
+			if(weaponType == curWeaponType && ID == curWeaponID && modelWeapon == null)
+				WeaponGenerateBackCall(model);
+			else if(model != null)
+				Destroy(model);
+		};
 	}
 
 	void WeaponGenerateBackCall(GameObject model)
