@@ -151,7 +151,15 @@ public class MiniMapCtrl : MonoBehaviour
             case MiniMapState.FullScreenMap:
                 this.ClearPath();
                 this.MapPathObject.SetActiveRecursively(true);
-                this.MapObj.SetActiveRecursively(true);
+                currentScene = GameSceneCtrl.GetCurrentScene();
+                if (currentScene == GameScenes.Mine)
+                {
+                    this.MapObjTunnel.SetActiveRecursively(true);
+                }
+                else
+                {
+                    this.MapObj.SetActiveRecursively(true);
+                }
                 this.fullScreenCtrl.Show();
                 break;
         }
