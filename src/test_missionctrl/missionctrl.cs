@@ -110,7 +110,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                     TutorialEnemyPlayer.m_player.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood = npcOriData.max_blood;
                     TutorialEnemyPlayer.m_player.m_dPlayerBaseData.m_dProperty.baseType = PlayerBaseType.EnemyNPC;
                     TutorialEnemyPlayer.m_player.m_dPlayerBaseData.m_dAIdata.ID = objectID;
-                    TutorialEnemyPlayer.m_player.m_dPlayerBaseData.m_dAIdata.ID = npcOriData.gun_ID;
+                    TutorialEnemyPlayer.m_player.m_dPlayerBaseData.m_dAIdata.gunID = npcOriData.gun_ID;
                     TutorialEnemyPlayer.m_player.m_dPlayerBaseData.m_dAIdata.scenePosType = scenePosType;
                     if (npcOriData.item_drop >= 0)
                     {
