@@ -392,7 +392,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                 player.m_player.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood = nOriData.max_blood;
                 player.m_player.m_dPlayerBaseData.m_dProperty.baseType = PlayerBaseType.EnemyNPC;
                 player.m_player.m_dPlayerBaseData.m_dAIdata.ID = ID;
-                player.m_player.m_dPlayerBaseData.m_dAIdata.ID = nOriData.gun_ID;
+                player.m_player.m_dPlayerBaseData.m_dAIdata.gunID = nOriData.gun_ID;
                 player.m_player.m_dPlayerBaseData.m_dAIdata.scenePosType = posType;
                 if(nOriData.item_drop >= 0)
                 {
