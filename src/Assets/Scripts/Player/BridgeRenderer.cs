@@ -39,9 +39,9 @@ public class BridgeRenderer : MonoBehaviour
 			{
 				m_lineRenderer = gameObject.AddComponent<LineRenderer>();
 			}
+			m_lineRenderer.useWorldSpace = true;
+			m_lineRenderer.SetVertexCount(4);
 		}
-		m_lineRenderer.useWorldSpace = true;
-		m_lineRenderer.SetVertexCount(4);
 		m_lineRenderer.SetPosition(0, points[2]);
 		m_lineRenderer.SetPosition(1, points[0]);
 		m_lineRenderer.SetPosition(2, points[1]);
