@@ -73,12 +73,12 @@ namespace MissionPersonStates
                                     player.m_dPlayerBaseData.m_tTimeRegulator.ReEnableRegulator();
                                     return;
                                 }
-                                player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(player.m_dPlayer.PlayNpcShow() * 0.95f);
-                                //发送消息给马  开始播马儿动画
-                                MessageDispatcher.Instance.DispatchMsg(player.ID(), player.m_dMyHorseOrPlayer.m_player.ID(),
-                                        FSMMessageType.Mission_PlayTouchAni);
-                                player.AudioNpcGroomShow();
                             }
+                            player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(player.m_dPlayer.PlayNpcShow() * 0.95f);
+                            //发送消息给马  开始播马儿动画
+                            MessageDispatcher.Instance.DispatchMsg(player.ID(), player.m_dMyHorseOrPlayer.m_player.ID(),
+                                    FSMMessageType.Mission_PlayTouchAni);
+                            player.AudioNpcGroomShow();
                         }
                     }
                     break;
