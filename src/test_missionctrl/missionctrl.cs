@@ -234,8 +234,11 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
             Debug.Log("Mission pos: " + scenePosType.ToString() + " can not find");
         }
         gameCtrl.m_pEnemyFactory.SetEnemyParent(playerGO.transform, false);
-        playerGO.transform.position = posTransform.position;
-        playerGO.transform.localRotation = posTransform.rotation;
+        if (posTransform != null)
+        {
+            playerGO.transform.position = posTransform.position;
+            playerGO.transform.localRotation = posTransform.rotation;
+        }
         playerGO.transform.localScale = Vector3.one;
         AnimationCtrl animationCtrl = playerGO.GetComponent<AnimationCtrl>();
         if (animationCtrl == null)
